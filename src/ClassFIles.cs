@@ -6,14 +6,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Security.Policy;
 using SOA.Persistent;
-using SOA.Core;
-using SOA.Interfaces;
-using SOA.Persistent.Expressions;
 using Newtonsoft.Json.Serialization;
 using Newtonsoft.Json.Converters;
 using Google.OrTools.LinearSolver;
 using Google.OrTools.Sat;
-using SOA.Core.WebSockets;
 using System.Reflection.Emit;
 
 namespace SlabHandle
@@ -595,6 +591,9 @@ namespace SlabHandle
         [Persistent("UPD_EMP")]
         [DisplayName("修改人员")]
         public string UPD_EMP { get; set; }
+
+        [Persistent("STLGRD")]
+        public string STLGRD { get; set; }
     }
 
     /// <summary>
@@ -764,6 +763,42 @@ namespace SlabHandle
         [Persistent("PL_CDs")]
         [DisplayName("编号集合")]
         public List<string> PL_CDs { get; set; }
+
+        [Persistent("CRU_ID")]
+        public string CRU_ID { get; set; }
+
+        [Persistent("IF_RESULT")]
+        public decimal IF_RESULT { get; set; }
+
+        [Persistent("PL_GRP_NO")]
+        public string PL_GRP_NO { get; set; }
+
+        [Persistent("PL_LEN_NOM")]
+        public decimal PL_LEN_NOM { get; set; }
+
+        [Persistent("PL_THK_NOM")]
+        public decimal PL_THK_NOM { get; set; }
+
+        [Persistent("PL_WID_NOM")]
+        public decimal PL_WID_NOM { get; set; }
+
+        [Persistent("SRC_PROD")]
+        public string SRC_PROD { get; set; }
+
+        [Persistent("STATUS")]
+        public string STATUS { get; set; }
+
+        [Persistent("STLGRD_COD")]
+        public string STLGRD_COD { get; set; }
+
+        [Persistent("THK")]
+        public decimal THK { get; set; }
+
+        [Persistent("WGT")]
+        public decimal WGT { get; set; }
+
+        [Persistent("tpflist")]
+        public List<TB_PLATE_FIC> tpflist { get; set; }
     }
 
     /// <summary>
@@ -863,6 +898,18 @@ namespace SlabHandle
         [Persistent("STLGRD")]
         [DisplayName("钢种")]
         public string STLGRD { get; set; }
+
+        [Persistent("CUT_LOSS_NO")]
+        public decimal CUT_LOSS_NO { get; set; }
+
+        [Persistent("KEY5")]
+        public string KEY5 { get; set; }
+
+        [Persistent("THK")]
+        public decimal THK { get; set; }
+
+        [Persistent("WID")]
+        public decimal WID { get; set; }
     }
     /// <summary>
     /// 钢种管理

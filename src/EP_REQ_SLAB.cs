@@ -330,5 +330,8 @@ namespace SlabHandle
         {
             get;set;
         }
+
+        [Persistent("SEND_STS")]
+        public string SEND_STS { get; set; }
     }
 }

@@ -88,5 +88,8 @@ namespace SlabHandle
         {
             get;set;
         }
+
+        [Persistent("SLAB_TYP")]
+        public string SLAB_TYP { get; set; }
     }
 }

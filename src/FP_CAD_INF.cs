@@ -93,5 +93,8 @@ namespace SlabHandle
 		[Persistent("FGCJX")]
 		[DisplayName("非工程机械")]
 		public string FGCJX { get; set; }
+
+		[Persistent("GP_STLGRD")]
+		public string GP_STLGRD { get; set; }
 	}
 }

@@ -407,5 +407,14 @@ namespace SlabHandle
         [DisplayName("预留标记")]
         [Persistent("FL")]
         public string FL { get; set; }
+
+        [Persistent("BEF_SLAB_NO")]
+        public string BEF_SLAB_NO { get; set; }
+
+        [Persistent("GRADE")]
+        public string GRADE { get; set; }
+
+        [Persistent("SLAB_WID")]
+        public decimal SLAB_WID { get; set; }
     }
 }

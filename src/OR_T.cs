@@ -24,7 +24,7 @@ namespace SlabHandle
 
             // Create the solver.
             KnapsackSolver solver = new KnapsackSolver(
-            KnapsackSolver.KNAPSACK_MULTIDIMENSION_BRANCH_AND_BOUND_SOLVER, "KnapsackExample");
+            KnapsackSolver.SolverType.KNAPSACK_MULTIDIMENSION_BRANCH_AND_BOUND_SOLVER, "KnapsackExample");
 
             // Define problem data.
             Int64[] values = args[0].Replace("{", "").Replace("}", "").Split(',').ToList().ConvertAll<Int64>(p => Int64.Parse(p)).ToArray();
@@ -43,7 +43,7 @@ namespace SlabHandle
 
             Dictionary<String, IList<String>> result = new Dictionary<string, IList<string>>();
 
-            solver.Init((KInt64Vector)values, (KInt64VectorVector)weights, (KInt64Vector)capacities);
+            solver.Init(values, weights, capacities);
 
             long computedValue = solver.Solve();
             string packedItemsString = "Selected item indexs : ";

@@ -1,20 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SOAEduModel;
-using SOAModel.ViewModel.Datas;
 using System.Text;
 using System.Threading.Tasks;
-using SOAEduModel.BLL;
-using SOAModel;
 using log4net;
 using Google.OrTools;
-using Linprog;
 using SlabHandle.Enity;
-using SlabHandle.BLL;
 using Google.OrTools.LinearSolver;
 using System.Collections.Concurrent;
-using SOAAlgorithm.LSTM;
 using System.Data;
 
 namespace SlabHandle
@@ -30,12 +23,14 @@ namespace SlabHandle
             // Each plate group is matched in its own task. WaitAll must finish before getTpgPz
             // reads the results, because every task writes into its own group.
             DateTime dtStart = DateTime.Now;
+            decimal MaxLen = gltEpSlabDesign.Where(p => p.PLT == "C1" && p.APLY_ITEM == "SLABDESIGN008").FirstOrDefault().MAXI;
             Task[] TaskArr = new Task[gltTbPlatePzGrp.Count];
             var idx = -1;
             foreach (var tpg in gltTbPlatePzGrp)
             {
                 {
-                    TaskArr[++idx] = Task.Factory.StartNew(() => { GetMaxGrp(tSlab, tpg); });
+                    TB_PLATE_GRP grp = tpg;
+                    TaskArr[++idx] = Task.Factory.StartNew(() => { GetMaxGrp(tSlab, ref grp, MaxLen, tSlab.REM_LEN, new TB_PLATE_GRP_THKGRP { TPF_TMP = new List<TB_PLATE_FIC>() }); });
                 }
             }
             Task.WaitAll(TaskArr);
@@ -50,7 +45,8 @@ namespace SlabHandle
                 foreach (var tpg in gltTbPlatePzGrp)
                 {
                     {
-                        TaskArr2[++idx] = Task.Factory.StartNew(() => { GetMaxGrp(tSlab, tpg, 32000); });
+                        TB_PLATE_GRP grp = tpg;
+                        TaskArr2[++idx] = Task.Factory.StartNew(() => { GetMaxGrp(tSlab, ref grp, 32000, tSlab.REM_LEN, new TB_PLATE_GRP_THKGRP { TPF_TMP = new List<TB_PLATE_FIC>() }); });
                     }
                 }
                 Task.WaitAll(TaskArr2);

@@ -4,14 +4,10 @@ using System.Linq;
 using System.Web;
 using SlabHandle.Enity;
 using System.Data.SqlClient;
-using SlabHandle.guiInterface;
-using SlabHandle.DAOFactory;
 using System.Data;
 using Newtonsoft.Json;
 using log4net;
 using Newtonsoft.Json.Linq;
-using SlabHandle.Common;
-using SlabHandle.BLL;
 using MES.Interface;
 
 namespace SlabHandle

@@ -1,7 +1,6 @@
 using MES;
 using MES.Interface;
 using Newtonsoft.Json;
-using SlabHandle.Dao;
 using SlabHandle.Enity;
 using System;
 using System.Collections.Concurrent;
@@ -119,7 +118,7 @@ p.Order.STDSPEC.Contains("Q345C") || p.Order.STDSPEC.Contains("Q345D") || p.Orde
                 // Uses the first row by STLGRD order among those matching the first order's
                 // product, thickness and width. A wildcard "*" row and an exact grade row can both
                 // match. With no match the cap is 20000.
-                decimal Min_len = glEpSlabLenStd.Count(p => p.PLT == "C1"
+                decimal Min_len = glEpSlabLenStd.Where(p => p.PLT == "C1"
                     && p.PROD_CD == order.Order.PROD_CD && p.SLAB_THK_MAX == tSlab.THK
                    && p.SLAB_WID_MIN <= tSlab.WID && p.SLAB_WID_MAX >= tSlab.WID
                    && p.PROD_THK_MIN <= order.Order.ORD_THK && p.PROD_THK_MAX >= order.Order.ORD_THK

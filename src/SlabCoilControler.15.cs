@@ -8,7 +8,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
 using SOA.Persistent;
-using SOA.DataCommon;
 using ArrayList = System.Collections.ArrayList;
 using Regex = System.Text.RegularExpressions.Regex;
 

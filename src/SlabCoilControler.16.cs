@@ -1,17 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SOA.Interfaces;
-using SOA.Persistent.Repository;
-using SOA.Laf;
-using SOA.Laf.LINQEntity;
 using System.Data;
 using log4net;
 using Google.OrTools.Algorithms;
 using SlabHandle.Enity;
-using SOA.Core;
-using SOA.Core.DB;
-using SOA.Core.Services;
 
 namespace SlabHandle
 {

@@ -2,10 +2,6 @@ using Google.OrTools.LinearSolver;
 using log4net;
 using Newtonsoft.Json;
 using SlabHandle.Enity;
-using Soap.Core.Context;
-using Soap.Core.Data;
-using Soap.Core.Data.Repository;
-using SOAP.Repository;
 using System;
 using System.Linq;
 

@@ -1,7 +1,6 @@
 using log4net;
 using Newtonsoft.Json;
 using SlabHandle.Enity;
-using SlabHandle.Enity.INDUSTRY_ALMERA;
 using SOA.Persistent;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SlabHandle.Enity;
-using SlabHandle.Util;
-using SOA.Core.Data;
 using System;
 using System.Linq;
 

@@ -1,13 +1,6 @@
-using MetaMesLog4net;
 using Newtonsoft.Json;
 using SlabHandle.Enity;
-using SOA.Base;
-using SOA.DataCache;
-using SOA.EntityWcfService.Contracts;
-using SOA.Interfaces;
 using SOA.Persistent;
-using SOA.Util;
-using SOA.WebProxy;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -4,18 +4,8 @@ using System.Data;
 using System.Linq;
 using log4net;
 using SlabHandle;
-using SlabHandle.Common.Factory;
-using SlabHandle.Common.User;
-using SlabHandle.Controler.Class;
 using SlabHandle.Enity;
-using SlabHandle.Enity.TMP;
-using SOA.DataAccess.ADOSqlServer;
 using SOA.Persistent;
-using SOA.Persistent.Impl;
-using SOA.Persistent.Sql;
-using SOA.Utilities.SystemHelper;
-using Order = SlabHandle.Common.Factory.Order;
-using SlabHandle.Enity.VIEW;
 using System.Collections.Concurrent;
 namespace SlabHandle
 {

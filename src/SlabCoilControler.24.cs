@@ -8,43 +8,13 @@ using Newtonsoft.Json;
 
 namespace SlabHandle
 {
-    public class SlabCoilControler
+    public partial class SlabCoilControler
     {
         
         /// <summary>
         /// 获取板坯宽度
         /// </summary>
         public static decimal CAL_WID { get; set; }
-
-        /// <summary>
-        /// 质量设计表
-        /// </summary>
-        private static IList<QUALITYPARAM.QP_QLTY_MATR> gltQltyMatr;
-
-        /// <summary>
-        /// 厚度与长度范围
-        /// </summary>
-        public static IList<EP.EP_PLATELEN_M> gltEpPlatelenM;
-
-        /// <summary>
-        /// 宽度与长度范围
-        /// </summary>
-        public static IList<EP.EP_PLATEWID_STD> gltEpPlateWidStd;
-
-        /// <summary>
-        /// 用于板卷分组后的切板方式
-        /// </summary>
-        public static IList<EP.EP_SLABDESIGN> gltEpSlabDesign;
-
-        /// <summary>
-        /// 小板时，将无法分进板坯里的钢板存储用于再分组
-        /// </summary>
-        public static IList<string> glLtPlate;
-
-        /// <summary>
-        /// 烧损
-        /// </summary>
-        public static decimal ScaleLoss;
 
         /// <summary>
         /// 厚度分组算法

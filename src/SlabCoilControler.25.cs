@@ -4,7 +4,6 @@ using System.Text;
 using System.Collections.Generic;
 using SlabHandle.Enity;
 using log4net;
-using SOAOP.Model;
 
 namespace SlabHandle
 {

@@ -1,7 +1,6 @@
 using log4net;
 using Newtonsoft.Json;
 using SlabHandle.Enity;
-using SOA.Core;
 using SOA.Persistent;
 using System;
 using System.Linq;

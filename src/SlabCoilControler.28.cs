@@ -6,7 +6,6 @@ using log4net;
 using Google.OrTools.Sat;
 using Newtonsoft.Json;
 using SlabHandle.Enity;
-using SOAParaManage.ParaHandle;
 
 namespace SlabHandle
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using SOA.Interfaces;
-using SOA.Core;
 using SOA.Persistent;
 using log4net;
 using SlabHandle.Enity;
@@ -16,42 +14,6 @@ namespace SlabHandle
     /// </summary>
     public partial class SlabCoilControler
     {
-        public static DateTime dt1;
-        private static readonly ILog logger = LogManager.GetLogger(typeof(SlabCoilControler));
-        // 板坯下线信息表
-        static IList<TB_SLAB> gltMedSlab;
-        // 订单信息表
-        static IList<BP_ORDER_ITEM> gltOrder;
-        //12/07/2021 添加 针对预下件调用
-        static List<TB_PLATE_FIC> glAllPlatePic;
-        //板长窄线
-        public static IList<EP_PLATELEN_M> gltEpPlatelenM;
-        //成材板组
-        public static IList<TB_PLATE_GRP> gltTbPlateGrp;
-        //成材板组_临时
-        public static IList<TB_PLATE_GRP> gltTbPlateUseGrp;
-        //成材板组_临时
-        public static IList<TB_PLATE_GRP> gltTbPlatePzGrp;
-        //板坯需求下件信息
-        public static IList<EP_REQ_SLAB_D> glEpReqSlabD;
-        //g1代入板坯规格信息
-        public static IList<FP_SLAB_DES> glFbSlabDes_T;
-        //成材板组_临时
-        public static IList<TB_PLATE_GRP_THKGRP> glTHKGRP;
-        public static IList<string> glLtPlateFilter;
-        //板坯排除
-        public static IList<string> glLtSlab;
-
-        //损耗率    20211206 品种同步
-        public static decimal ScaleLoss;
-
-        // 根据板坯信息自动分配的板片
-        public static List<TB_PLATE_FIC> PlatePic;
-        // (新需求) 板坯规则
-        public static IList<FB_SLAB_001> gLFB_SLAB_001;
-        // 板坯下线状态 省略C1
-        public static IList<TB_SLAB_STAT_C1> gltB_SLAB_STAT_C1s;
-        public static IList<FP_SLAB_DES> glFbSlabDes_T_back;
         /// <summary>
         /// 订单分组排序
         /// </summary>
@@ -73,16 +35,16 @@ namespace SlabHandle
             // the same value, and with no matching row both stay 0.
             if (FPS1.THK < 12)
             {
-                len_min = gltEpPlatelenM.Where(p => p.STEEL_GRD == FPS1.STEEL_GRD
+                len_min = gltEpPlatelenM.Where(p => p.STLGRD == FPS1.STLGRD
                                         && p.THK == (int)FPS1.THK
                                         && p.WID == (int)FPS1.WID).Count() > 0 ?
-                                        gltEpPlatelenM.Where(p => p.STEEL_GRD == FPS1.STEEL_GRD
+                                        gltEpPlatelenM.Where(p => p.STLGRD == FPS1.STLGRD
                                         && p.THK == (int)FPS1.THK
                                         && p.WID == (int)FPS1.WID).FirstOrDefault().MAXI : 0;
-                len_max = gltEpPlatelenM.Where(p => p.STEEL_GRD == FPS1.STEEL_GRD
+                len_max = gltEpPlatelenM.Where(p => p.STLGRD == FPS1.STLGRD
                                         && p.THK == (int)FPS1.THK
                                         && p.WID == (int)FPS1.WID).Count() > 0 ?
-                                        gltEpPlatelenM.Where(p => p.STEEL_GRD == FPS1.STEEL_GRD
+                                        gltEpPlatelenM.Where(p => p.STLGRD == FPS1.STLGRD
                                         && p.THK == (int)FPS1.THK
                                         && p.WID == (int)FPS1.WID).FirstOrDefault().MAXI : 0;
             }

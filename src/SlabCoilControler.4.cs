@@ -13,7 +13,7 @@ namespace SlabHandle
         /// <summary>
         /// 生成干细坯分组
         /// </summary>
-        public static void SetPlateGroup(IList<SlabHandle.Enity.TB_PLATE_GRP> ltTbPlateGrp, SlabHandle.Enity.TB_SLAB tSlab)
+        public static void SetPlateGroup(IList<SlabHandle.Enity.TB_PLATE_GRP> ltTbPlateGrp, TB_SLAB tSlab)
         {
             // Any exception in the three stages is logged and swallowed. Groups built before the
             // failure stay in the shared lists, so callers can see a partial result.

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SOA.Persistent.Utils;
-using SOA.Persistent.Database;
 using Newtonsoft.Json;
 using SlabHandle.Enity;
 

@@ -1,10 +1,7 @@
-using Com.ZalsaFen.BONTransfer;
 using Google.OrTools.LinearSolver;
-using Google.OrTools.LinearSolver.linear_solver_proto;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SlabHandle.Enity;
-using SOA.Persistent.Statement;
 using System;
 using System.Collections;
 using System.Collections.Generic;

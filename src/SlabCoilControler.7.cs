@@ -1,7 +1,5 @@
 using log4net;
 using SlabHandle.Enity;
-using SlabHandle.Order;
-using SOA.Persistent.Omega;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using MES.Common;
 using MES.Interface;
 
 using log4net;
-using SOA.Persistent.Helper;
-using SOA.Core;
 
 using SlabHandle.Enity;
-using SlabLib;
 
 namespace SlabHandle
 {

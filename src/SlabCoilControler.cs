@@ -20,7 +20,6 @@ namespace SlabHandle
     {
         public static DateTime dt1;
 
-        public static decimal CAL_WID { get; set; }
         public static decimal CAL_WID1 { get; set; }
         #region 2、板卷厂余坯匹配
         //2.1、查询余坯信息：

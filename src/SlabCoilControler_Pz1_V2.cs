@@ -2,7 +2,6 @@ using MES.Interface;
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using SlabHandle.Control;
 
 namespace SlabHandle
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SOAOneMES.Model.Plan;
 using System.Data;
 using SlabHandle;
 using log4net;

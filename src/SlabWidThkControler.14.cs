@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using SlabHandle.Plan;
 using SlabHandle.Enity;
-using SlabHandle.Common;
 using log4net;
 using System.Data;
-using SOAStandard.SOA_ENTITY;
 using Google.OrTools.LinearSolver;
 using System.Globalization;
 

@@ -1,9 +1,5 @@
 using SlabHandle.Enity;
 using log4net;
-using SOA.Framework.BusinessObject.ST.SM;
-using SOA.Framework.BusinessObject.ST.SS;
-using SOA.Framework.Utilities.DataAccess;
-using SOA.Persistent.Entity;
 using System;
 using System.Linq;
 

@@ -4,8 +4,6 @@ using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
 using SlabHandle.Enity;
 using SOA.Persistent;
-using SOR;
-using SOR.Interface;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,8 +6,6 @@ namespace SlabHandle
 {
     public partial class SlabWidThkControler
     {
-        public static Dictionary<string, decimal> SUB_LACK = new Dictionary<string, decimal>();
-        public static decimal ScaleLoss = 0;
 
         /// <summary>
         /// 根据修正/提镰后的板坯进行长度补偿-三修

@@ -1,14 +1,7 @@
 using Google.OrTools.Sat;
 using Newtonsoft.Json;
 using SlabHandle;
-using SlabHandle.DA;
-using SlabHandle.DA.Interface;
 using SlabHandle.Enity;
-using SlabHandle.Enity.CutModeAgain;
-using SlabHandle.ModeCut;
-using SlabHandle.OpResult;
-using SlabHandle.SSM;
-using SOA.Utility.Common;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

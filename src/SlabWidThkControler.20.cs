@@ -2,14 +2,11 @@ using log4net;
 using MES.Interface;
 using Newtonsoft.Json;
 using SlabHandle.Enity;
-using SlabHandle.Model;
-using SOA.Defect.WebAPI.Client;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
-using static SlabHandle.Model.WebModel;
 
 namespace SlabHandle
 {

@@ -1,8 +1,6 @@
 using Google.OrTools.Sat;
 using log4net;
 using SlabHandle.Enity;
-using SOA.EntityFramework.Entity;
-using SOA.EntityFramework.SQLFactory;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

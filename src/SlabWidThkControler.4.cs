@@ -5,8 +5,6 @@ using System.Linq;
 using SlabHandle.Enity;
 using System.Text.RegularExpressions;
 using log4net;
-using FENMETRA.Model.NTSC;
-using FENMETRA.Model.TPO;
 
 namespace SlabHandle
 {

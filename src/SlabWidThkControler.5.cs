@@ -2,22 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SOA.Persistent;
-using SOA.Persistent.Services.PopulateObj;
-using SOA.Persistent.Services.DbFactory;
 using log4net;
 using SlabHandle.Enity;
 using System.Data;
 using Google.OrTools.Sat;
-using SOA.Interface.Log;
-using SOA.Interfaces.Logging;
-using SOA.Persistent.Helper;
 using Google.OrTools.LinearSolver;
 using System.ComponentModel.DataAnnotations;
-using SOA.Utilities;
 using Newtonsoft.Json;
-using SOA.Persistent.Services.DbServices;
-using SOA.Core.Log;
-using HandleService._02_POD_Calc;
 
 namespace SlabHandle
 {

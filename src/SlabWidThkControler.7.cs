@@ -1,7 +1,5 @@
 using log4net;
 using SlabHandle.Enity;
-using SlabHandle.Service;
-using SOA.DataAccess;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ namespace SlabHandle
 {
     public partial class SlabWidThkControler
     {
-        private static readonly ILog logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
         /// 宽厚板余坯匹配

@@ -2,7 +2,6 @@ using Google.OrTools.LinearSolver;
 using log4net;
 using Newtonsoft.Json;
 using SlabHandle.Enity;
-using SlabHandle.Tools;
 using SOA.Objects;
 using SOA.Persistent;
 using System;

@@ -27,5 +27,8 @@ namespace SlabHandle
 		[Persistent("ORD_ITEM")]
 		[DisplayName("订单序列号")]
 		public string ORD_ITEM { get; set; }
+
+		[Persistent("XY_FLG")]
+		public string XY_FLG { get; set; }
 	}
 }

@@ -649,6 +649,47 @@ namespace SlabHandle.Enity
         [Persistent("DEL_FLG")]
         [DisplayName("超期标记")]
         public string DEL_FLG { get; set; }
+
+        [Persistent("CAL_TGT")]
+        public decimal CAL_TGT { get; set; }
+
+        [Persistent("CUT_LOSS_NO")]
+        public decimal CUT_LOSS_NO { get; set; }
+
+        [Persistent("FL")]
+        public string FL { get; set; }
+
+        [Persistent("FLG_BTF")]
+        public string FLG_BTF { get; set; }
+
+        [Persistent("FLG_COM")]
+        public string FLG_COM { get; set; }
+
+        [Persistent("LEN_MIN")]
+        public decimal LEN_MIN { get; set; }
+
+        [Persistent("ORD_ITEM")]
+        public string ORD_ITEM { get; set; }
+
+        [Persistent("ORD_NO")]
+        public string ORD_NO { get; set; }
+
+        [Persistent("STLGRD_TEMP")]
+        public string STLGRD_TEMP { get; set; }
+
+        [Persistent("THK_TEMP")]
+        public decimal THK_TEMP { get; set; }
+
+        [Persistent("TRIM_FL")]
+        public string TRIM_FL { get; set; }
+
+        [Persistent("WID_RESULT_M")]
+        public decimal WID_RESULT_M { get; set; }
+
+        [Persistent("WID_RESULT_MIN")]
+        public decimal WID_RESULT_MIN { get; set; }
+
+        public decimal decTpfWgt_ACT { get; set; }
     }
 
     /// <summary>
@@ -877,5 +918,23 @@ namespace SlabHandle.Enity
         [Persistent("CRU_PIEs")]
         [DisplayName("虚拟钢板集合")]
         public List<TB_PLATE_FIC> CRU_PIEs { get; set; }
+
+        [Persistent("ORD_LEN")]
+        public decimal ORD_LEN { get; set; }
+
+        [Persistent("ORD_LEN_MAX")]
+        public decimal ORD_LEN_MAX { get; set; }
+
+        [Persistent("ORD_LEN_MIN")]
+        public decimal ORD_LEN_MIN { get; set; }
+
+        [Persistent("ORD_THK")]
+        public decimal ORD_THK { get; set; }
+
+        [Persistent("ORD_WID")]
+        public decimal ORD_WID { get; set; }
+
+        [Persistent("SIZE_KND")]
+        public string SIZE_KND { get; set; }
     }
 }
