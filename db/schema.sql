@@ -1000,6 +1000,12 @@ CREATE TABLE IF NOT EXISTS FP_SLAB_DES (
     GRADE          TEXT,
     SLAB_WID       NUMERIC
 );
+-- The plant database numbers each design row itself: an ID left empty gets the row's number.
+CREATE TRIGGER IF NOT EXISTS FP_SLAB_DES_ID AFTER INSERT ON FP_SLAB_DES WHEN NEW.ID IS NULL
+BEGIN
+    UPDATE FP_SLAB_DES SET ID = NEW.rowid WHERE rowid = NEW.rowid;
+END;
+
 
 CREATE TABLE IF NOT EXISTS FP_SLAB_DES_HIS (
     SLAB_NO        TEXT,

@@ -55,9 +55,6 @@ namespace SlabHandle
         [Persistent("HTM_SHOT_BLAST")]
         public string HTM_SHOT_BLAST { get; set; }
 
-        [Persistent("ITEM_NO")]
-        public string ITEM_NO { get; set; }
-
         [Persistent("JIT_FLAG")]
         public string JIT_FLAG { get; set; }
 

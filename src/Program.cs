@@ -18,6 +18,8 @@ using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
 using SOA;
 
+[assembly: log4net.Config.XmlConfigurator(Watch = false)]
+
 namespace SlabHandle
 {
     internal class Program

@@ -494,8 +494,8 @@ namespace SlabHandle
                 }
             }
             // Every pair of mother slabs is compared. Within one cut, a lower block number must
-            // not be shorter than a higher one.
-            foreach (FP_SLAB_DES FPS1 in glFbSlabDes_T.Where(p => p.SEQ == "00" && p.BLOCK_SEQ != "00"))
+            // not be shorter than a higher one. Block "01" is the head crop, not a mother slab.
+            foreach (FP_SLAB_DES FPS1 in glFbSlabDes_T.Where(p => p.SEQ == "00" && p.BLOCK_SEQ != "00" && p.BLOCK_SEQ != "01"))
             {
                 foreach (FP_SLAB_DES FPS2 in glFbSlabDes_T.Where(p => p.SEQ == "00" && p.BLOCK_SEQ != "00"))
                 {

@@ -95,12 +95,12 @@ namespace SlabHandle
                             totNum = _glFbSlabDes.Where(p => p.OVER_FL != "S").Count();
                         }
                         // Any piece whose order is missing from gltOrder fails the whole slab.
-                        if (gltOrder.Where(p => p.ORD_NO == iSlabOrder.ORD_NO && p.ITEM_NO == iSlabOrder.ORD_ITEM).Count() <= 0)
+                        if (gltOrder.Where(p => p.ORD_NO == iSlabOrder.ORD_NO && p.ORD_ITEM == iSlabOrder.ORD_ITEM).Count() <= 0)
                         {
                             flg = false;
                             break;
                         }
-                        var bp_ord_item = gltOrder.Where(p => p.ORD_NO == iSlabOrder.ORD_NO && p.ITEM_NO == iSlabOrder.ORD_ITEM).FirstOrDefault();
+                        var bp_ord_item = gltOrder.Where(p => p.ORD_NO == iSlabOrder.ORD_NO && p.ORD_ITEM == iSlabOrder.ORD_ITEM).FirstOrDefault();
                         // maxNum is the order's WGT_MAX divided by SetSubNum's result, rounded
                         // down. For example, 50 / 7.2 gives 6.94, so maxNum is 6. A zero divisor
                         // would throw a DivideByZeroException.
@@ -121,7 +121,7 @@ namespace SlabHandle
                         }
                         // The original order comes from iSlabDes, the "S" piece, not from the loop
                         // item. So every loop pass checks the same order against the same slab.
-                        var ihisOrder = gltOrder.Where(p => p.ORD_NO == iSlabDes.ORD_NO && p.ITEM_NO == iSlabDes.ORD_ITEM).FirstOrDefault();
+                        var ihisOrder = gltOrder.Where(p => p.ORD_NO == iSlabDes.ORD_NO && p.ORD_ITEM == iSlabDes.ORD_ITEM).FirstOrDefault();
                         var iSlabDet = gltMedSlab.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO).FirstOrDefault();
                         // Going over maxNum is tolerated only for a slab whose head and tail
                         // widths differ. The allowance is 3 pieces when the order is under 12
@@ -205,12 +205,12 @@ namespace SlabHandle
                     foreach (var iSlabOrder in _glFbSlabDes.Where(p => p.OVER_FL != "S" && p.OVER_FL != "X"))
                     {
                         int totNum = _glFbSlabDes.Where(p => p.OVER_FL != "S").Count();
-                        if (gltOrder.Where(p => p.ORD_NO == iSlabOrder.ORD_NO && p.ITEM_NO == iSlabOrder.ORD_ITEM).Count() <= 0)
+                        if (gltOrder.Where(p => p.ORD_NO == iSlabOrder.ORD_NO && p.ORD_ITEM == iSlabOrder.ORD_ITEM).Count() <= 0)
                         {
                             flg = false;
                             break;
                         }
-                        var bp_ord_item = gltOrder.Where(p => p.ORD_NO == iSlabOrder.ORD_NO && p.ITEM_NO == iSlabOrder.ORD_ITEM).FirstOrDefault();
+                        var bp_ord_item = gltOrder.Where(p => p.ORD_NO == iSlabOrder.ORD_NO && p.ORD_ITEM == iSlabOrder.ORD_ITEM).FirstOrDefault();
                         decimal maxNum = Math.Floor(bp_ord_item.WGT_MAX / SetSubNum(bp_ord_item, bp_ord_item.ORD_LEN));
                         if (iSlabOrder.THK < 12 && iSlabOrder.ORD_NO.StartsWith("OM8"))
                         {
@@ -223,7 +223,7 @@ namespace SlabHandle
                                 maxNum += 1;
                             }
                         }
-                        var ihisOrder = gltOrder.Where(p => p.ORD_NO == iSlabDes.ORD_NO && p.ITEM_NO == iSlabDes.ORD_ITEM).FirstOrDefault();
+                        var ihisOrder = gltOrder.Where(p => p.ORD_NO == iSlabDes.ORD_NO && p.ORD_ITEM == iSlabDes.ORD_ITEM).FirstOrDefault();
                         var iSlabDet = gltMedSlab.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO).FirstOrDefault();
                         if (totNum > maxNum)
                         {

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace SlabHandle
 {
-    public class SlabWidThkControler
+    public partial class SlabWidThkControler
     {
         #region CalWidThk 若片料出現未劃入之Slab尋找符合條件Slab進行調整尺寸
 

@@ -3,7 +3,9 @@
 // section names and nothing else. It is not the framework itself.
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using SOA.Config;
+using SOA.Objects;
 
 namespace SOA
 {
@@ -24,28 +26,106 @@ namespace SOA.Service
     {
     }
 
+    /// <summary>
+    /// The framework loads service assemblies from the program's directory; the stand-in has
+    /// none, so it only records the directory and <see cref="protocols"/> stays empty.
+    /// </summary>
     public static class ServiceRepository
     {
         public static Dictionary<string, Protocol> protocols = new Dictionary<string, Protocol>();
 
-        public static void LoadServices(string baseDirectory) { throw new NotImplementedException(); }
+        internal static string BaseDirectory { get; private set; }
+
+        public static void LoadServices(string baseDirectory)
+        {
+            BaseDirectory = baseDirectory;
+        }
     }
 }
 
 namespace SOA.Registry
 {
+    /// <summary>Records the configuration and that it was started; there is nothing to register.</summary>
     public static class ServiceRegistry
     {
-        public static void Initialize(ConfigHandler config) { throw new NotImplementedException(); }
-        public static void Start() { throw new NotImplementedException(); }
+        internal static ConfigHandler Config { get; private set; }
+        internal static bool Started { get; private set; }
+
+        public static void Initialize(ConfigHandler config)
+        {
+            Config = config;
+        }
+
+        public static void Start()
+        {
+            Started = true;
+        }
     }
 }
 
 namespace SOA.Schedule
 {
+    /// <summary>
+    /// Runs the `soa` section's &lt;schedule&gt; jobs: for each job a timer that every
+    /// `interval` milliseconds starts the IAppService object named by its objectRef.
+    /// </summary>
     public static class ScheduleService
     {
-        public static void Initialize(ConfigHandler config) { throw new NotImplementedException(); }
-        public static void Start() { throw new NotImplementedException(); }
+        private sealed class Job
+        {
+            public string Name;
+            public string ObjectReference;
+            public int Interval;
+        }
+
+        private static readonly object Sync = new object();
+        private static readonly List<Job> Jobs = new List<Job>();
+        private static readonly List<Timer> Timers = new List<Timer>();
+
+        public static void Initialize(ConfigHandler config)
+        {
+            lock (Sync)
+            {
+                Jobs.Clear();
+                if (config == null) return;
+                foreach (ScheduleConfigElement element in config.Schedule)
+                {
+                    Jobs.Add(new Job { Name = element.Name, ObjectReference = element.ObjectReference, Interval = element.Interval });
+                }
+            }
+        }
+
+        public static void Start()
+        {
+            lock (Sync)
+            {
+                foreach (Timer old in Timers) old.Dispose();
+                Timers.Clear();
+                foreach (Job job in Jobs)
+                {
+                    int interval = Math.Max(1, job.Interval);
+                    Timers.Add(new Timer(Run, job, interval, interval));
+                }
+            }
+        }
+
+        private static void Run(object state)
+        {
+            var job = (Job)state;
+            try
+            {
+                var service = ObjectContainer.GetObject(job.ObjectReference) as IAppService;
+                if (service == null)
+                {
+                    Console.Error.WriteLine("SOA schedule: job '" + job.Name + "': object '" + job.ObjectReference + "' is not an IAppService.");
+                    return;
+                }
+                service.Start();
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine("SOA schedule: job '" + job.Name + "' failed: " + ex);
+            }
+        }
     }
 }

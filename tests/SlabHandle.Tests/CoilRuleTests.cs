@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SlabHandle.Enity;
+using Xunit;
+
+namespace SlabHandle.Tests
+{
+    /// <summary>Rules the plate-coil matching rests on, each through the controller's own code.</summary>
+    public class CoilRuleTests
+    {
+        private static FP_SLAB_DES Row(string cut, string block, decimal len) =>
+            new FP_SLAB_DES { SLAB_NO = "S1", SLAB_CUT_SEQ = cut, BLOCK_SEQ = block, SEQ = "00", ORD_NO = "O1", ORD_ITEM = "001", LEN = len };
+
+        private static TB_SLAB Slab(decimal remLen) =>
+            new TB_SLAB { SLAB_NO = "S1", STLGRD = "Q235B", THK = 200, WID = 2000, REM_LEN = remLen, REM_WGT = 1 };
+
+        [Fact]
+        public void DesignRowsKeepAHeadCropShorterThanItsMotherSlabsAndRecordTheLeftover()
+        {
+            SlabCoilControler.AddLen = 20;
+            SlabCoilControler.glFbSlabDes_T = new List<FP_SLAB_DES>
+            {
+                Row("01", "00", 80000), Row("01", "01", 150), Row("01", "02", 48000), Row("01", "03", 30000), Row("01", "04", 150),
+            };
+            int cut = 1;
+
+            SlabCoilControler.FilterSlabDesInfo(Slab(200), ref cut);
+
+            Assert.Equal(6, SlabCoilControler.glFbSlabDes_T.Count);
+            FP_SLAB_DES leftover = SlabCoilControler.glFbSlabDes_T.Last();
+            Assert.Equal(("02", "00", "00", 200m, "O1"), (leftover.SLAB_CUT_SEQ, leftover.BLOCK_SEQ, leftover.SEQ, leftover.SLAB_LEN, leftover.ORD_NO));
+        }
+
+        [Theory]
+        [InlineData(20, 30000, 48000, 89000)]   // a mother slab shorter than the next one
+        [InlineData(20, 48000, 30000, 89200)]   // a rolled piece of 89200 or more
+        [InlineData(50, 48000, 30000, 80000)]   // the joining pass leaves more than 300 over
+        public void DesignRowsAreDroppedWhenARuleFails(decimal addLen, decimal first, decimal second, decimal rolled)
+        {
+            SlabCoilControler.AddLen = addLen;
+            SlabCoilControler.glFbSlabDes_T = new List<FP_SLAB_DES>
+            {
+                Row("01", "00", rolled), Row("01", "01", 150), Row("01", "02", first), Row("01", "03", second),
+            };
+            int cut = 1;
+
+            SlabCoilControler.FilterSlabDesInfo(Slab(400), ref cut);
+
+            Assert.Empty(SlabCoilControler.glFbSlabDes_T);
+        }
+
+        [Fact]
+        public void PlatePiecesAreGroupedBySizeToleranceGradeAndUrgency()
+        {
+            BP_ORDER_ITEM Order(decimal wid, string due) => new BP_ORDER_ITEM
+            {
+                ORD_NO = "O" + wid + due, ORD_ITEM = "001", STLGRD = "Q235B", STDSPEC = "GB/T 700", XY_FLG = "0", VAC_FLG = "0",
+                SIZE_KND = "02", ORD_THK = 11, ORD_WID = wid, THK_TOL_MIN = -0.3m, THK_TOL_MAX = 0.3m, CUST_DEL_TO_DATE = due,
+            };
+            TB_PLATE_FIC Piece(BP_ORDER_ITEM o) => new TB_PLATE_FIC { Order = o, STLGRD = o.STLGRD, ORD_THK = o.ORD_THK, ORD_WID = o.ORD_WID };
+            var later = Order(1800, "20301231");
+            var soon = Order(1800, DateTime.Now.ToString("yyyyMMdd"));
+            var narrow = Order(1500, "20301231");
+
+            SlabCoilControler.SetAllGroup(new List<TB_PLATE_FIC> { Piece(later), Piece(later), Piece(soon), Piece(narrow) });
+
+            var groups = SlabCoilControler.gltTbPlateGrp;
+            Assert.Equal(3, groups.Count);
+            TB_PLATE_GRP first = groups[0];
+            Assert.Equal((2, 1800m, 10.7m, 11.3m, "0"), (first.CRU_PIEs.Count, first.WID, first.THK_MIN, first.THK_MAX, first.DEL_FLG));
+            Assert.Equal("1", groups.Single(g => g.CRU_PIEs[0].Order == soon).DEL_FLG);
+        }
+
+        [Theory]
+        [InlineData(1800, true)]   // 1800 + 63 margin lies within 1500..2300
+        [InlineData(2250, false)]  // 2250 + 63 is wider than the design allows
+        public void AnOrderFitsTheSlabDesignWidthWithItsMargin(decimal wid, bool fits)
+        {
+            SlabCoilControler.gltEpSlabDesign = new List<EP_SLABDESIGN> { new EP_SLABDESIGN { PLT = "C1", APLY_ITEM = "SLABDESIGN001", MINI = 1500, MAXI = 2300 } };
+            SlabCoilControler.gltEpPlateWidStd = new List<EP_PLATEWID_STD>();
+
+            Assert.Equal(fits, SlabCoilControler.ChkBroad(new BP_ORDER_ITEM { ORD_WID = wid, PROD_CD = "PP" }, Slab(9000)));
+        }
+    }
+}
