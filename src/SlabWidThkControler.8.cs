@@ -78,9 +78,9 @@ namespace SlabHandle
             fsd.HTM_COND3 = "";
             fsd.HTM_METH3 = "";
             fsd.ORD_FL = "1";
-            // Sets POSITION_TYPE to "M" when some pieces carry plate codes and others have an
-            // empty code list.
-            if (TPG.CRU_PIEs_ACT.Where(w => w.PL_CDs.Count() > 0).Count() > 0 && TPG.CRU_PIEs_ACT.Where(w => w.PL_CDs.Count() == 0).Count() > 0)
+            // Sets POSITION_TYPE to "M" when some pieces carry plate codes and others have none
+            // (a single piece has a null code list).
+            if (TPG.CRU_PIEs_ACT.Where(w => w.PL_CDs != null && w.PL_CDs.Count() > 0).Count() > 0 && TPG.CRU_PIEs_ACT.Where(w => w.PL_CDs == null || w.PL_CDs.Count() == 0).Count() > 0)
             {
                 fsd.POSITION_TYPE = "M";
             }
@@ -201,7 +201,7 @@ namespace SlabHandle
             fsd.HTM_COND3 = "";
             fsd.HTM_METH3 = "";
             fsd.ORD_FL = "1";
-            if (TPG.CRU_PIEs_ACT.Where(w => w.PL_CDs.Count() > 0).Count() > 0 && TPG.CRU_PIEs_ACT.Where(w => w.PL_CDs.Count() == 0).Count() > 0)
+            if (TPG.CRU_PIEs_ACT.Where(w => w.PL_CDs != null && w.PL_CDs.Count() > 0).Count() > 0 && TPG.CRU_PIEs_ACT.Where(w => w.PL_CDs == null || w.PL_CDs.Count() == 0).Count() > 0)
             {
                 fsd.POSITION_TYPE = "M";
             }
@@ -709,13 +709,12 @@ namespace SlabHandle
 
             }
 
-            // Renumbers every record of this cut from "01" by ascending SEQ string. Two-digit
-            // padding keeps string order equal to numeric order up to 99. OrderBy is stable, so
-            // the parent and block records, both "00", become "01" and "02" in the order they were
-            // added.
+            // Renumbers the piece records of this cut from "01" by ascending SEQ string. Two-digit
+            // padding keeps string order equal to numeric order up to 99. The parent and block
+            // records keep SEQ "00", which is how FilterSlabDesInfo and SaveFSD find them.
             string slabcutseq = intCut.ToString().PadLeft(2, Convert.ToChar("0"));
             decimal dePosSeq = 1;
-            foreach (var item in glFbSlabDes_T.Where(w => w.SLAB_NO == iSlab.SLAB_NO && w.SLAB_CUT_SEQ == slabcutseq).OrderBy(o => o.SEQ))
+            foreach (var item in glFbSlabDes_T.Where(w => w.SLAB_NO == iSlab.SLAB_NO && w.SLAB_CUT_SEQ == slabcutseq && w.SEQ != "00").OrderBy(o => o.SEQ))
             {
                 item.SEQ = dePosSeq.ToString().PadLeft(2, Convert.ToChar("0"));
                 dePosSeq++;

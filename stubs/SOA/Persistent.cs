@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
+using System.Globalization;
 
 namespace SOA.Persistent
 {
@@ -38,6 +39,12 @@ namespace SOA.Persistent
 
     public static class ExtentDataTable
     {
-        public static int ToInt(this object value) { throw new NotImplementedException(); }
+        /// <summary>The value as a whole number: null, blank or text that is no number gives 0, "07" gives 7, 7.9 gives 7.</summary>
+        public static int ToInt(this object value)
+        {
+            decimal number;
+            return value != null && decimal.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Number, CultureInfo.InvariantCulture, out number)
+                ? (int)decimal.Truncate(number) : 0;
+        }
     }
 }

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using Xunit;
+
+namespace SlabHandle.Tests
+{
+    /// <summary>Rules the wide/heavy-plate matching rests on, each through the controller's own code.</summary>
+    public class WidThkRuleTests
+    {
+        [Theory]
+        [InlineData("0", 20, "LF", true)]    // a thick ultrasonic-tested order needs a vacuum slab
+        [InlineData("1", 20, "LF", false)]   // ... which this slab is
+        [InlineData("0", 14, "BH", true)]    // a vacuum-degassed route needs one too
+        [InlineData("0", 14, "LF", false)]
+        public void AnOrderThatNeedsAVacuumSlabRefusesOthers(string slabVac, decimal ordThk, string route, bool refused)
+        {
+            SlabWidThkControler.gltQpStdHead = new List<QP_STD_HEAD> { new QP_STD_HEAD { STDSPEC = "GB/T 1591", STDSPEC_YY = "2018" } };
+            SlabWidThkControler.gltQpQltyTech = new List<QP_QLTY_TECH> { new QP_QLTY_TECH { ORD_NO = "O1", ORD_ITEM = "001", MLT_PROC_CD = route } };
+            var order = new BP_ORDER_ITEM { ORD_NO = "O1", ORD_ITEM = "001", ORD_KND = "A", UST_FL = "GK21", ORD_THK = ordThk, STDSPEC = "GB/T 1591", STDSPEC_YY = "2018", STLGRD = "Q345B" };
+            var slab = new TB_SLAB { SLAB_NO = "S1", STLGRD = "Q345B", OVER_FL = "0", VAC_FLG = slabVac };
+
+            Assert.Equal(refused, SlabWidThkControler.ChkVacuum(order, slab));
+        }
+
+        [Theory]
+        [InlineData(10.0, 30000, true)]    // yield 10 t of 13.72 t, rolled within 40000
+        [InlineData(9.0, 30000, false)]    // yield 65%: the plan is dropped
+        [InlineData(10.0, 45000, false)]   // rolled longer than the standard allows
+        public void APlanIsKeptOnlyWithEnoughYieldAndARollableLength(decimal plateWgt, decimal rolledLen, bool kept)
+        {
+            SlabWidThkControler.backMode = 0;
+            SlabWidThkControler.glEpAsrollLenStd = new List<EP_ASROLL_LEN_STD>
+            {
+                new EP_ASROLL_LEN_STD { PLT = "C2", STLGRD = "*", THK_MIN = 0, THK_MAX = 100, ASROLL_WID_MIN = 0, ASROLL_WID_MAX = 5000, ASROLL_LEN_MAX = 40000 },
+            };
+            SlabWidThkControler.glFbSlabDes_T = new List<FP_SLAB_DES>
+            {
+                new FP_SLAB_DES { SLAB_NO = "S1", SLAB_CUT_SEQ = "01", BLOCK_SEQ = "00", SEQ = "00", THK = 20, WID = 2560, LEN = rolledLen, SLAB_LEN = 3800 },
+                new FP_SLAB_DES { SLAB_NO = "S1", SLAB_CUT_SEQ = "01", BLOCK_SEQ = "01", SEQ = "01", THK = 20, WID = 2500, LEN = 12000, WGT = plateWgt },
+            };
+            var slab = new TB_SLAB { SLAB_NO = "S1", STLGRD = "Q235B", THK = 230, WID = 2000, LEN = 3800, WGT = 13.722m, REM_LEN = 0 };
+            int cut = 1;
+
+            SlabWidThkControler.FilterSlabDesInfo(slab, ref cut);
+
+            Assert.Equal(kept ? 2 : 0, SlabWidThkControler.glFbSlabDes_T.Count);
+        }
+    }
+}
