@@ -32,6 +32,8 @@ namespace SOA.Persistent
         private static readonly Regex Minus = new Regex(@"\bMINUS\b", Opt);
         // Oracle divides numbers exactly; SQLite divides two integers as integers.
         private static readonly Regex Division = new Regex(@"(?<![*/])/(?![*/])");
+        // Oracle takes "x IN 'a'" without parentheses; SQLite would read 'a' as a table name.
+        private static readonly Regex InSingleLiteral = new Regex(@"\bIN\s+(\uE000\d+\uE001)", Opt);
         private static readonly Regex Placeholder = new Regex("\uE000(\\d+)\uE001");
 
         private static readonly HashSet<string> Keywords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
@@ -56,6 +58,7 @@ namespace SOA.Persistent
             s = RownumValue.Replace(s, "(row_number() over ())");
             s = Sysdate.Replace(s, "ORA_SYSDATE()");
             s = Minus.Replace(s, "EXCEPT");
+            s = InSingleLiteral.Replace(s, "IN ($1)");
             s = Division.Replace(s, " * 1.0 /");
             s = WrapConcatOperands(s);
 
@@ -377,8 +380,12 @@ namespace SOA.Persistent
             if (IsNull(value)) return null;
             if (args.Length == 1 || IsNull(args[1]) || !IsDateFormat(ToText(args[1]))) return ToText(value);
             DateTime dt;
-            if (TryNumber(value, out decimal day)) dt = FromDayNumber((double)day);
-            else if (!TryParseDateText(ToText(value), out dt)) throw InvalidNumber(value);
+            if (value is long || value is double) dt = FromDayNumber(Convert.ToDouble(value, CultureInfo.InvariantCulture));
+            else if (!TryParseDateText(ToText(value), out dt))
+            {
+                if (!TryNumber(value, out decimal day)) throw InvalidNumber(value);
+                dt = FromDayNumber((double)day);
+            }
             return FormatDate(dt, ToText(args[1]));
         }
 
@@ -413,7 +420,13 @@ namespace SOA.Persistent
         /// <summary>A date as a day number: days since 1970-01-01 00:00.</summary>
         internal static double DayNumber(DateTime dt) => (dt - Epoch).TotalDays;
 
-        internal static DateTime FromDayNumber(double days) => Epoch.AddMilliseconds(Math.Round(days * 86400000d));
+        internal static DateTime FromDayNumber(double days)
+        {
+            double ms = Math.Round(days * 86400000d);
+            if (double.IsNaN(ms) || ms < (DateTime.MinValue - Epoch).TotalMilliseconds || ms > (DateTime.MaxValue - Epoch).TotalMilliseconds)
+                throw new ArgumentException("ORA-01841: not a valid date (day number " + days.ToString(CultureInfo.InvariantCulture) + ")");
+            return Epoch.AddMilliseconds(ms);
+        }
 
         private static DateTime TruncateToSecond(DateTime dt) => new DateTime(dt.Ticks - dt.Ticks % TimeSpan.TicksPerSecond, dt.Kind);
 
@@ -491,25 +504,29 @@ namespace SOA.Persistent
         /// </summary>
         private static DateTime ParseDate(string text, string format)
         {
+            var tokens = Tokenize(format);
+            // Without separators (yyyyMMdd) the fields have fixed widths.
+            bool compact = tokens.TrueForAll(t => t.IsToken);
+            string two = compact ? @"\d{2}" : @"\d{1,2}";
             var pieces = new List<string>();
-            foreach (var (isToken, part) in Tokenize(format))
+            foreach (var (isToken, part) in tokens)
             {
                 if (!isToken)
                 {
-                    pieces.Add(string.IsNullOrWhiteSpace(part) ? @"\s*" : @"[\s\p{P}\p{S}]*");
+                    pieces.Add(string.IsNullOrWhiteSpace(part) ? @"\s+" : @"[\s\p{P}\p{S}]+");
                     continue;
                 }
                 switch (part)
                 {
                     case "YYYY": pieces.Add(@"(?<Y>\d{4})"); break;
                     case "YY": pieces.Add(@"(?<y>\d{2})"); break;
-                    case "MM": pieces.Add(@"(?<M>\d{1,2})"); break;
-                    case "DD": pieces.Add(@"(?<D>\d{1,2})"); break;
-                    case "HH24": pieces.Add(@"(?<H>\d{1,2})"); break;
+                    case "MM": pieces.Add("(?<M>" + two + ")"); break;
+                    case "DD": pieces.Add("(?<D>" + two + ")"); break;
+                    case "HH24": pieces.Add("(?<H>" + two + ")"); break;
                     case "HH":
-                    case "HH12": pieces.Add(@"(?<h>\d{1,2})"); break;
-                    case "MI": pieces.Add(@"(?<m>\d{1,2})"); break;
-                    case "SS": pieces.Add(@"(?<s>\d{1,2})"); break;
+                    case "HH12": pieces.Add("(?<h>" + two + ")"); break;
+                    case "MI": pieces.Add("(?<m>" + two + ")"); break;
+                    case "SS": pieces.Add("(?<s>" + two + ")"); break;
                 }
             }
             string trimmed = text.Trim();
@@ -596,7 +613,7 @@ namespace SOA.Persistent
                     if (double.IsNaN(d) || double.IsInfinity(d)) return d.ToString(CultureInfo.InvariantCulture);
                     try { return ((decimal)d).ToString(CultureInfo.InvariantCulture); }
                     catch (OverflowException) { return d.ToString("R", CultureInfo.InvariantCulture); }
-                case decimal m: return (m / 1.0000000000000000000000000000m).ToString(CultureInfo.InvariantCulture);
+                case decimal m: return m.ToString("0.############################", CultureInfo.InvariantCulture);
                 case byte[] bytes: return Encoding.UTF8.GetString(bytes);
                 case DateTime dt: return dt.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
                 case IFormattable f: return f.ToString(null, CultureInfo.InvariantCulture);

@@ -92,7 +92,14 @@ namespace SOA.Persistent
                             tx.Commit();
                         }
                     }
-                    if (!File.Exists(path)) File.Move(temp, path);
+                    try
+                    {
+                        File.Move(temp, path);
+                    }
+                    catch (IOException) when (File.Exists(path))
+                    {
+                        // Another program created it meanwhile: use that one.
+                    }
                 }
                 finally
                 {
@@ -110,14 +117,27 @@ namespace SOA.Persistent
             using (var cmd = NewCommand(OracleDialect.Translate(sql)))
             using (var reader = cmd.ExecuteReader())
             {
-                // Each column onto the property its [Persistent] names; with two columns of one
-                // name the first wins (as a lookup by column name would give).
-                var setters = new List<(int Ordinal, PropertyInfo Property)>();
-                var assigned = new HashSet<PropertyInfo>();
+                // Each column onto the property its [Persistent] names. Where two columns share a
+                // name (as in "SELECT t.*, 'C1' PLT"), the one the SQL names explicitly (an alias
+                // of another column, or an expression) wins over the one "*" brings; otherwise the
+                // first wins, as a lookup by column name would give.
+                var ordinals = new Dictionary<string, List<int>>(StringComparer.OrdinalIgnoreCase);
                 for (int i = 0; i < reader.FieldCount; i++)
                 {
-                    if (map.TryGetValue(reader.GetName(i), out PropertyInfo p) && p.GetSetMethod(true) != null && assigned.Add(p))
-                        setters.Add((i, p));
+                    string name = reader.GetName(i);
+                    if (!ordinals.TryGetValue(name, out var list)) ordinals[name] = list = new List<int>();
+                    list.Add(i);
+                }
+                HashSet<int> explicitColumns = ordinals.Values.Any(l => l.Count > 1) ? ExplicitColumns(reader) : null;
+                var setters = new List<(int Ordinal, PropertyInfo Property)>();
+                foreach (var pair in ordinals)
+                {
+                    if (!map.TryGetValue(pair.Key, out PropertyInfo p) || p.GetSetMethod(true) == null) continue;
+                    int chosen = pair.Value[0];
+                    if (pair.Value.Count > 1 && explicitColumns != null)
+                        foreach (int i in pair.Value)
+                            if (explicitColumns.Contains(i)) { chosen = i; break; }
+                    setters.Add((chosen, p));
                 }
                 while (reader.Read())
                 {
@@ -130,6 +150,31 @@ namespace SOA.Persistent
                     }
                     result.Add((T)boxed);
                 }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Result columns that are not a table column under its own name: expressions, literals
+        /// and aliases of another column.
+        /// </summary>
+        private static HashSet<int> ExplicitColumns(SqliteDataReader reader)
+        {
+            var result = new HashSet<int>();
+            try
+            {
+                DataTable schema = reader.GetSchemaTable();
+                for (int i = 0; i < schema.Rows.Count; i++)
+                {
+                    string name = schema.Rows[i]["ColumnName"] as string;
+                    string baseName = schema.Rows[i]["BaseColumnName"] as string;
+                    if (string.IsNullOrEmpty(baseName) || !string.Equals(baseName, name, StringComparison.OrdinalIgnoreCase))
+                        result.Add(i);
+                }
+            }
+            catch (Exception)
+            {
+                // Without column metadata the first column of a name wins.
             }
             return result;
         }
