@@ -1,7 +1,5 @@
 using System.IO;
-using SOA.Objects;
-using SOA.Persistent;
-using SlabHandle.Enity;
+using System.Linq;
 using Xunit;
 
 namespace SlabHandle.Tests
@@ -25,20 +23,18 @@ namespace SlabHandle.Tests
         }
 
         [Fact]
-        public void TheDbContextMapsPersistentColumnsBothWays()
+        public void TheSurplusSlabQueryRunsOnTheStartedObjects()
         {
             TestDatabase.Create("coil");
             TestDatabase.StartSoa();
 
-            using (IDbContext ctx = ObjectContainer.GetObject<IDbContext>("db"))
-            {
-                ctx.Insert(new TB_SLAB_STAT_C1 { SLAB_NO = "S1", GRP_CNT = 3, SUB_DATE = "20261213" });
-                TB_SLAB_STAT_C1 row = Assert.Single(ctx.Query<TB_SLAB_STAT_C1>("SELECT * FROM TB_SLAB_STAT_C1 WHERE SLAB_NO = 'S1'"));
-                Assert.Equal(3m, row.GRP_CNT);
-                Assert.Null(row.RESULT_CNT);
-            }
-            // The medium-slab query (the Oracle SQL as written) selects the three C1 slabs.
-            Assert.Equal(3, new SlabCoilService().GetMediumSlab(string.Empty).Count);
+            // The medium-slab query, Oracle SQL as written, selects the three C1 slabs (not the
+            // one planned for C3), the longer side as LEN and REM_LEN, and no agreement flag.
+            var slabs = new SlabCoilService().GetMediumSlab(string.Empty);
+
+            Assert.Equal(new[] { "C100000101", "C100000201", "C100000301" }, slabs.Select(s => s.SLAB_NO).OrderBy(s => s).ToArray());
+            TB_SLAB slab = slabs.Single(s => s.SLAB_NO == "C100000101");
+            Assert.Equal((2000m, 9100m, 9100m, 400m, "0"), (slab.WID, slab.LEN, slab.REM_LEN, slab.COM_LEN, slab.XY_FLG));
         }
     }
 }
