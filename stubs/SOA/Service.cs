@@ -28,37 +28,29 @@ namespace SOA.Service
 
     /// <summary>
     /// The framework loads service assemblies from the program's directory; the stand-in has
-    /// none, so it only records the directory and <see cref="protocols"/> stays empty.
+    /// none, so there is nothing to load and <see cref="protocols"/> stays empty.
     /// </summary>
     public static class ServiceRepository
     {
         public static Dictionary<string, Protocol> protocols = new Dictionary<string, Protocol>();
 
-        internal static string BaseDirectory { get; private set; }
-
         public static void LoadServices(string baseDirectory)
         {
-            BaseDirectory = baseDirectory;
         }
     }
 }
 
 namespace SOA.Registry
 {
-    /// <summary>Records the configuration and that it was started; there is nothing to register.</summary>
+    /// <summary>The `soa` section names no services to register, so there is nothing to start.</summary>
     public static class ServiceRegistry
     {
-        internal static ConfigHandler Config { get; private set; }
-        internal static bool Started { get; private set; }
-
         public static void Initialize(ConfigHandler config)
         {
-            Config = config;
         }
 
         public static void Start()
         {
-            Started = true;
         }
     }
 }
