@@ -23,20 +23,18 @@ namespace SlabHandle
             // Each plate group is matched in its own task. WaitAll must finish before getTpgPz
             // reads the results, because every task writes into its own group.
             DateTime dtStart = DateTime.Now;
-            decimal MaxLen = gltEpSlabDesign.Where(p => p.PLT == "C1" && p.APLY_ITEM == "SLABDESIGN008").FirstOrDefault().MAXI;
             Task[] TaskArr = new Task[gltTbPlatePzGrp.Count];
             var idx = -1;
             foreach (var tpg in gltTbPlatePzGrp)
             {
                 {
-                    TB_PLATE_GRP grp = tpg;
-                    TaskArr[++idx] = Task.Factory.StartNew(() => { GetMaxGrp(tSlab, ref grp, MaxLen, tSlab.REM_LEN, new TB_PLATE_GRP_THKGRP { TPF_TMP = new List<TB_PLATE_FIC>() }); });
+                    TaskArr[++idx] = Task.Factory.StartNew(() => { new SlabCoilControler().GrpCutOverFlPz1(tSlab, tpg); });
                 }
             }
             Task.WaitAll(TaskArr);
             TB_PLATE_GRP tpgMax = null;
-            // The second pass reruns every group with a limit of 32000. It runs only when the
-            // first pass picked no group.
+            // The second pass reruns every group with the extra pieces (OVER_FLG "1") let in. It
+            // runs only when the first pass picked no group.
             getTpgPz(ref tpgMax, gltTbPlatePzGrp, tSlab);
             if (tpgMax == null)
             {
@@ -45,8 +43,7 @@ namespace SlabHandle
                 foreach (var tpg in gltTbPlatePzGrp)
                 {
                     {
-                        TB_PLATE_GRP grp = tpg;
-                        TaskArr2[++idx] = Task.Factory.StartNew(() => { GetMaxGrp(tSlab, ref grp, 32000, tSlab.REM_LEN, new TB_PLATE_GRP_THKGRP { TPF_TMP = new List<TB_PLATE_FIC>() }); });
+                        TaskArr2[++idx] = Task.Factory.StartNew(() => { ResetGrpInfoPz1(tSlab, false, tpg); });
                     }
                 }
                 Task.WaitAll(TaskArr2);

@@ -454,9 +454,9 @@ namespace SlabHandle
                 glFbSlabDes_T = new List<FP_SLAB_DES>();
                 glLtSlab.Remove(iSlab.SLAB_NO);
             }
-            // Plate rows are the rows with neither field "00". A fixed-size order ("01") must be
-            // cut to exactly its order length.
-            foreach (FP_SLAB_DES FPS in glFbSlabDes_T.Where(p => p.SEQ != "00" && p.BLOCK_SEQ != "00"))
+            // Plate rows are the rows with neither field "00" and position "L" (the head and tail
+            // crop pieces are not). A fixed-size order ("01") must be cut to exactly its order length.
+            foreach (FP_SLAB_DES FPS in glFbSlabDes_T.Where(p => p.SEQ != "00" && p.BLOCK_SEQ != "00" && p.POSITION_TYPE == "L"))
             {
                 // If the plate's order is not in gltOrder, this throws.
                 BP_ORDER_ITEM BOI = gltOrder.Where(p => p.ORD_NO == FPS.ORD_NO && p.ORD_ITEM == FPS.ORD_ITEM).FirstOrDefault();

@@ -313,6 +313,7 @@ namespace SlabHandle
                         INS_TIME = strInsTime,
                         STLGRD = p.STLGRD
                     }).ToList();
+                    SlabCoilService.SaveORDER(gltOrderC1);
                 }
                 //需要根据交货日期的优先顺序一次生成
 

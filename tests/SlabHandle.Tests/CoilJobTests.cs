@@ -34,6 +34,48 @@ namespace SlabHandle.Tests
             Assert.Equal(28574, TestDatabase.Count("SELECT CAST(ROUND(SUM(SLAB_WGT) * 1000) AS INTEGER) FROM FP_SLAB_DES WHERE SLAB_NO = 'C100000101' AND BLOCK_SEQ = '00' AND SEQ = '00'"));
             Assert.Equal(2, TestDatabase.Count("SELECT COUNT(*) FROM TB_SLAB_STAT_C1"));
             Assert.Equal(1, TestDatabase.Count("SELECT COUNT(*) FROM TBDIPDO WHERE DATA LIKE '%C100000101%'"));
+            // Two slabs and four orders are too few for the order rows.
+            Assert.Equal(0, TestDatabase.Count("SELECT COUNT(*) FROM BP_ORDER_C1"));
+        }
+
+        [Fact]
+        public void ThickOrdersGoOnTheFittingSlabsThroughFlatRolledGroups()
+        {
+            TestDatabase.Create("flat");
+
+            var (exitCode, output) = TestDatabase.RunProgram("C200000101");
+
+            Assert.Equal(1, exitCode);
+            Assert.Contains("卷扎分组数0", output);
+            Assert.True(TestDatabase.Count("SELECT COUNT(*) FROM FP_SLAB_DES WHERE SLAB_NO = 'C200000101' AND SEQ <> '00'") >= 2);
+            Assert.True(TestDatabase.Count("SELECT COUNT(*) FROM FP_SLAB_DES WHERE SLAB_NO = 'C200000201' AND SEQ <> '00'") >= 2);
+            Assert.Equal(0, TestDatabase.Count("SELECT COUNT(*) FROM FP_SLAB_DES WHERE SLAB_NO = 'C200000301' OR PLT <> 'C1'"));
+            // Every plate is at its order's thickness and width, within its length range.
+            Assert.Equal(0, TestDatabase.Count("SELECT COUNT(*) FROM FP_SLAB_DES d JOIN BP_ORDER_ITEM o ON o.ORD_NO = d.ORD_NO WHERE d.SEQ <> '00' AND NOT (d.THK = o.ORD_THK AND d.WID = o.ORD_WID AND d.LEN BETWEEN o.ORD_LEN_MIN AND o.ORD_LEN_MAX)"));
+            Assert.Equal(3, TestDatabase.Count("SELECT COUNT(*) FROM TB_SLAB_STAT_C1"));
+        }
+
+        [Fact]
+        public void MoreThanTenSlabsAndOrdersWriteAnOrderRowForEachOrderKept()
+        {
+            TestDatabase.Create("coil");
+            // Ten more slabs of a grade no order asks for, and ten more orders with no usable date.
+            var sql = new System.Text.StringBuilder("CREATE TEMP TABLE s AS SELECT * FROM FP_SLAB WHERE SLAB_NO = 'C100000201';"
+                + "CREATE TEMP TABLE o AS SELECT * FROM BP_ORDER_ITEM WHERE ORD_NO = 'OA00000004';"
+                + "CREATE TEMP TABLE p AS SELECT * FROM CP_PRC WHERE ORD_NO = 'OA00000004';");
+            for (int i = 10; i < 20; i++)
+                sql.Append($"UPDATE s SET SLAB_NO = 'C1000099{i}'; INSERT INTO FP_SLAB SELECT * FROM s; UPDATE o SET ORD_NO = 'OA000099{i}'; INSERT INTO BP_ORDER_ITEM SELECT * FROM o; UPDATE p SET ORD_NO = 'OA000099{i}'; INSERT INTO CP_PRC SELECT * FROM p;");
+            using (var connection = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + TestDatabase.DbPath))
+            {
+                connection.Open();
+                TestDatabase.Run(connection, sql.ToString());
+            }
+
+            var (_, output) = TestDatabase.RunProgram("C100000101");
+
+            Assert.Contains("二次排除后订单数：14", output);
+            Assert.Equal(14, TestDatabase.Count("SELECT COUNT(*) FROM BP_ORDER_C1"));
+            Assert.Equal(0, TestDatabase.Count("SELECT COUNT(*) FROM BP_ORDER_C1 WHERE ORD_NO = 'OA00000005'"));
         }
     }
 }

@@ -50,6 +50,28 @@ namespace SlabHandle.Tests
             Assert.Empty(SlabCoilControler.glFbSlabDes_T);
         }
 
+        [Theory]
+        [InlineData(12000, 8)]   // plates at the order length: the head and tail crops don't count
+        [InlineData(11000, 0)]   // a plate off its fixed-length order's length drops the design
+        public void AFixedLengthOrderKeepsItsDesignOnlyWithPlatesAtItsLength(decimal secondPlate, int rowsKept)
+        {
+            FP_SLAB_DES Piece(string block, string seq, decimal len, string position) =>
+                new FP_SLAB_DES { SLAB_NO = "S1", SLAB_CUT_SEQ = "01", BLOCK_SEQ = block, SEQ = seq, ORD_NO = "O1", ORD_ITEM = "001", LEN = len, POSITION_TYPE = position };
+            typeof(SlabCoilControler).GetField("gltOrder", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new List<BP_ORDER_ITEM> { new BP_ORDER_ITEM { ORD_NO = "O1", ORD_ITEM = "001", SIZE_KND = "01", ORD_LEN = 12000 } });
+            SlabCoilControler.AddLen = 20;
+            SlabCoilControler.glFbSlabDes_T = new List<FP_SLAB_DES>
+            {
+                Row("01", "00", 30000), Row("01", "01", 150), Piece("01", "01", 50, ""), Row("01", "02", 24100),
+                Piece("02", "01", 12000, "L"), Piece("02", "02", secondPlate, "L"), Row("01", "03", 150), Piece("03", "01", 50, ""),
+            };
+            int cut = 1;
+
+            SlabCoilControler.FilterSlabDesInfo(Slab(0), ref cut);
+
+            Assert.Equal(rowsKept, SlabCoilControler.glFbSlabDes_T.Count);
+        }
+
         [Fact]
         public void PlatePiecesAreGroupedBySizeToleranceGradeAndUrgency()
         {
