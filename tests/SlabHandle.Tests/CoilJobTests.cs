@@ -65,11 +65,7 @@ namespace SlabHandle.Tests
                 + "CREATE TEMP TABLE p AS SELECT * FROM CP_PRC WHERE ORD_NO = 'OA00000004';");
             for (int i = 10; i < 20; i++)
                 sql.Append($"UPDATE s SET SLAB_NO = 'C1000099{i}'; INSERT INTO FP_SLAB SELECT * FROM s; UPDATE o SET ORD_NO = 'OA000099{i}'; INSERT INTO BP_ORDER_ITEM SELECT * FROM o; UPDATE p SET ORD_NO = 'OA000099{i}'; INSERT INTO CP_PRC SELECT * FROM p;");
-            using (var connection = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + TestDatabase.DbPath))
-            {
-                connection.Open();
-                TestDatabase.Run(connection, sql.ToString());
-            }
+            TestDatabase.Execute(sql.ToString());
 
             var (_, output) = TestDatabase.RunProgram("C100000101");
 

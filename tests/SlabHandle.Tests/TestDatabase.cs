@@ -42,6 +42,16 @@ namespace SlabHandle.Tests
             }
         }
 
+        /// <summary>Runs SQL on the program's database, e.g. to change a data set's rows.</summary>
+        public static void Execute(string sql)
+        {
+            using (var connection = new SqliteConnection("Data Source=" + DbPath))
+            {
+                connection.Open();
+                Run(connection, sql);
+            }
+        }
+
         public static long Count(string sql)
         {
             using (var connection = new SqliteConnection("Data Source=" + DbPath))

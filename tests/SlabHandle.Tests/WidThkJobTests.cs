@@ -31,11 +31,7 @@ namespace SlabHandle.Tests
         public void WithoutItsSettingsRowTheRunLogsAndSavesNothing()
         {
             TestDatabase.Create("widthk");
-            using (var connection = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + TestDatabase.DbPath))
-            {
-                connection.Open();
-                TestDatabase.Run(connection, "DELETE FROM TB_CNF_C2");
-            }
+            TestDatabase.Execute("DELETE FROM TB_CNF_C2");
             TestDatabase.StartSoa();
 
             Assert.Equal("1", SlabWidThkControler.reqBulkSlabSupersede(string.Empty).code);
