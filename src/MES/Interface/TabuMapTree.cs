@@ -19,12 +19,11 @@ namespace MES.Interface
             {
                 return;
             }
-            // When this node has no item yet, it takes the item at index and moves on to the next
-            // one.
+            // When this node has no item yet, it records the item at index; the item is still
+            // stored as a child so lookups from this node find it.
             if (nodeSquare == null)
             {
                 nodeSquare = squareList[index];
-                index = index + 1;
             }
             BP_ORDER_ITEM square = squareList[index];
 
@@ -35,11 +34,11 @@ namespace MES.Interface
             }
             else
             {
-                // A new child ends recursion, so each add call extends a path by at most one level
-                // past the existing prefix.
+                // A new child continues the path with the remaining items of the sequence.
                 TabuMapTree tt = new TabuMapTree();
                 tt.nodeSquare = square;
                 sonTreeMap.Add(id, tt);
+                tt.add(squareList, index + 1);
             }
         }
 
