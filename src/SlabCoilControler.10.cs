@@ -131,8 +131,10 @@ namespace SlabHandle
                 }
                 lstLen.Add(tpf.ORD_LEN);
             }
-            if (stringBuilder.Length > 0)//某一组
+            if (stringBuilder.Length > 0 || tpg.CRU_PIEs_TMP.Count() > 0)//某一组
             {
+                if (stringBuilder.Length > 0)
+                {
                 strResults[0] = "{" + stringBuilder.ToString().Substring(0, stringBuilder.Length - 1) + "}";
                 strResults[1] = "{" + stringBuilder2.ToString().Substring(0, stringBuilder2.Length - 1) + "}";
                 // Capacity uses the same 100000 scale, so it compares directly against the encoded
@@ -146,6 +148,7 @@ namespace SlabHandle
                 foreach (string strRowNum in dicAga.Values.First())
                 {
                     tpg.CRU_PIEs_TMP.Add(tpg.CRU_PIEs.Where(e => e.PL_CD == strRowNum).FirstOrDefault());
+                }
                 }
                 if (tpg.CRU_PIEs_TMP.Count() > 0)
                 {
