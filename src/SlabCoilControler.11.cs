@@ -368,7 +368,7 @@ namespace SlabHandle
             TB_PLATE_FIC prod = tpg.CRU_PIEs_TMP.OrderByDescending(p => p.ORD_WID).ThenByDescending(p => p.ORD_LEN).FirstOrDefault();
             EP_SLABLEN_STD iEp_Slablen_Std = glEpSlabLenStd.Where(p => p.PLT == "C1" && p.PROD_CD == prod.Order.PROD_CD && p.SLAB_THK_MAX == iSlab.THK
              && p.SLAB_WID_MIN <= iSlab.WID && p.SLAB_WID_MAX >= iSlab.WID && p.PROD_THK_MIN <= prod.Order.ORD_THK
-             && p.PROD_THK_MAX >= prod.Order.ORD_THK && (p.STLGRD == "*" || p.STLGRD == iSlab.STLGRD)).OrderBy(p => p.STLGRD).FirstOrDefault();
+             && p.PROD_THK_MAX >= prod.Order.ORD_THK && (p.STLGRD == "*" || p.STLGRD == iSlab.STLGRD)).OrderBy(p => p.STLGRD == "*").FirstOrDefault();
             decimal decXAxisLen, decYAxisLen;
             // X is always the longer side of the group's area and Y the shorter.
             decXAxisLen = tpg.SLAB_LEN > tpg.SLAB_WID ? tpg.SLAB_LEN : tpg.SLAB_WID;
