@@ -106,12 +106,12 @@ namespace SlabHandle
             if (ConverDataToString(FCI.MILL_GZ) != string.Empty)
             {
                 // Splits on both ASCII and full-width separators. The slash is also a separator,
-                // so a listed "Q355B/C/D" arrives as "Q355B", "C" and "D", and the whole token
-                // never matches.
+                // so a listed "Q355B/C/D" arrives as "Q355B", "C" and "D"; the combined groups
+                // are therefore looked up in a list split without the slash.
                 List<string> lstMill = FCI.MILL_GZ.Split('、', '/', ',', '，').ToList();
                 if (lstMill.Count() > 0)
                 {
-                    if (lstMill.Contains("Q355B/C/D") || lstMill.Contains("Q355"))
+                    if (FCI.MILL_GZ.Split('、', ',', '，').Contains("Q355B/C/D") || lstMill.Contains("Q355"))
                     {
                         if (BOI.STDSPEC_STLGRD != "Q355B" && BOI.STDSPEC_STLGRD != "Q355C"
                             && BOI.STDSPEC_STLGRD != "Q355D" && !lstMill.Contains(BOI.STDSPEC_STLGRD))
@@ -119,7 +119,7 @@ namespace SlabHandle
                             return false;
                         }
                     }
-                    else if (lstMill.Contains("Q345B/C/D"))
+                    else if (FCI.MILL_GZ.Split('、', ',', '，').Contains("Q345B/C/D"))
                     {
                         if (BOI.STDSPEC_STLGRD != "Q345B" && BOI.STDSPEC_STLGRD != "Q345C"
                             && BOI.STDSPEC_STLGRD != "Q345D" && !lstMill.Contains(BOI.STDSPEC_STLGRD))
