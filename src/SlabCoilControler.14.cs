@@ -115,9 +115,9 @@ p.Order.STDSPEC.Contains("Q345C") || p.Order.STDSPEC.Contains("Q345D") || p.Orde
                                 && p.PROD_THK_MAX > Convert.ToDecimal((tpg).THK)).FirstOrDefault().MAXI : 0;
 
                 TB_PLATE_FIC order = tpg.CRU_PIEs.FirstOrDefault();
-                // Uses the first row by STLGRD order among those matching the first order's
-                // product, thickness and width. A wildcard "*" row and an exact grade row can both
-                // match. With no match the cap is 20000.
+                // Uses an exact grade row before a wildcard "*" row among those matching the first
+                // order's product, thickness and width. A wildcard "*" row and an exact grade row can
+                // both match. With no match the cap is 20000.
                 decimal Min_len = glEpSlabLenStd.Where(p => p.PLT == "C1"
                     && p.PROD_CD == order.Order.PROD_CD && p.SLAB_THK_MAX == tSlab.THK
                    && p.SLAB_WID_MIN <= tSlab.WID && p.SLAB_WID_MAX >= tSlab.WID
@@ -128,7 +128,7 @@ p.Order.STDSPEC.Contains("Q345C") || p.Order.STDSPEC.Contains("Q345D") || p.Orde
                    && p.SLAB_WID_MIN <= tSlab.WID && p.SLAB_WID_MAX >= tSlab.WID
                     && p.PROD_THK_MIN <= order.Order.ORD_THK && p.PROD_THK_MAX >= order.Order.ORD_THK 
                     && (p.STLGRD == "*" || p.STLGRD == tSlab.STLGRD)
-                    ).OrderBy(p => p.STLGRD).FirstOrDefault().SLAB_LEN_MAX : 20000;
+                    ).OrderBy(p => p.STLGRD == "*").FirstOrDefault().SLAB_LEN_MAX : 20000;
                 // The table maximum is scaled the same way as the slab length, so both are
                 // compared as plate lengths.
                 decimal tc = Min_len * ((decimal)1 - ScaleLoss / 100) * tSlab.THK / tpg.CAL_THK;
