@@ -313,11 +313,9 @@ namespace SlabHandle
                         else
                         {
 
-                            // Only a too-short plate is flagged off-order ("2") here; sub-slab 2
-                            // also flags plates longer than ORD_LEN_MAX. A too-long plate in
-                            // sub-slab 1 is still routed CAC and marked OVER_FL "X", yet is
-                            // counted against the order.
-                            if (plate_fic_tmp.ORD_LEN < plate_fic_tmp.Order.ORD_LEN_MIN)
+                            // A plate outside the order's min/max length is recorded as off-order
+                            // and is not subtracted from the order weights below.
+                            if (plate_fic_tmp.ORD_LEN < plate_fic_tmp.Order.ORD_LEN_MIN || plate_fic_tmp.ORD_LEN > plate_fic_tmp.Order.ORD_LEN_MAX)
                             {
                                 slabdes.ORD_FL = "2";
                             }
