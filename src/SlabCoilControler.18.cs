@@ -113,10 +113,8 @@ namespace SlabHandle
             //处理钢坯尾部
             addTail(TPG, iSlab, iCnt, ref intCut);
 
-            // Unlike the test above, this one has no Math.Abs, so it passes only when the head is
-            // more than 30 wider than CAL_WID. A slab can set FL on the main cut and still get no
-            // strip record.
-            if (iSlab.ORG_WID - 31 > TPG.CAL_WID && iSlab.ORG_WID  -TPG.TPF_TMP.Max(p=>p.ORD_WID) > 115 || (((iSlab.TAIL_SLAB_WID != iSlab.HEAD_SLAB_WID && SOA.Persistent.ExtentDataTable.ToInt(iSlab.SLAB_NO.Substring(iSlab.SLAB_NO.Length - 2)) < 30 && (iSlab.HEAD_SLAB_WID - TPG.CAL_WID) > 30))))
+            // Same test as above, so every main cut that sets FL also gets its strip record.
+            if (iSlab.ORG_WID - 31 > TPG.CAL_WID && iSlab.ORG_WID  -TPG.TPF_TMP.Max(p=>p.ORD_WID) > 115 || (((iSlab.TAIL_SLAB_WID != iSlab.HEAD_SLAB_WID && SOA.Persistent.ExtentDataTable.ToInt(iSlab.SLAB_NO.Substring(iSlab.SLAB_NO.Length - 2)) < 30 && Math.Abs(iSlab.HEAD_SLAB_WID - TPG.CAL_WID) > 30))))
             {
                 glFbSlabDes = new FP_SLAB_DES();
                 glFbSlabDes.SLAB_NO = iSlab.SLAB_NO;
