@@ -349,10 +349,10 @@ namespace SlabHandle
                     temp.HTM_METH2 = TPG.CRU_PIEs_ACT[i].Order.HTM_METH2;
                     temp.HTM_COND3 = TPG.CRU_PIEs_ACT[i].Order.HTM_COND3;
                     temp.HTM_METH3 = TPG.CRU_PIEs_ACT[i].Order.HTM_METH3;
-                    // This assignment comes after the routing branch, so every later piece ends up
-                    // with ORD_FL "1", whatever the branch set. Only PROC_CD, BEF_PROC_CD and
-                    // OVER_FL keep the branch result.
-                    temp.ORD_FL = "1";
+                    // This assignment comes after the routing branch and sets ORD_FL to "1" only
+                    // when the branch left it unset, so ORD_FL, PROC_CD, BEF_PROC_CD and OVER_FL
+                    // all keep the branch result.
+                    temp.ORD_FL = temp.ORD_FL ?? "1";
                     temp.POSITION_TYPE = "L";//板坯切割后的位置。B母板坯首部LH头坯LT尾坯R中坯。
                     temp.ORG_LEN = iSlab.LEN;
                     temp.ORG_WGT = iSlab.WGT;
