@@ -67,7 +67,7 @@ namespace SlabHandle
                 // replaces the ChkDiffStdl standard check used in the else branch.
                 if (gltMedSlab.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO).Count() > 0 && iSlabDes.STLGRD == gltMedSlab.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO).FirstOrDefault().STLGRD)
                 {
-                    foreach (var iSlabOrder in _glFbSlabDes.Where(p => p.OVER_FL != "SZ" && p.OVER_FL != "X"))
+                    foreach (var iSlabOrder in _glFbSlabDes.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO && p.OVER_FL != "SZ" && p.OVER_FL != "X"))
                     {
                         int totNum;
                         // For thin plate (THK < 12), the count starts from the "S" rows. It drops
@@ -75,12 +75,12 @@ namespace SlabHandle
                         // one more when it matches the last such row.
                         if (iSlabOrder.THK < 12)
                         {
-                            totNum = _glFbSlabDes.Where(p => p.OVER_FL == "S").Count();
+                            totNum = _glFbSlabDes.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO && p.OVER_FL == "S").Count();
                             // FirstOrDefault and LastOrDefault here assume at least one row
                             // outside SZ/X/S exists; the fields are read without a null check.
-                            var fbSlabDesA = _glFbSlabDes.Where(p => p.OVER_FL != "SZ" && p.OVER_FL != "X" && p.OVER_FL != "S").FirstOrDefault();
-                            var fbSlabDesB = _glFbSlabDes.Where(p => p.OVER_FL != "SZ" && p.OVER_FL != "X" && p.OVER_FL != "S").Max(p => p.SLAB_WGT);
-                            var fbSlabDesC = _glFbSlabDes.Where(p => p.OVER_FL != "SZ" && p.OVER_FL != "X" && p.OVER_FL != "S").LastOrDefault();
+                            var fbSlabDesA = _glFbSlabDes.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO && p.OVER_FL != "SZ" && p.OVER_FL != "X" && p.OVER_FL != "S").FirstOrDefault();
+                            var fbSlabDesB = _glFbSlabDes.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO && p.OVER_FL != "SZ" && p.OVER_FL != "X" && p.OVER_FL != "S").Max(p => p.SLAB_WGT);
+                            var fbSlabDesC = _glFbSlabDes.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO && p.OVER_FL != "SZ" && p.OVER_FL != "X" && p.OVER_FL != "S").LastOrDefault();
                             if (iSlabOrder.ORD_NO == fbSlabDesA.ORD_NO && iSlabOrder.ORD_ITEM == fbSlabDesA.ORD_ITEM)
                             {
                                 totNum--;
@@ -92,7 +92,7 @@ namespace SlabHandle
                         }
                         else
                         {
-                            totNum = _glFbSlabDes.Where(p => p.OVER_FL != "S").Count();
+                            totNum = _glFbSlabDes.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO && p.OVER_FL != "S").Count();
                         }
                         // Any piece whose order is missing from gltOrder fails the whole slab.
                         if (gltOrder.Where(p => p.ORD_NO == iSlabOrder.ORD_NO && p.ORD_ITEM == iSlabOrder.ORD_ITEM).Count() <= 0)
@@ -202,9 +202,9 @@ namespace SlabHandle
                 {
                     // This loop skips "S" rows and keeps "SZ" rows, unlike the same-grade branch.
                     // It uses the plain count of non-"S" rows with no thin-plate adjustment.
-                    foreach (var iSlabOrder in _glFbSlabDes.Where(p => p.OVER_FL != "S" && p.OVER_FL != "X"))
+                    foreach (var iSlabOrder in _glFbSlabDes.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO && p.OVER_FL != "S" && p.OVER_FL != "X"))
                     {
-                        int totNum = _glFbSlabDes.Where(p => p.OVER_FL != "S").Count();
+                        int totNum = _glFbSlabDes.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO && p.OVER_FL != "S").Count();
                         if (gltOrder.Where(p => p.ORD_NO == iSlabOrder.ORD_NO && p.ORD_ITEM == iSlabOrder.ORD_ITEM).Count() <= 0)
                         {
                             flg = false;
@@ -299,11 +299,10 @@ namespace SlabHandle
                         }
                     }
                 }
-                // Only the "S" pieces are passed on. Note that this list is taken from every slab
-                // in the input, not only from this slab.
+                // Only the "S" pieces of this slab are passed on.
                 if (flg)
                 {
-                    SaveBackFbSlabDes(_glFbSlabDes.Where(p => p.OVER_FL == "S").ToList(), gltMedSlab.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO).FirstOrDefault());
+                    SaveBackFbSlabDes(_glFbSlabDes.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO && p.OVER_FL == "S").ToList(), gltMedSlab.Where(p => p.SLAB_NO == iSlabDes.SLAB_NO).FirstOrDefault());
                 }
             }
         }
