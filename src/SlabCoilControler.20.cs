@@ -291,18 +291,18 @@ namespace SlabHandle
         public static Boolean ChkHeadTail(BP_ORDER_ITEM BOI, TB_SLAB TS)
         {
             // 20180305 校验头尾件
-            String strSTDSPEC_NAME_ENG = gltQpStdHead.FirstOrDefault(p => p.STDSPEC == BOI.STDSPEC && p.STDSPEC_YY == BOI.STDSPEC_YY).STDSPEC_NAME_ENG;
+            String strSTDSPEC_NAME_ENG = gltQpStdHead.Where(p => p.STDSPEC == BOI.STDSPEC && p.STDSPEC_YY == BOI.STDSPEC_YY).Select(p => p.STDSPEC_NAME_ENG).FirstOrDefault();
             String strSTLGRD = gltChmc.FirstOrDefault(p => p.STLGRD == BOI.STLGRD).STEEL_GRD_DETAIL;
             // A standard with no English name, or a pipeline-steel standard, passes immediately.
             // The remaining branches are alternative exemptions, so matching any one of them
             // accepts the pair.
             if (strSTDSPEC_NAME_ENG == null || strSTDSPEC_NAME_ENG.ToUpper().Contains("PIPELINE STEEL"))
             { return true; }
-            else if (ConvertToString(BOI.STD_DET_CLASS_CD).ToUpper().Contains("Y") && !BOI.ENDUSE_CD.Contains("N02") && !BOI.ENDUSE_CD.Contains("P06") && !BOI.STLGRD.Contains("Q550-QT-1") && !BOI.STLGRD.Contains("Q550-QT-2") && !BOI.STLGRD.Contains("Q906-1") && !BOI.STLGRD.Contains("Q960-2") && !BOI.STLGRD.Contains("Q960-3") && !BOI.STLGRD.Contains("Q890-1") && !BOI.STLGRD.Contains("Q890-2"))
+            else if (ConvertToString(BOI.STD_DET_CLASS_CD).ToUpper().Contains("Y") && !BOI.ENDUSE_CD.Contains("N02") && !BOI.ENDUSE_CD.Contains("P06") && !BOI.STLGRD.Contains("Q550-QT-1") && !BOI.STLGRD.Contains("Q550-QT-2") && !BOI.STLGRD.Contains("Q960-1") && !BOI.STLGRD.Contains("Q960-2") && !BOI.STLGRD.Contains("Q960-3") && !BOI.STLGRD.Contains("Q890-1") && !BOI.STLGRD.Contains("Q890-2"))
             { return true; }
             else if ((TS.STEEL_GRD_DETAIL.Contains("-ZB-") || TS.STEEL_GRD_DETAIL.Contains("-QT-")) && (strSTLGRD.Contains("-ZB-") || strSTLGRD.Contains("-QT-")))
             { return true; }
-            else if ((ConvertToString(BOI.STD_DET_CLASS_LVL).ToUpper().Contains("G1") || ConvertToString(BOI.STD_DET_CLASS_LVL).ToUpper().Contains("G2")) && !BOI.ENDUSE_CD.Contains("N02") && !BOI.ENDUSE_CD.Contains("P06") && !BOI.STLGRD.Contains("Q550-QT-1") && !BOI.STLGRD.Contains("Q550-QT-2") && !BOI.STLGRD.Contains("Q906-1") && !BOI.STLGRD.Contains("Q960-2") && !BOI.STLGRD.Contains("Q960-3") && !BOI.STLGRD.Contains("Q890-1") && !BOI.STLGRD.Contains("Q890-2"))
+            else if ((ConvertToString(BOI.STD_DET_CLASS_LVL).ToUpper().Contains("G1") || ConvertToString(BOI.STD_DET_CLASS_LVL).ToUpper().Contains("G2")) && !BOI.ENDUSE_CD.Contains("N02") && !BOI.ENDUSE_CD.Contains("P06") && !BOI.STLGRD.Contains("Q550-QT-1") && !BOI.STLGRD.Contains("Q550-QT-2") && !BOI.STLGRD.Contains("Q960-1") && !BOI.STLGRD.Contains("Q960-2") && !BOI.STLGRD.Contains("Q960-3") && !BOI.STLGRD.Contains("Q890-1") && !BOI.STLGRD.Contains("Q890-2"))
             { return true; }
             else if (BOI.UST_FL.Contains("X") && BOI.ORD_THK >= 25)
             { return true; }
