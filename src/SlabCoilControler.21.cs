@@ -23,8 +23,8 @@ namespace SlabHandle
 
                 string if_hot = "N";
                 // Heat treatment counts as quenched ("Q") if any of the three method codes
-                // contains Q. A null method code throws, which lands in the catch and returns 0.
-                if (BOI.HTM_METH1.ToString().Contains("Q") || BOI.HTM_METH2.ToString().Contains("Q") || BOI.HTM_METH3.ToString().Contains("Q"))
+                // contains Q. A null method code is treated as empty and does not count as Q.
+                if (ConvertToString(BOI.HTM_METH1).Contains("Q") || ConvertToString(BOI.HTM_METH2).Contains("Q") || ConvertToString(BOI.HTM_METH3).Contains("Q"))
                 {
                     if_hot = "Q";
                 }
