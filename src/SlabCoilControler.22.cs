@@ -24,6 +24,8 @@ namespace SlabHandle
             decimal idecTmpCurSeq = 0;
             decimal SLAB_WID = 0;
             List<decimal> lsCutLen=new List<decimal>();
+            decimal iOrgRemLen = iSlab.REM_LEN;
+            decimal iCutWgt = 0;
             // First pass only over plate rows (BLOCK_SEQ and SEQ both not "00"). The widest plate
             // plus its width margin becomes SLAB_WID, which is later forced onto every section
             // row.
@@ -89,7 +91,7 @@ namespace SlabHandle
                             lsCutLen.Add(ifsd_T.SLAB_LEN);
                         }
                         else {
-                            ifsd_T.SLAB_LEN = iSlab.REM_LEN - lsCutLen.Sum(p=>p);                           
+                            ifsd_T.SLAB_LEN = iOrgRemLen - lsCutLen.Sum(p=>p);                           
                         }
                     }
                     // Weight is in tonnes, from mm dimensions and a density of 7.85 t/m³. Example:
@@ -114,10 +116,11 @@ namespace SlabHandle
                     ifsd_T.REM_LEN=iSlab.LEN- ifsd_T.WGT / Convert.ToDecimal(iSlab.THK / 1000 * (iSlab.WID / 1000) * Convert.ToDecimal(7.85)) * 1000;
                     ifsd_T.SUB_KND="1";
 
+                    iCutWgt += ifsd_T.WGT;
                     //计算母板余料长度
-                    iSlab.REM_LEN= iSlab.LEN - ifsd_T.WGT / Convert.ToDecimal(iSlab.THK / 1000 * (iSlab.WID / 1000) * Convert.ToDecimal(7.85)) * 1000;
+                    iSlab.REM_LEN= iSlab.LEN - iCutWgt / Convert.ToDecimal(iSlab.THK / 1000 * (iSlab.WID / 1000) * Convert.ToDecimal(7.85)) * 1000;
                     //计算母板余料重量
-                    iSlab.REM_WGT= iSlab.WGT- ifsd_T.WGT;
+                    iSlab.REM_WGT= iSlab.WGT- iCutWgt;
                     //余料尾部剪切，生成余料产品计划
                     if ((iSlab.ORG_WID - 31 > ifsd_T.WID) || (ifsd_T.THK < 12 && iSlab.TAIL_SLAB_WID != iSlab.HEAD_SLAB_WID && iSlab.SLAB_NO.Substring(iSlab.SLAB_NO.Length - 2).ToInt() < 30))
                     {
@@ -378,7 +381,7 @@ namespace SlabHandle
             decimal uselessLen = CAL_LEN - sumLen - Total;
             if (uselessLen + headCut + tailCut + (headInter + middleInter + tailInter) > MAXILEN2)
             {
-                uselessLen = MAXILEN2 - (headInter + middleInter + tailInter);
+                uselessLen = MAXILEN2 - headCut - tailCut - (headInter + middleInter + tailInter);
             }
             PL_CDs = new StringBuilder();
             ORD_LENs = new StringBuilder();
