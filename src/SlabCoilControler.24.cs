@@ -109,10 +109,10 @@ namespace SlabHandle
 
                             tpg = new TB_PLATE_GRP();
                             // The new group copies the thickness group that holds this plate, but
-                            // its plate lists are emptied so only plates picked by the solver are
-                            // counted.
+                            // its temporary and actual plate lists are emptied so only plates
+                            // picked by the solver are counted.
                             tpg = tpgt.THK_GRP.Where(p => p.CRU_PIEs.Contains(tpf)).FirstOrDefault().DeepCopy();
-                            tpg.CRU_PIEs = new List<TB_PLATE_FIC>();
+                            tpg.CRU_PIEs = new List<TB_PLATE_FIC>(tpg.CRU_PIEs);
                             tpg.CRU_PIEs_TMP = new List<TB_PLATE_FIC>();
                             tpg.CRU_PIEs_ACT = new List<TB_PLATE_FIC>();
 
