@@ -208,7 +208,7 @@ namespace SlabHandle
                             var gfp = glFbSlabDes_T.Where(p => p.BLOCK_SEQ == fp
                              && p.SEQ == "00" && p.SLAB_CUT_SEQ == fps.SLAB_CUT_SEQ).FirstOrDefault();
                             gfp.LEN += d1block * (1 - ScaleLoss / 100) * iSlab.THK / gfp.THK;
-                            gfp.WGT = gfp.LEN / 1000 * fps.THK / 1000 * fps.WID / 1000 * ConverDataToDecimal(7.85);
+                            gfp.WGT = gfp.LEN / 1000 * gfp.THK / 1000 * gfp.WID / 1000 * ConverDataToDecimal(7.85);
                         }
                         iSlab.REM_LEN = 0;
                     }
