@@ -280,7 +280,7 @@ namespace SlabHandle
                                 dintAdd++;
                                 TB_PLATE_FIC S = new TB_PLATE_FIC();
                                 S = X.DeepCopy();
-                                X.ORD_LEN = X.Order.ORD_LEN;
+                                S.ORD_LEN = S.Order.ORD_LEN;
                                 tThkGrp.CRU_PIEs.Add(S);
                                 if (dintAdd > 30)
                                 {
