@@ -253,10 +253,10 @@ namespace SlabHandle
                         {
                             dPlatelenX = gltEpPlatelenM.Where(p => p.PLT == "C1" && p.APLY_ITEM == "PLATELEN_M005" && p.PROD_THK_MIN <= Convert.ToDecimal(iPlateGrp.THK) && p.PROD_THK_MAX > Convert.ToDecimal(iPlateGrp.THK)).FirstOrDefault().MAXI;
                         }
-                        // Here a missing length row returns from the whole method. Later groups
-                        // are not screened, and the priority and thickness lists are not rebuilt
-                        // on this call.
-                        if (dPlatelenM == 0 || dPlatelenX == 0) { return; }
+                        // Here a missing length row skips only this group. Later groups are still
+                        // screened, and the priority and thickness lists are still rebuilt on
+                        // this call.
+                        if (dPlatelenM == 0 || dPlatelenX == 0) { continue; }
 
                     }//厚度限制
 
