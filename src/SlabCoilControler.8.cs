@@ -34,13 +34,13 @@ namespace SlabHandle
                                 && p.PROD_THK_MIN <= prod.Order.ORD_THK && p.PROD_THK_MAX >= prod.Order.ORD_THK
                                 && (p.STLGRD == "*" || p.STLGRD == tSlab.STLGRD)).
                                 OrderBy(p => p.STLGRD).Count();
-            // Rows are sorted by STLGRD, so when a wildcard "*" row and an exact-grade row both
-            // match, whichever sorts first wins; with no matching row the cap falls back to 20000.
+            // Exact-grade rows sort before wildcard "*" rows, so when both match the grade-specific
+            // row wins; with no matching row the cap falls back to 20000.
             decimal MaxSlabLen = count > 0 ? glEpSlabLenStd.Where(p => p.PLT == "C1" && p.PROD_CD == prod.Order.PROD_CD && p.SLAB_THK_MAX == tSlab.THK
                                 && p.SLAB_WID_MIN <= tSlab.WID && p.SLAB_WID_MAX >= tSlab.WID
                                 && p.PROD_THK_MIN <= prod.Order.ORD_THK && p.PROD_THK_MAX >= prod.Order.ORD_THK
                                 && (p.STLGRD == "*" || p.STLGRD == tSlab.STLGRD)).
-                                OrderBy(p => p.STLGRD).FirstOrDefault().SLAB_LEN_MAX : 20000;
+                                OrderBy(p => p.STLGRD == "*").FirstOrDefault().SLAB_LEN_MAX : 20000;
 
             decimal getExLen = decSlabLen > MaxSlabLen ? MaxSlabLen : decSlabLen;
             // The bulging cap applies when the slab is over 31 wider than the group's calculated
