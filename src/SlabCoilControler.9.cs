@@ -163,9 +163,9 @@ namespace SlabHandle
                 tpgt.COM_LEN = (3910 - tpgt.SLAB_LEN) * (1 - ScaleLoss / 100) * tSlab.THK / tpgt.CAL_THK;
                 tpgt.MAX_LEN = tpgt.MAX_LEN + tpgt.COM_LEN;
                 tpgt.MAX_WGT = tpgt.CAL_THK / 1000 * (tpgt.CAL_WID / 1000) * (tpgt.MAX_LEN / 1000) * Convert.ToDecimal(7.85);
-                // This uses the last group's MAX_LEN and CAL_THK, not the totals, so SLAB_LEN here
-                // can differ from the MAX_LEN just raised.
-                tpgt.SLAB_LEN = tpg.MAX_LEN * tpg.CAL_THK / tSlab.THK;
+                // This uses the totals' MAX_LEN and CAL_THK, so SLAB_LEN here matches the MAX_LEN
+                // just raised.
+                tpgt.SLAB_LEN = tpgt.MAX_LEN * tpgt.CAL_THK / tSlab.THK;
                 tpgt.SLAB_LEN = tpgt.SLAB_LEN / (1 - ScaleLoss / 100);
             }
             else if (tpgt.SLAB_LEN < 5900 && 5900 - tpgt.SLAB_LEN < tSlab.COM_LEN && tpg.CAL_THK < 7)
@@ -174,7 +174,7 @@ namespace SlabHandle
                 tpgt.COM_LEN = (5910 - tpgt.SLAB_LEN) * (1 - ScaleLoss / 100) * tSlab.THK / tpgt.CAL_THK;
                 tpgt.MAX_LEN = tpgt.MAX_LEN + tpgt.COM_LEN;
                 tpgt.MAX_WGT = tpgt.CAL_THK / 1000 * (tpgt.CAL_WID / 1000) * (tpgt.MAX_LEN / 1000) * Convert.ToDecimal(7.85);
-                tpgt.SLAB_LEN = tpg.MAX_LEN * tpg.CAL_THK / tSlab.THK;
+                tpgt.SLAB_LEN = tpgt.MAX_LEN * tpgt.CAL_THK / tSlab.THK;
                 tpgt.SLAB_LEN = tpgt.SLAB_LEN / (1 - ScaleLoss / 100);
             }
 
@@ -189,9 +189,6 @@ namespace SlabHandle
                 tpgt.MAX_LEN = tpgt.SLAB_LEN * (1 - ScaleLoss / 100) * tSlab.THK / tpg.CAL_THK;
                 tpgt.MAX_WGT = tpgt.CAL_THK / 1000 * (tpgt.CAL_WID / 1000) * (tpgt.MAX_LEN / 1000) * Convert.ToDecimal(7.85);
                 tpgt.SLAB_LEN = tSlab.REM_LEN;
-                // SLAB_LEN is divided by the loss factor once more after being set to REM_LEN, so
-                // it ends above REM_LEN.
-                tpgt.SLAB_LEN = tpgt.SLAB_LEN / (1 - ScaleLoss / 100);
             }
         }
 
