@@ -28,8 +28,8 @@ namespace SlabHandle
         #endregion
         public static RequestEntity reqBulkSlabSupersede(string strSlabNo)
         {
-            // code "1" is returned whenever BulkSlabSup returns, because BulkSlabSup catches its
-            // own exceptions.
+            // code "1" is returned only when BulkSlabSup returns normally; its exceptions are
+            // rethrown and give code "0".
             RequestEntity msg = new RequestEntity();
             try
             {
@@ -48,7 +48,7 @@ namespace SlabHandle
             }
         }
         /// <summary>
-        /// Any exception is caught and logged here and never reaches the caller.
+        /// Any exception is logged here and then rethrown to the caller.
         /// </summary>
         public static void BulkSlabSup(string strSlabNo)
         {
@@ -498,6 +498,7 @@ namespace SlabHandle
             catch (Exception ex)
             {
                 logger.ErrorFormat("BulkSlabSup 报错 : {0}", ex);
+                throw;
             }
         }
 

@@ -15,10 +15,10 @@ namespace SlabHandle.Tests
 
             Assert.Contains("SOA ServiceHost startuped", output);
             Assert.Contains("板卷厂余坯匹配开始", output);
-            // The empty database has no TB_CNF_C1 row: BulkSlabSup logs the error and returns,
-            // and reqBulkSlabSupersede still answers code "1".
+            // The empty database has no TB_CNF_C1 row: BulkSlabSup logs the error and passes it
+            // on, and reqBulkSlabSupersede answers code "0".
             Assert.Contains("BulkSlabSup 报错", output);
-            Assert.Equal(1, exitCode);
+            Assert.Equal(0, exitCode);
             Assert.True(File.Exists(TestDatabase.DbPath));
         }
 
