@@ -86,7 +86,7 @@ namespace SlabHandle
                         // cropmin keeps its own value while it is the smaller one. This turns a
                         // slab length into an equivalent plate length, the inverse of the SLAB_LEN
                         // formula.
-                        cropmin = cropmin < (tSlab.REM_LEN - 30) * (1 - ScaleLoss / 100) * tSlab.THK / tpg.CAL_THK ? cropmin : (tSlab.REM_LEN - 3900) * (1 - ScaleLoss / 100) * tSlab.THK / tpg.CAL_THK;
+                        cropmin = cropmin < (tSlab.REM_LEN - 30) * (1 - ScaleLoss / 100) * tSlab.THK / tpg.CAL_THK ? cropmin : (tSlab.REM_LEN - 30) * (1 - ScaleLoss / 100) * tSlab.THK / tpg.CAL_THK;
                         decimal cropler = GetLenHeadTailCropTemp(tpg, tSlab, cropmin, ref Len_cal, ref Len_tail);
                         ResetTmp(tSlab, tpg, Len_cal, flag, cropler);
                         if (tpg.CRU_PIEs_TMP.Count() > 0)
@@ -101,12 +101,12 @@ namespace SlabHandle
                             tpg.SLAB_LEN = tpg.MAX_LEN * tpg.CAL_THK / tSlab.THK / (1 - ScaleLoss / 100);
                             // When crop plus tail exceeds the maximum crop, 200 is taken off the
                             // tail before the spare length is spread.
-                            if ((Cropler + Len_tail) > maxCrop)
+                            if ((cropler + Len_tail) > maxCrop)
                             {
                                 Len_tail = Len_tail - 200;
 
                             }
-                            sizeKndChange(tpg, Cropler + Len_tail - tpg.MAX_LEN, tSlab);
+                            sizeKndChange(tpg, cropler + Len_tail - tpg.MAX_LEN, tSlab);
                             tpg.CUST_DEL_TO_DATE = tpg.CRU_PIEs_TMP.Min(p => p.Order.CUST_DEL_TO_DATE);
                             if (tpg.MAX_LEN == 0)
                             {
@@ -138,11 +138,11 @@ namespace SlabHandle
                             tpg.MAX_WGT = tpg.CAL_THK / 1000 * (tpg.CAL_WID / 1000) * (tpg.MAX_LEN / 1000) * Convert.ToDecimal(7.85);
                             tpg.SLAB_WID = tSlab.WID;
                             tpg.SLAB_LEN = tpg.MAX_LEN * tpg.CAL_THK / tSlab.THK / (1 - ScaleLoss / 100);
-                            if ((Cropler + Len_tail) > maxCrop)
+                            if ((cropler + Len_tail) > maxCrop)
                             {
                                 Len_tail = Len_tail - 200;
                             }
-                            sizeKndChange(tpg, Cropler + Len_tail - tpg.MAX_LEN, tSlab);
+                            sizeKndChange(tpg, cropler + Len_tail - tpg.MAX_LEN, tSlab);
                             tpg.CUST_DEL_TO_DATE = tpg.CRU_PIEs_TMP.Min(p => p.Order.CUST_DEL_TO_DATE);
                             if (tpg.MAX_LEN == 0)
                             {
@@ -172,11 +172,11 @@ namespace SlabHandle
                             tpg.MAX_WGT = tpg.CAL_THK / 1000 * (tpg.CAL_WID / 1000) * (tpg.MAX_LEN / 1000) * Convert.ToDecimal(7.85);
                             tpg.SLAB_WID = tSlab.WID;
                             tpg.SLAB_LEN = tpg.MAX_LEN * tpg.CAL_THK / tSlab.THK / (1 - ScaleLoss / 100);
-                            if ((Cropler + Len_tail) > maxCrop)
+                            if ((cropler + Len_tail) > maxCrop)
                             {
                                 Len_tail = Len_tail - 200;
                             }
-                            sizeKndChange(tpg, Cropler + Len_tail - tpg.MAX_LEN, tSlab);
+                            sizeKndChange(tpg, cropler + Len_tail - tpg.MAX_LEN, tSlab);
                             tpg.CUST_DEL_TO_DATE = tpg.CRU_PIEs_TMP.Min(p => p.Order.CUST_DEL_TO_DATE);
                             if (tpg.MAX_LEN == 0)
                             {
@@ -201,7 +201,7 @@ namespace SlabHandle
                        && p.PROD_THK_MIN <= tpg.CRU_PIEs_TMP.FirstOrDefault().Order.ORD_THK 
                        && p.PROD_THK_MAX >= tpg.CRU_PIEs_TMP.FirstOrDefault().Order.ORD_THK 
                        && (p.STLGRD == "*" || p.STLGRD == tSlab.STLGRD)).OrderBy(p => p.STLGRD).FirstOrDefault();
-                        mabCropLen = SlabInfo.BAN_SLAB_LEN_MIN_1;
+                        mabCropLen = SlabInfo != null ? SlabInfo.BAN_SLAB_LEN_MIN_1 : mabCropLen;
                         // Values below 3900 from the standard are replaced by the 4300 default.
                         if(mabCropLen<3900)
                         {
@@ -227,11 +227,11 @@ namespace SlabHandle
                             tpg.MAX_WGT = tpg.CAL_THK / 1000 * (tpg.CAL_WID / 1000) * (tpg.MAX_LEN / 1000) * Convert.ToDecimal(7.85);
                             tpg.SLAB_WID = tSlab.WID;
                             tpg.SLAB_LEN = tpg.MAX_LEN * tpg.CAL_THK / tSlab.THK / (1 - ScaleLoss / 100);
-                            if ((Cropler + Len_tail) > maxCrop)
+                            if ((cropler + Len_tail) > maxCrop)
                             {
                                 Len_tail = Len_tail - 200;
                             }
-                            sizeKndChange(tpg, Cropler + Len_tail - tpg.MAX_LEN, tSlab);
+                            sizeKndChange(tpg, cropler + Len_tail - tpg.MAX_LEN, tSlab);
                             tpg.CUST_DEL_TO_DATE = tpg.CRU_PIEs_TMP.Min(p => p.Order.CUST_DEL_TO_DATE);
                             if (tpg.MAX_LEN == 0)
                             {
