@@ -95,8 +95,8 @@ namespace SlabHandle {
                 if ((TS.STEEL_GRD_DETAIL == "5Ni" || TS.STEEL_GRD_DETAIL == "7Ni" || TS.STEEL_GRD_DETAIL == "06Ni9DR" || TS.STEEL_GRD_DETAIL == "X12Ni5(5Ni)" || TS.STEEL_GRD_DETAIL == "X7Ni9") && BOI.ORD_THK >= 12) {
                     return true;
                 }
-                // A null UST_FL is excluded here, but the NN11 check at the end of the method
-                // calls Contains on it, so a null flag that gets that far throws.
+                // A null UST_FL is excluded here, and the NN11 check at the end of the method
+                // also treats a null flag as not matching.
                 if (BOI.UST_FL != "X" && BOI.UST_FL != null && BOI.ORD_THK > 50) {
                     return true;
                 }
@@ -137,7 +137,7 @@ namespace SlabHandle {
             if (BOI.STDSPEC.Contains("TL") && !BOI.STDSPEC.Contains("YTLNG-X7Ni9")) {
                 return true;
             }
-            if ((TS.OVER_FL == "3" || TS.OVER_FL == "6") && BOI.UST_FL.Contains("NN11")) {
+            if ((TS.OVER_FL == "3" || TS.OVER_FL == "6") && BOI.UST_FL != null && BOI.UST_FL.Contains("NN11")) {
                 return true;
             }
             return false;
