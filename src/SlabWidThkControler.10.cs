@@ -59,7 +59,7 @@ namespace SlabHandle
                         num += 1;
                     }
                 }
-                if (flag == 1 || lenpirece > 0)
+                if (flag == 1 || (lenpirece > 0 && flag != 2))
                 {
                     // For a half-length split (flag 1 or a size-kind 02 fit), the length is halved
                     // and a 10 mm slab allowance is added back, scaled by the slab-to-plate
