@@ -294,7 +294,7 @@ namespace SlabHandle
                                         // CAL_WID adds another 5 on top of the combined width. For
                                         // example, 3805 gives 3810.
                                         par.CAL_WID = tpf.ORD_WID + 5;
-                                        par.CAL_THK = SetThkMin(Tb_PlateFic.Order) > SetThkMin(Tb_PlateFic.Order) ? SetThkMin(Tb_PlateFic.Order) : SetThkMin(Tb_PlateFic1.Order);
+                                        par.CAL_THK = SetThkMin(Tb_PlateFic.Order) > SetThkMin(Tb_PlateFic1.Order) ? SetThkMin(Tb_PlateFic.Order) : SetThkMin(Tb_PlateFic1.Order);
                                         ltnew.Add(par);
                                     }
                                 }
