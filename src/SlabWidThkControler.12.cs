@@ -211,9 +211,8 @@ namespace SlabHandle
                         // 3305.
                         decimal WID = WID1 + WID2 + 5;
                         decimal LEN = tpf_1.ORD_LEN;
-                        // Fill test: summed lengths over WID * LEN must exceed 0.9; the sum counts
-                        // lengths only.
-                        if (lstTmpTpf.Sum(p => p.ORD_LEN) / (WID * LEN) > ConverDataToDecimal(0.9))
+                        // Fill test: summed piece areas over WID * LEN must exceed 0.9.
+                        if (lstTmpTpf.Sum(p => p.ORD_LEN * p.ORD_WID) / (WID * LEN) > ConverDataToDecimal(0.9))
                         {
                             TB_PLATE_FIC tpf_mix = new TB_PLATE_FIC();
                             tpf_mix = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(tpf_1);
