@@ -453,6 +453,7 @@ namespace SlabHandle
                                 tpf.PL_CDs[0] = glAllPlatePic.Where(p => p.PL_CD != tpf1.PL_CD && p.ORD_NO == tpf1.ORD_NO && p.ORD_ITEM == tpf1.ORD_ITEM
                             && !glLtPlate.Contains(p.PL_CD)
                             && !ltPL_CD.Contains(p.PL_CD)).FirstOrDefault().PL_CD;
+                                ltPL_CD.Add(tpf.PL_CDs[0]);
                             }
                             else
                             {
@@ -475,6 +476,7 @@ namespace SlabHandle
                                 tpf.PL_CDs[1] = glAllPlatePic.Where(p => p.PL_CD != tpf2.PL_CD && p.ORD_NO == tpf2.ORD_NO && p.ORD_ITEM == tpf2.ORD_ITEM
                             && !glLtPlate.Contains(p.PL_CD)
                             && !ltPL_CD.Contains(p.PL_CD)).FirstOrDefault().PL_CD;
+                                ltPL_CD.Add(tpf.PL_CDs[1]);
                             }
                             else
                             {
