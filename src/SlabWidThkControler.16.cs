@@ -226,7 +226,7 @@ namespace SlabHandle
             // The thickness window is the ordered thickness plus its lower and upper tolerances.
             decimal decThkMin = BOI.ORD_THK + Convert.ToDecimal(BOI.THK_TOL_MIN);
             decimal decThkMax = BOI.ORD_THK + Convert.ToDecimal(BOI.THK_TOL_MAX);
-            if (((BOI.HTM_METH1.ToString().Contains("Q"))) || ((BOI.HTM_METH2.ToString().Contains("Q"))) || ((BOI.HTM_METH3.ToString().Contains("Q"))))
+            if (((ConvertToString(BOI.HTM_METH1).Contains("Q"))) || ((ConvertToString(BOI.HTM_METH2).Contains("Q"))) || ((ConvertToString(BOI.HTM_METH3).Contains("Q"))))
             {
                 // Quench heat treatment raises the lower bound by 0.6%. Example: 20 becomes 20.12.
                 decThkMin = decThkMin * Convert.ToDecimal(1.006);
