@@ -83,10 +83,10 @@ namespace SlabHandle
                     tpg.MAX_WGT = ((tpg.CAL_THK) / 1000 * (tpg.CAL_WID) / 1000 * (tpg.MAX_LEN) / 1000 * Convert.ToDecimal(7.85));
 
                     tpg.SLAB_WID = tSlab.WID;
-                    if (tpg.CAL_WID < tSlab.WID)
+                    if (tpg.CAL_WID < tSlab.WID && tpg.CAL_WID + 20 >= tSlab.WID)
                     {
-                        // Unlike the later branches, this one uses the volume-by-thickness form
-                        // whenever the group is narrower than the slab, without the 20 mm width
+                        // As in the later branches, this one uses the volume-by-thickness form
+                        // only when the group is narrower than the slab within the 20 mm width
                         // window.
                         tpg.SLAB_LEN = (tpg.MAX_LEN) * tpg.CAL_THK / tSlab.THK;
                     }
