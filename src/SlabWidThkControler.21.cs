@@ -282,7 +282,7 @@ namespace SlabHandle
                         if (tpg.THK_MIN != lt.THK_MIN || tpg.THK_MAX != lt.THK_MAX)
                         {
                             //片料範圍差異
-                            if (!(THK_MAX - THK_MIN < ConverDataToDecimal(0.6)) && !(glt.THK_MAX < lt.THK_MIN || glt.THK_MIN > lt.THK_MAX))
+                            if (THK_MAX - THK_MIN < ConverDataToDecimal(0.6) || glt.THK_MAX < lt.THK_MIN || glt.THK_MIN > lt.THK_MAX)
                             {
                                 continue;
                             }
@@ -488,6 +488,7 @@ namespace SlabHandle
                 decimal cutLoss = 0;
                 decimal STDLEN = 0;
                 bool ReCreate = false;
+                object LenLock = new object();
                 decimal PITCH_LN = 0; //理論尺寸 EAP_SLAB_STD_CAL csv EP_PLATELEN_M swc
                 decimal PRAC_LN = 0; //實際理論尺寸 EAP_SLAB_STD_OBS csv  EP_PLATELEN_M swc
                 // The minimum crop is the STD_LEN of the first matching row, divided by 2000. For
@@ -556,6 +557,8 @@ namespace SlabHandle
                     Parallel.For(MinNextNo, MaxNextNo + 1,
                     No =>
                     {
+                        lock (LenLock)
+                        {
                         #region
                         if (Parm.type == "KC4")
                         {
@@ -651,6 +654,7 @@ namespace SlabHandle
                         if (STDLEN > MaxNextNo)
                         {
                             ReCreate = true;
+                        }
                         }
                     });
                     if (!ReCreate)
