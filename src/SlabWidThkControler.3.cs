@@ -62,13 +62,13 @@ namespace SlabHandle
 
                     #region 判断板坯转移的条件
                     //变更指定--库房流动板坯，流动板坯不检查
-                    if (gltWidThkSlab.Where(m => m.CHG_DEG_CHG_FLG == "1").Count() > 0)
+                    if (gltWidThkSlab.Where(m => m.SLAB_NO == iSlabDes.SLAB_NO && m.CHG_DEG_CHG_FLG == "1").Count() > 0)
                     {
                         continue;
                     }
 
                     //指定--产线车板坯,车板坯不检查
-                    if (gltWidThkSlab.Where(m => m.TEST_SPEC_REF != null && m.PLT == iSlabDes.PLT).Count() > 0)
+                    if (gltWidThkSlab.Where(m => m.SLAB_NO == iSlabDes.SLAB_NO && m.TEST_SPEC_REF != null && m.PLT == iSlabDes.PLT).Count() > 0)
                     {
                         continue;
                     }
@@ -214,7 +214,7 @@ namespace SlabHandle
             {
                 ERS.ROWNUM = rowNum++.ToString();
                 //判断是否有交货期紧急计划，交货期为本月板坯优先处理
-                foreach (var ERSD in glEpReqSlabD.Where(m => m.SEQ != "00" || m.BLOCK_SEQ != "00"))
+                foreach (var ERSD in glEpReqSlabD.Where(m => m.REQ_SEQ_NO == ERS.REQ_SEQ_NO && (m.SEQ != "00" || m.BLOCK_SEQ != "00")))
                 {
                     var ord = gltOrder.Where(m => (m.ORD_NO + "-" + m.ORD_ITEM) == (ERSD.ORD_NO + "-" + ERSD.ORD_ITEM)).FirstOrDefault();
                     if (ord != null)
