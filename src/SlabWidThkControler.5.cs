@@ -203,9 +203,9 @@ namespace SlabHandle
             // base length.
             decimal decRemLen = tp.Where(p => p.SEQ == "00" && p.BLOCK_SEQ == "00" && p.WID > 1600).Sum(q => q.SLAB_LEN);
             decimal decStdWGT = iSlab.WGT;
-            // If these rows fall more than 200 short of the slab length, the yield base is their
-            // own weight rather than the whole slab weight.
-            if (iSlab.LEN - decRemLen > 200)
+            // If such rows exist and fall more than 200 short of the slab length, the yield base
+            // is their own weight rather than the whole slab weight.
+            if (decRemLen > 0 && iSlab.LEN - decRemLen > 200)
             {
                 decStdWGT = decRemLen / 1000 * iSlab.WID / 1000 * iSlab.THK / 1000 * ConverDataToDecimal(7.85);
             }
