@@ -99,7 +99,7 @@ namespace SlabHandle
                         .FirstOrDefault();
                 }
 
-                result = fliterGrp
+                if (result == null || !iSlab.EST_COMMENT.Contains("XYB")) result = fliterGrp
                    .Where(p =>
                    {
                        if (p.MAX_WGT <= iSlab.REM_WGT && p.CRU_PIEs_ACT.Count() > 0 && p.ChkDiffStdl == "1"
