@@ -1335,7 +1335,7 @@ namespace SlabHandle
                 logger.Error("gLTB_CNF_C2 报错", ex);
             }
             // Returns the first configuration row, or null when the table is empty.
-            return InstTB_CNF_C2.FirstOrDefault();
+            return InstTB_CNF_C2?.FirstOrDefault();
         }
 
         public IList<TB_YIELD_CONTROL> getTB_YIELD_CONTROL()
