@@ -1651,12 +1651,9 @@ namespace SlabHandle
                         }
 
                     }
-                    // The design rows and queue records are committed before history is written.
-                    // If writing history fails, the Rollback in the catch undoes only the history
-                    // transaction, and the committed designs stay.
-                    dbc.Commit();
+                    // The design rows, queue records and history are committed together. If any
+                    // step fails, the Rollback in the catch undoes all of them.
 
-                    dbc.BeginTransaction();
                     // One timestamp is taken for the whole batch, so every history row from this
                     // call shares the same SUB_TIME.
                     DateTime dt = DateTime.Now;
@@ -1680,10 +1677,10 @@ namespace SlabHandle
                 }
                 catch (Exception exc)
                 {
-                    // Failures are logged and swallowed. The caller gets no signal that the save
-                    // failed.
+                    // Failures are logged and passed on to the caller.
                     dbc.Rollback();
                     logger.ErrorFormat("存储错误！信息：{0}", exc.ToString());
+                    throw;
                 }
             }
         }
