@@ -14,7 +14,8 @@ namespace SlabHandle
         public static void BulkSlabSup(string strSlabNo)
         {
             // Any exception in this method, including the AggregateException that Task.WaitAll
-            // raises when a loader task fails, ends the whole run here and is only logged below.
+            // raises when a loader task fails, ends the whole run here; it is logged below and
+            // passed on, so reqBulkSlabSupersede answers code "0".
             try
             {
                 ltSrdOrd.Add("Q960-1");
@@ -579,9 +580,8 @@ namespace SlabHandle
             }
             catch (Exception ex)
             {
-                // The error is logged and not rethrown, so the caller cannot tell a failed run
-                // from a finished one.
                 SlabWidThkControler.logger.ErrorFormat("BulkSlabSup 报错 : {0}", (object)ex);
+                throw;
             }
         }
     }

@@ -34,7 +34,7 @@ namespace SlabHandle.Tests
             TestDatabase.Execute("DELETE FROM TB_CNF_C2");
             TestDatabase.StartSoa();
 
-            Assert.Equal("1", SlabWidThkControler.reqBulkSlabSupersede(string.Empty).code);
+            Assert.Equal("0", SlabWidThkControler.reqBulkSlabSupersede(string.Empty).code);
 
             Assert.Equal(0, TestDatabase.Count("SELECT COUNT(*) FROM FP_SLAB_DES"));
             Assert.Equal(0, TestDatabase.Count("SELECT COUNT(*) FROM TB_SLAB_STAT_C2"));
