@@ -257,15 +257,15 @@ namespace SlabHandle
                 
             }
             // The slab length rule is looked up for the longest plate of the widest group, and
-            // must match SLAB_THK_MAX exactly. Ordering by STLGRD puts "*" before grade letters,
-            // so the wildcard row wins when both exist.
+            // must match SLAB_THK_MAX exactly. An exact-grade row comes before the "*" row when
+            // both exist.
             TB_PLATE_FIC Prod = tpg.GRP_TMP.OrderByDescending(p => p.WID).FirstOrDefault().CRU_PIEs_TMP.OrderByDescending(q => q.ORD_LEN).FirstOrDefault();
             MES.Interface.EP_SLABLEN_STD slabLenModel = glEpSlabLenStd.Where(p => p.PLT == "C1"
                 && p.PROD_CD == Prod.Order.PROD_CD
                 && p.SLAB_THK_MAX == iSlab.THK
                 && p.SLAB_WID_MIN <= iSlab.WID && p.SLAB_WID_MAX >= iSlab.WID
                 && p.PROD_THK_MIN <= Prod.Order.ORD_THK && p.PROD_THK_MAX >= Prod.Order.ORD_THK
-                && (p.STLGRD == "*" || p.STLGRD == iSlab.STLGRD)).OrderBy(p=>p.STLGRD).FirstOrDefault();
+                && (p.STLGRD == "*" || p.STLGRD == iSlab.STLGRD)).OrderBy(p=>p.STLGRD == "*").FirstOrDefault();
             if (slabLenModel == null)
             {
                 tpg.RATE = 0;

@@ -37,10 +37,9 @@ namespace SlabHandle
                 prod = tpg.CRU_PIEs_TMP.OrderBy(p => p.ORD_WID).ThenBy(p => p.ORD_LEN).FirstOrDefault();
             }
 
-            // Only a row whose SLAB_THK_MAX equals the slab thickness exactly is taken. Ordering
-            // by STLGRD puts "*" ahead of letter or digit grades, so the wildcard row wins over a
-            // grade-specific one.
-            MES.Interface.EP_SLABLEN_STD ed = glEpSlabLenStd.Where(p => p.PLT == "C1" && p.PROD_CD == prod.Order.PROD_CD && p.SLAB_THK_MAX == tSlab.THK && p.SLAB_WID_MIN <= tSlab.WID && p.SLAB_WID_MAX >= tSlab.WID && p.PROD_THK_MIN <= prod.Order.ORD_THK && p.PROD_THK_MAX >= prod.Order.ORD_THK && (p.STLGRD == "*" || p.STLGRD == tSlab.STLGRD)).OrderBy(p => p.STLGRD).FirstOrDefault();
+            // Only a row whose SLAB_THK_MAX equals the slab thickness exactly is taken. A
+            // grade-specific row wins over the wildcard "*" row.
+            MES.Interface.EP_SLABLEN_STD ed = glEpSlabLenStd.Where(p => p.PLT == "C1" && p.PROD_CD == prod.Order.PROD_CD && p.SLAB_THK_MAX == tSlab.THK && p.SLAB_WID_MIN <= tSlab.WID && p.SLAB_WID_MAX >= tSlab.WID && p.PROD_THK_MIN <= prod.Order.ORD_THK && p.PROD_THK_MAX >= prod.Order.ORD_THK && (p.STLGRD == "*" || p.STLGRD == tSlab.STLGRD)).OrderBy(p => p.STLGRD == "*").FirstOrDefault();
             // With no slab-length standard, the group is left exactly as passed in.
             if (ed == null)
             {

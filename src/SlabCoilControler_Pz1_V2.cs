@@ -195,12 +195,12 @@ namespace SlabHandle
                     {
                         // The standard row is matched on the first piece's product code and order
                         // thickness, on slab thickness and width, and on a steel grade that is
-                        // either exact or "*". OrderBy picks the first by grade text.
+                        // either exact or "*"; an exact grade comes first.
                         var SlabInfo=glEpSlabLenStd.Where(p => p.PLT == "C1" && p.PROD_CD == tpg.CRU_PIEs_TMP.FirstOrDefault().Order.PROD_CD 
                        && p.SLAB_THK_MAX == tSlab.THK && p.SLAB_WID_MIN <= tSlab.WID && p.SLAB_WID_MAX >= tSlab.WID 
                        && p.PROD_THK_MIN <= tpg.CRU_PIEs_TMP.FirstOrDefault().Order.ORD_THK 
                        && p.PROD_THK_MAX >= tpg.CRU_PIEs_TMP.FirstOrDefault().Order.ORD_THK 
-                       && (p.STLGRD == "*" || p.STLGRD == tSlab.STLGRD)).OrderBy(p => p.STLGRD).FirstOrDefault();
+                       && (p.STLGRD == "*" || p.STLGRD == tSlab.STLGRD)).OrderBy(p => p.STLGRD == "*").FirstOrDefault();
                         mabCropLen = SlabInfo != null ? SlabInfo.BAN_SLAB_LEN_MIN_1 : mabCropLen;
                         // Values below 3900 from the standard are replaced by the 4300 default.
                         if(mabCropLen<3900)
