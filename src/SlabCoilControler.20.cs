@@ -304,11 +304,11 @@ namespace SlabHandle
             { return true; }
             else if ((ConvertToString(BOI.STD_DET_CLASS_LVL).ToUpper().Contains("G1") || ConvertToString(BOI.STD_DET_CLASS_LVL).ToUpper().Contains("G2")) && !BOI.ENDUSE_CD.Contains("N02") && !BOI.ENDUSE_CD.Contains("P06") && !BOI.STLGRD.Contains("Q550-QT-1") && !BOI.STLGRD.Contains("Q550-QT-2") && !BOI.STLGRD.Contains("Q960-1") && !BOI.STLGRD.Contains("Q960-2") && !BOI.STLGRD.Contains("Q960-3") && !BOI.STLGRD.Contains("Q890-1") && !BOI.STLGRD.Contains("Q890-2"))
             { return true; }
-            else if (BOI.UST_FL.Contains("X") && BOI.ORD_THK >= 25)
+            else if (ConvertToString(BOI.UST_FL).Contains("X") && BOI.ORD_THK >= 25)
             { return true; }
             else if (BOI.STDSPEC.Contains("TL"))
             { return true; }                     
-            else if ((TS.OVER_FL == "3" || TS.OVER_FL == "6") && BOI.UST_FL.Contains("NN11"))
+            else if ((TS.OVER_FL == "3" || TS.OVER_FL == "6") && ConvertToString(BOI.UST_FL).Contains("NN11"))
             { return true; }
             else if (TS.STEEL_GRD_DETAIL.Contains("Ni") && (BOI.ORD_THK >= 12 || BOI.ORD_THK < 8))
             { return true; }

@@ -70,7 +70,7 @@ namespace SlabHandle {
                     && !TS.STLGRD.Contains("Q960-1") && !TS.STLGRD.Contains("Q960-2") && !TS.STLGRD.Contains("Q960-3") && !TS.STLGRD.Contains("Q890-1") && !TS.STLGRD.Contains("Q890-3") && !TS.STLGRD.Contains("Q1100-2") && !TS.STLGRD.Contains("QQ1100-1") && !TS.STLGRD.Contains("NM400-2") && !TS.STLGRD.Contains("NM400-1") && !TS.STLGRD.Contains("NM400-3") && !TS.STLGRD.Contains("NM400-4") && !TS.STLGRD.Contains("NM450-1") && !TS.STLGRD.Contains("NM450-2") && !TS.STLGRD.Contains("NM450-3") && !TS.STLGRD.Contains("NM450-4") && !TS.STLGRD.Contains("NM500-1") && !TS.STLGRD.Contains("NM500-2") && !TS.STLGRD.Contains("NM500-3") && !TS.STLGRD.Contains("NM500-4")) {
                     return true;
                 }
-                if ((TS.OVER_FL == "3" || TS.OVER_FL == "6") && BOI.UST_FL.Contains("NN11") && (BOI.ORD_NO.Contains("OM820060010") || BOI.ORD_NO.Contains("OM820060012"))) {
+                if ((TS.OVER_FL == "3" || TS.OVER_FL == "6") && BOI.UST_FL != null && BOI.UST_FL.Contains("NN11") && (BOI.ORD_NO.Contains("OM820060010") || BOI.ORD_NO.Contains("OM820060012"))) {
                     return true;
                 }
                 return false;
