@@ -14,10 +14,9 @@ namespace SlabHandle {
         #region Public Methods
 
         public static bool ChkVacuum(BP_ORDER_ITEM BOI, TB_SLAB TS) {
-            // FirstOrDefault throws if no standard header matches the spec and year, so every
-            // order spec needs a header row. A null English name still counts, and the pipeline
-            // test below then returns true.
-            string tmp = gltQpStdHead.Where(p => p.STDSPEC == BOI.STDSPEC && p.STDSPEC_YY == BOI.STDSPEC_YY).FirstOrDefault().STDSPEC_NAME_ENG;
+            // With no standard header for the spec and year, or a null English name, the pipeline
+            // test below returns true.
+            string tmp = gltQpStdHead.Where(p => p.STDSPEC == BOI.STDSPEC && p.STDSPEC_YY == BOI.STDSPEC_YY).Select(p => p.STDSPEC_NAME_ENG).FirstOrDefault();
             int VacValue = TS.VAC_FLG.ToInt();
             // density is never changed from 0, so every "density == 0" test below holds.
             int density = 0;
@@ -105,7 +104,7 @@ namespace SlabHandle {
             if (BOI.UST_FL == "AA00") {
                 return true;
             }
-            string tmp = gltQpStdHead.Where(p => p.STDSPEC == BOI.STDSPEC && p.STDSPEC_YY == BOI.STDSPEC_YY).FirstOrDefault().STDSPEC_NAME_ENG;
+            string tmp = gltQpStdHead.Where(p => p.STDSPEC == BOI.STDSPEC && p.STDSPEC_YY == BOI.STDSPEC_YY).Select(p => p.STDSPEC_NAME_ENG).FirstOrDefault();
             // The same pipeline rule as in ChkVacuum, except that here the G-codes are read from
             // STLGRD rather than ENDUSE_CD, and G03 is included.
             if (!(tmp != null && !tmp.ToUpper().Contains("PIPELINE STEEL") && !BOI.STLGRD.Contains("G01") && !BOI.STLGRD.Contains("G02") && !BOI.STLGRD.Contains("G03")) || BOI.STLGRD.Contains("G04")) {
