@@ -57,7 +57,7 @@ namespace SlabHandle {
                     return true;
                 }
                 if ((ConvertToString(BOI.STD_DET_CLASS_LVL).ToUpper().Contains("G1") || ConvertToString(BOI.STD_DET_CLASS_LVL).ToUpper().Contains("G2"))
-                    && !BOI.STLGRD.Contains("Q550-QT-1") && !BOI.STLGRD.Contains("Q550-QT-2") && !BOI.STLGRD.Contains("Q906-1") && !BOI.STLGRD.Contains("Q906-2") && !BOI.STLGRD.Contains("Q906-3") && !BOI.STLGRD.Contains("Q890-1") && !BOI.STLGRD.Contains("Q890-2")
+                    && !BOI.STLGRD.Contains("Q550-QT-1") && !BOI.STLGRD.Contains("Q550-QT-2") && !BOI.STLGRD.Contains("Q960-1") && !BOI.STLGRD.Contains("Q960-2") && !BOI.STLGRD.Contains("Q960-3") && !BOI.STLGRD.Contains("Q890-1") && !BOI.STLGRD.Contains("Q890-2")
                     && !TS.STLGRD.Contains("Q960-1") && !TS.STLGRD.Contains("Q960-2") && !TS.STLGRD.Contains("Q960-3") && !TS.STLGRD.Contains("Q890-1") && !TS.STLGRD.Contains("Q890-3") && !TS.STLGRD.Contains("Q1100-2") && !TS.STLGRD.Contains("QQ1100-1") && !TS.STLGRD.Contains("NM400-2") && !TS.STLGRD.Contains("NM400-1") && !TS.STLGRD.Contains("NM400-3") && !TS.STLGRD.Contains("NM400-4") && !TS.STLGRD.Contains("NM450-1") && !TS.STLGRD.Contains("NM450-2") && !TS.STLGRD.Contains("NM450-3") && !TS.STLGRD.Contains("NM450-4") && !TS.STLGRD.Contains("NM500-1") && !TS.STLGRD.Contains("NM500-2") && !TS.STLGRD.Contains("NM500-3") && !TS.STLGRD.Contains("NM500-4")) {
                     return true;
                 }
@@ -65,7 +65,7 @@ namespace SlabHandle {
                     return true;
                 }
                 if ((TS.OVER_FL == "2" || TS.OVER_FL == "3" || TS.OVER_FL == "5" || TS.OVER_FL == "6")
-                    && ConvertToString(BOI.STD_DET_CLASS_CD).ToUpper().Contains("Y") && !BOI.STLGRD.Contains("Q550-QT-1") && !BOI.STLGRD.Contains("Q550-QT-2") && !BOI.STLGRD.Contains("Q906-1") && !BOI.STLGRD.Contains("Q906-2") && !BOI.STLGRD.Contains("Q906-3") && !BOI.STLGRD.Contains("Q890-1") && !BOI.STLGRD.Contains("Q890-2") && !BOI.ORD_NO.Contains("OM820060010") && !BOI.ORD_NO.Contains("OM820060012")
+                    && ConvertToString(BOI.STD_DET_CLASS_CD).ToUpper().Contains("Y") && !BOI.STLGRD.Contains("Q550-QT-1") && !BOI.STLGRD.Contains("Q550-QT-2") && !BOI.STLGRD.Contains("Q960-1") && !BOI.STLGRD.Contains("Q960-2") && !BOI.STLGRD.Contains("Q960-3") && !BOI.STLGRD.Contains("Q890-1") && !BOI.STLGRD.Contains("Q890-2") && !BOI.ORD_NO.Contains("OM820060010") && !BOI.ORD_NO.Contains("OM820060012")
                     && !TS.STLGRD.Contains("Q960-1") && !TS.STLGRD.Contains("Q960-2") && !TS.STLGRD.Contains("Q960-3") && !TS.STLGRD.Contains("Q890-1") && !TS.STLGRD.Contains("Q890-3") && !TS.STLGRD.Contains("Q1100-2") && !TS.STLGRD.Contains("QQ1100-1") && !TS.STLGRD.Contains("NM400-2") && !TS.STLGRD.Contains("NM400-1") && !TS.STLGRD.Contains("NM400-3") && !TS.STLGRD.Contains("NM400-4") && !TS.STLGRD.Contains("NM450-1") && !TS.STLGRD.Contains("NM450-2") && !TS.STLGRD.Contains("NM450-3") && !TS.STLGRD.Contains("NM450-4") && !TS.STLGRD.Contains("NM500-1") && !TS.STLGRD.Contains("NM500-2") && !TS.STLGRD.Contains("NM500-3") && !TS.STLGRD.Contains("NM500-4")) {
                     return true;
                 }
@@ -115,12 +115,12 @@ namespace SlabHandle {
                 return true;
             }
             if (ConvertToString(BOI.STD_DET_CLASS_CD).ToUpper().Contains("Y")
-                && (!BOI.STLGRD.Contains("Q550-QT-1") && !BOI.STLGRD.Contains("Q550-QT-2") && !BOI.STLGRD.Contains("Q906-1") && !BOI.STLGRD.Contains("Q906-2") && !BOI.STLGRD.Contains("Q906-3") && !BOI.STLGRD.Contains("Q890-1") && !BOI.STLGRD.Contains("Q890-2"))) {
+                && (!BOI.STLGRD.Contains("Q550-QT-1") && !BOI.STLGRD.Contains("Q550-QT-2") && !BOI.STLGRD.Contains("Q960-1") && !BOI.STLGRD.Contains("Q960-2") && !BOI.STLGRD.Contains("Q960-3") && !BOI.STLGRD.Contains("Q890-1") && !BOI.STLGRD.Contains("Q890-2"))) {
                 return true;
             }
 
             if ((ConvertToString(BOI.STD_DET_CLASS_LVL).ToUpper().Contains("G1") || ConvertToString(BOI.STD_DET_CLASS_LVL).ToUpper().Contains("G2"))
-                && (!BOI.STLGRD.Contains("Q550-QT-1") && !BOI.STLGRD.Contains("Q550-QT-2") && !BOI.STLGRD.Contains("Q906-1") && !BOI.STLGRD.Contains("Q906-2") && !BOI.STLGRD.Contains("Q906-3") && !BOI.STLGRD.Contains("Q890-1") && !BOI.STLGRD.Contains("Q890-2"))) {
+                && (!BOI.STLGRD.Contains("Q550-QT-1") && !BOI.STLGRD.Contains("Q550-QT-2") && !BOI.STLGRD.Contains("Q960-1") && !BOI.STLGRD.Contains("Q960-2") && !BOI.STLGRD.Contains("Q960-3") && !BOI.STLGRD.Contains("Q890-1") && !BOI.STLGRD.Contains("Q890-2"))) {
                 return true;
             }
             if (ConvertToString(BOI.JIT_FLAG).Contains("Y")) {

@@ -41,7 +41,7 @@ namespace SlabHandle
                 ltSrdOrd.Add("NM500-4");
                 ltSrdSlb.Add("Q550-QT-1");
                 ltSrdSlb.Add("Q550-QT-2");
-                ltSrdSlb.Add("Q906-1");
+                ltSrdSlb.Add("Q960-1");
                 ltSrdSlb.Add("Q960-2");
                 ltSrdSlb.Add("Q960-3");
                 ltSrdSlb.Add("Q890-1");
