@@ -15,6 +15,10 @@ namespace SlabHandle.Tests
         private static TB_SLAB Slab(decimal remLen) =>
             new TB_SLAB { SLAB_NO = "S1", STLGRD = "Q235B", THK = 200, WID = 2000, REM_LEN = remLen, REM_WGT = 1 };
 
+        /// <summary>Sets one of the controller's private static lists, which its loaders fill.</summary>
+        private static void SetPrivate(string field, object value) =>
+            typeof(SlabCoilControler).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
+
         [Fact]
         public void DesignRowsKeepAHeadCropShorterThanItsMotherSlabsAndRecordTheLeftover()
         {
@@ -57,8 +61,7 @@ namespace SlabHandle.Tests
         {
             FP_SLAB_DES Piece(string block, string seq, decimal len, string position) =>
                 new FP_SLAB_DES { SLAB_NO = "S1", SLAB_CUT_SEQ = "01", BLOCK_SEQ = block, SEQ = seq, ORD_NO = "O1", ORD_ITEM = "001", LEN = len, POSITION_TYPE = position };
-            typeof(SlabCoilControler).GetField("gltOrder", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-                .SetValue(null, new List<BP_ORDER_ITEM> { new BP_ORDER_ITEM { ORD_NO = "O1", ORD_ITEM = "001", SIZE_KND = "01", ORD_LEN = 12000 } });
+            SetPrivate("gltOrder", new List<BP_ORDER_ITEM> { new BP_ORDER_ITEM { ORD_NO = "O1", ORD_ITEM = "001", SIZE_KND = "01", ORD_LEN = 12000 } });
             SlabCoilControler.AddLen = 20;
             SlabCoilControler.glFbSlabDes_T = new List<FP_SLAB_DES>
             {
@@ -70,6 +73,39 @@ namespace SlabHandle.Tests
             SlabCoilControler.FilterSlabDesInfo(Slab(0), ref cut);
 
             Assert.Equal(rowsKept, SlabCoilControler.glFbSlabDes_T.Count);
+        }
+
+        [Theory]
+        [InlineData("NO HEAD", "Y", "Q345B", true)]    // no standard header row: passes, as a missing name does
+        [InlineData("GB/T 1591", "Y", "Q345B", true)]  // a class-Y order is exempt
+        [InlineData("GB/T 1591", "Y", "Q960-1", false)] // but not one of the listed grades; its null UST_FL counts as no flag
+        public void HeadAndTailPiecesAreCheckedByStandardClassAndGrade(string stdspec, string classCd, string grade, bool exempt)
+        {
+            SlabCoilControler.gltQpStdHead = new List<QP_STD_HEAD> { new QP_STD_HEAD { STDSPEC = "GB/T 1591", STDSPEC_YY = "2018", STDSPEC_NAME_ENG = "High strength low alloy structural steels" } };
+            SetPrivate("gltChmc", new List<QP_TELMEREX_CHMC> { new QP_TELMEREX_CHMC { STLGRD = grade, STEEL_GRD_DETAIL = grade } });
+            var order = new BP_ORDER_ITEM { ORD_NO = "OA00000001", STDSPEC = stdspec, STDSPEC_YY = "2018", STD_DET_CLASS_CD = classCd, STLGRD = grade, ENDUSE_CD = "A01", ORD_THK = 10 };
+
+            Assert.Equal(exempt, SlabCoilControler.ChkHeadTail(order, new TB_SLAB { STEEL_GRD_DETAIL = "Q345B", OVER_FL = "3" }));
+        }
+
+        [Fact]
+        public void TheSlabLengthStandardOfTheSlabsOwnGradeComesBeforeTheWildcardRow()
+        {
+            MES.Interface.EP_SLABLEN_STD Std(string grade, decimal lenMin) => new MES.Interface.EP_SLABLEN_STD
+            {
+                PLT = "C1", PROD_CD = "PP", SLAB_THK_MAX = 200, SLAB_WID_MIN = 1000, SLAB_WID_MAX = 2500, PROD_THK_MIN = 1, PROD_THK_MAX = 50, STLGRD = grade, SLAB_LEN_MIN = lenMin,
+            };
+            TB_SLAB slab = Slab(9100);
+            slab.XY_FLG = "0";
+            SetPrivate("gltMedSlab", new List<TB_SLAB> { slab });
+            SlabCoilControler.glEpSlabLenStd = new List<MES.Interface.EP_SLABLEN_STD> { Std("*", 20000), Std("Q235B", 1000) };
+            var order = new BP_ORDER_ITEM { STLGRD = "Q235B", PROD_CD = "PP", ORD_THK = 20, ORD_WID = 1900 };
+            var tpg = new TB_PLATE_GRP { THK = 20, SLAB_LEN = 9000, SLAB_WID = 2000, CRU_PIEs_TMP = new List<TB_PLATE_FIC> { new TB_PLATE_FIC { Order = order, STLGRD = "Q235B", ORD_WID = 1900, ORD_LEN = 8800 } } };
+
+            SlabCoilControler.ChkLenCCL(tpg, slab);
+
+            // With the Q235B row's minimum length, the design that leaves 100 of the slab is rated 2.
+            Assert.Equal(2, tpg.RATE);
         }
 
         [Fact]
