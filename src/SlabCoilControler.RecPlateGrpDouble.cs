@@ -89,7 +89,6 @@ namespace SlabHandle
                     if (tpg.CRU_PIEs_TMP.Count() > 0)
                     {
                         //计算长度
-                        tpg.CAL_THK = tpg.CAL_THK;
                         tpg.MAX_LEN = GetPieceLenDouble(tSlab, tpg, ref calTemp, ref tailTemp);
                         tpg.HEAD_LEN = tailTemp;
                         tpg.CAL_LEN = calTemp;
@@ -145,7 +144,6 @@ namespace SlabHandle
                             if (tpg.CRU_PIEs_TMP.Count() > 0)
                             {
                                 //计算长度
-                                tpg.CAL_THK = tpg.CAL_THK;
                                 tpg.MAX_LEN = GetPieceLenDouble(tSlab, tpg, ref calTemp, ref tailTemp);
                                 tpg.HEAD_LEN = tailTemp;
                                 tpg.CAL_LEN = calTemp;
@@ -188,7 +186,6 @@ namespace SlabHandle
                             if (tpg.CRU_PIEs_TMP.Count() > 0)
                             {
                                 //计算长度
-                                tpg.CAL_THK = tpg.CAL_THK;
                                 tpg.MAX_LEN = GetPieceLenDouble(tSlab, tpg, ref calTemp, ref tailTemp);
                                 tpg.HEAD_LEN = tailTemp;
                                 tpg.CAL_LEN = calTemp;
@@ -230,7 +227,6 @@ namespace SlabHandle
                             if (tpg.CRU_PIEs_TMP.Count() > 0)
                             {
                                 //计算长度
-                                tpg.CAL_THK = tpg.CAL_THK;
                                 tpg.MAX_LEN = GetPieceLenDouble(tSlab, tpg, ref calTemp, ref tailTemp);
                                 tpg.HEAD_LEN = tailTemp;
                                 tpg.CAL_LEN = calTemp;

@@ -44,7 +44,6 @@ namespace SlabHandle
                 ResetTmp(tSlab, tpg, Len_cal, flag, Cropler);
                 if (tpg.CRU_PIEs_TMP.Count() > 0)
                 {
-                    tpg.CAL_THK = tpg.CAL_THK;
                     tpg.MAX_LEN = GetPieceLenDouble(tSlab, tpg, ref Len_pie, ref Len_hea);
                     tpg.HEAD_LEN = Len_hea;
                     tpg.CAL_LEN = Len_pie;
@@ -91,7 +90,6 @@ namespace SlabHandle
                         ResetTmp(tSlab, tpg, Len_cal, flag, cropler);
                         if (tpg.CRU_PIEs_TMP.Count() > 0)
                         {
-                            tpg.CAL_THK = tpg.CAL_THK;
                             tpg.MAX_LEN = GetPieceLenDouble(tSlab, tpg, ref Len_pie, ref Len_hea);
                             tpg.HEAD_LEN = Len_hea;
                             tpg.CAL_LEN = Len_pie;
@@ -130,7 +128,6 @@ namespace SlabHandle
                         ResetTmp(tSlab, tpg, Len_cal, flag, cropler);
                         if (tpg.CRU_PIEs_TMP.Count() > 0)
                         {
-                            tpg.CAL_THK = tpg.CAL_THK;
                             tpg.MAX_LEN = GetPieceLenDouble(tSlab, tpg, ref Len_pie, ref Len_hea);
                             tpg.HEAD_LEN = Len_hea;
                             tpg.CAL_LEN = Len_pie;
@@ -164,7 +161,6 @@ namespace SlabHandle
                         ResetTmp(tSlab, tpg, Len_cal, flag, cropler);
                         if (tpg.CRU_PIEs_TMP.Count() > 0)
                         {
-                            tpg.CAL_THK = tpg.CAL_THK;
                             tpg.MAX_LEN = GetPieceLenDouble(tSlab, tpg, ref Len_pie, ref Len_hea);
                             tpg.HEAD_LEN = Len_hea;
                             tpg.CAL_LEN = Len_pie;
@@ -219,7 +215,6 @@ namespace SlabHandle
                         ResetTmp(tSlab, tpg, Len_cal, flag, cropler);
                         if (tpg.CRU_PIEs_TMP.Count() > 0)
                         {
-                            tpg.CAL_THK = tpg.CAL_THK;
                             tpg.MAX_LEN = GetPieceLenDouble(tSlab, tpg, ref Len_pie, ref Len_hea);
                             tpg.HEAD_LEN = Len_hea;
                             tpg.CAL_LEN = Len_pie;

@@ -76,207 +76,207 @@ namespace SlabHandle
           // This keeps the same rule as the deletion above with the test reversed, so together the
           // two statements split the slab list exactly. Change both or neither.
           gltWidThkSlab = gltWidThkSlab.Where<TB_SLAB>((Func<TB_SLAB, bool>) (p => cur_inv.Contains(p.CUR_INV))).ToList<TB_SLAB>();
-          SlabWidThkControler.logger.InfoFormat("板坯数：{0}", (object) gltWidThkSlab.Count);
+          SlabWidThkControler.logger.InfoFormat("板坯数：{0}", gltWidThkSlab.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltOrder = SlabWTService.GetOrder(strWherePlate);
-          SlabWidThkControler.logger.InfoFormat("订单数：{0}", (object) gltOrder.Count);
+          SlabWidThkControler.logger.InfoFormat("订单数：{0}", gltOrder.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltEpStdCropLen = SlabWTService.GetEP_STD_CROP_LEN();
-          SlabWidThkControler.logger.InfoFormat("轧件长度余量标准数：{0}", (object) gltEpStdCropLen.Count);
+          SlabWidThkControler.logger.InfoFormat("轧件长度余量标准数：{0}", gltEpStdCropLen.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltQltyMatr = SlabWTService.GetQP_QLTY_MATR(strWherePlate);
-          SlabWidThkControler.logger.InfoFormat("物理性能主表数：{0}", (object) gltQltyMatr.Count);
+          SlabWidThkControler.logger.InfoFormat("物理性能主表数：{0}", gltQltyMatr.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glEpAsrollLenStd = SlabWTService.getEP_ASROLL_LEN_STD();
-          SlabWidThkControler.logger.InfoFormat("轧件长度限制标准数：{0}", (object) glEpAsrollLenStd.Count);
+          SlabWidThkControler.logger.InfoFormat("轧件长度限制标准数：{0}", glEpAsrollLenStd.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltEpGrdGrop = SlabWTService.getEP_GRD_GROUP();
-          SlabWidThkControler.logger.InfoFormat("钢种组信息数：{0}", (object) gltEpGrdGrop.Count);
+          SlabWidThkControler.logger.InfoFormat("钢种组信息数：{0}", gltEpGrdGrop.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glEpGurSizeStd = SlabWTService.getEP_FUR_SIZE_STD();
-          SlabWidThkControler.logger.InfoFormat("加热炉信息数：{0}", (object) glEpGurSizeStd.Count);
+          SlabWidThkControler.logger.InfoFormat("加热炉信息数：{0}", glEpGurSizeStd.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glFbSlabDes = SlabWTService.getEP_SLAB_DES();
-          SlabWidThkControler.logger.InfoFormat("炼钢设计数据数：{0}", (object) glFbSlabDes.Count);
+          SlabWidThkControler.logger.InfoFormat("炼钢设计数据数：{0}", glFbSlabDes.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltQpStdHead = SlabWTService.GetQP_STD_HEAD();
-          SlabWidThkControler.logger.InfoFormat("标准代码表数：{0}", (object) gltQpStdHead.Count);
+          SlabWidThkControler.logger.InfoFormat("标准代码表数：{0}", gltQpStdHead.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltQpProdRatio = SlabWTService.GetQP_PROD_RATIO();
-          SlabWidThkControler.logger.InfoFormat("轧制有效压缩比管控标准数：{0}", (object) gltQpProdRatio.Count);
+          SlabWidThkControler.logger.InfoFormat("轧制有效压缩比管控标准数：{0}", gltQpProdRatio.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltEpPlatelenM = SlabWTService.GetEP_PLATELEN_M();
-          SlabWidThkControler.logger.InfoFormat("获取轧件厚度标准信息数：{0}", (object) gltEpPlatelenM.Count);
+          SlabWidThkControler.logger.InfoFormat("获取轧件厚度标准信息数：{0}", gltEpPlatelenM.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltEpSlabDesign = SlabWTService.GetEP_SLABDESIGN();
-          SlabWidThkControler.logger.InfoFormat("板坯设计标准：{0}", (object) gltEpSlabDesign.Count);
+          SlabWidThkControler.logger.InfoFormat("板坯设计标准：{0}", gltEpSlabDesign.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glSubsThickLimit = SlabWTService.getSUBS_THICK_LIMIT();
-          SlabWidThkControler.logger.InfoFormat("替换厚度标准：{0}", (object) glSubsThickLimit.Count);
+          SlabWidThkControler.logger.InfoFormat("替换厚度标准：{0}", glSubsThickLimit.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltChmc = SlabWTService.getQP_TELMEREX_CHMC();
-          SlabWidThkControler.logger.InfoFormat("钢种信息：{0}", (object) gltChmc.Count);
+          SlabWidThkControler.logger.InfoFormat("钢种信息：{0}", gltChmc.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltQpQltyTech = SlabWTService.GetQP_QLTY_TECH(strWhereOrder);
-          SlabWidThkControler.logger.InfoFormat("订单生产规范设计结果主表的信息 ：{0}", (object) gltQpQltyTech.Count);
+          SlabWidThkControler.logger.InfoFormat("订单生产规范设计结果主表的信息 ：{0}", gltQpQltyTech.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltEpStdCropLenTest = SlabWTService.GetEP_STD_CROP_LEN_TEST();
-          SlabWidThkControler.logger.InfoFormat("轧件长度余量test标准数：{0}", (object) gltEpStdCropLenTest.Count);
+          SlabWidThkControler.logger.InfoFormat("轧件长度余量test标准数：{0}", gltEpStdCropLenTest.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltEpPlateWidStd = SlabWTService.GetEP_PLATEWID_STD();
-          SlabWidThkControler.logger.InfoFormat("轧件宽度余量标准：{0}", (object) gltEpPlateWidStd.Count);
+          SlabWidThkControler.logger.InfoFormat("轧件宽度余量标准：{0}", gltEpPlateWidStd.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glCpTelmerexChmcSl = SlabWTService.getCP_TELMEREX_CHMC_SL();
-          SlabWidThkControler.logger.InfoFormat("一坯多钢种信息：{0}", (object) glCpTelmerexChmcSl.Count);
+          SlabWidThkControler.logger.InfoFormat("一坯多钢种信息：{0}", glCpTelmerexChmcSl.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glQpQltyTechReplace = SlabWTService.getQP_QLTY_TECH_REPLACE();
-          SlabWidThkControler.logger.InfoFormat("异钢种替代信息：{0}", (object) glQpQltyTechReplace.Count);
+          SlabWidThkControler.logger.InfoFormat("异钢种替代信息：{0}", glQpQltyTechReplace.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glQpQltyChem = SlabWTService.GetOrderChemistry();
-          SlabWidThkControler.logger.InfoFormat("订单化学成分信息：{0}", (object) glQpQltyChem.Count);
+          SlabWidThkControler.logger.InfoFormat("订单化学成分信息：{0}", glQpQltyChem.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glQpChemRslt = SlabWTService.GetChemistry();
-          SlabWidThkControler.logger.InfoFormat("板坯化学成分信息：{0}", (object) glQpChemRslt.Count);
+          SlabWidThkControler.logger.InfoFormat("板坯化学成分信息：{0}", glQpChemRslt.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glEpReqSlab = SlabWTService.getEP_REQ_SLAB();
-          SlabWidThkControler.logger.InfoFormat("炼钢缓冲区主表信息：{0}", (object) glEpReqSlab.Count);
+          SlabWidThkControler.logger.InfoFormat("炼钢缓冲区主表信息：{0}", glEpReqSlab.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glEpReqSlabD = SlabWTService.getEP_REQ_SLAB_D();
-          SlabWidThkControler.logger.InfoFormat("炼钢缓冲区详细信息：{0}", (object) glEpReqSlabD.Count);
+          SlabWidThkControler.logger.InfoFormat("炼钢缓冲区详细信息：{0}", glEpReqSlabD.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltGPTHKADD = SlabWTService.GetGPTHKADD();
-          SlabWidThkControler.logger.InfoFormat("厚度追加信息：{0}", (object) gltGPTHKADD.Count);
+          SlabWidThkControler.logger.InfoFormat("厚度追加信息：{0}", gltGPTHKADD.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltAngleWidLimit = SlabWTService.GetAngleWidLimit();
-          SlabWidThkControler.logger.InfoFormat("角轧宽度限制：{0}", (object) gltAngleWidLimit.Count);
+          SlabWidThkControler.logger.InfoFormat("角轧宽度限制：{0}", gltAngleWidLimit.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glFPCadInf = SlabWTService.GetFP_CAD_INF();
-          SlabWidThkControler.logger.InfoFormat("处置措施信息：{0}", (object) glFPCadInf.Count);
+          SlabWidThkControler.logger.InfoFormat("处置措施信息：{0}", glFPCadInf.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glYIElD_CONTROL = SlabWTService.getYIElD_CONTROL();
-          SlabWidThkControler.logger.InfoFormat("成材率管控：{0}", (object) glYIElD_CONTROL.Count);
+          SlabWidThkControler.logger.InfoFormat("成材率管控：{0}", glYIElD_CONTROL.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glBP_FD_DATE = SlabWTService.getBP_FD_DATE();
-          SlabWidThkControler.logger.InfoFormat("超量管控：{0}", (object) glBP_FD_DATE.Count);
+          SlabWidThkControler.logger.InfoFormat("超量管控：{0}", glBP_FD_DATE.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltSPECIAL_VARIETIES = SlabWTService.GetSPECIAL_VARIETIES();
-          SlabWidThkControler.logger.InfoFormat("镍系修磨标准：{0}", (object) gltSPECIAL_VARIETIES.Count);
+          SlabWidThkControler.logger.InfoFormat("镍系修磨标准：{0}", gltSPECIAL_VARIETIES.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glEbSlabDes = SlabWTService.getFP_SLAB_DES();
-          SlabWidThkControler.logger.InfoFormat("掉单数据数：{0}", (object) glEbSlabDes.Count);
+          SlabWidThkControler.logger.InfoFormat("掉单数据数：{0}", glEbSlabDes.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glAddPlateCount = SlabWTService.GetAddPlateCount();
-          SlabWidThkControler.logger.InfoFormat("加长数：{0}", (object) glAddPlateCount.Count);
+          SlabWidThkControler.logger.InfoFormat("加长数：{0}", glAddPlateCount.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gLFB_SLAB_001 = SlabWTService.GetFB_SLAB_001();
-          SlabWidThkControler.logger.InfoFormat("人工预留：{0}", (object) gLFB_SLAB_001.Count);
+          SlabWidThkControler.logger.InfoFormat("人工预留：{0}", gLFB_SLAB_001.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glTB_APPOINT_ORDER = SlabWTService.GetTB_APPOINT_ORDER();
-          SlabWidThkControler.logger.InfoFormat("优先订单：{0}", (object) glTB_APPOINT_ORDER.Count);
+          SlabWidThkControler.logger.InfoFormat("优先订单：{0}", glTB_APPOINT_ORDER.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           glTB_STLGRD_CHMC = SlabWTService.GetTB_STLGRD_CHMC();
-          SlabWidThkControler.logger.InfoFormat("预留钢种：{0}", (object) glTB_STLGRD_CHMC.Count);
+          SlabWidThkControler.logger.InfoFormat("预留钢种：{0}", glTB_STLGRD_CHMC.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltYIELD_CONTROL = SlabWTService.getTB_YIELD_CONTROL();
-          SlabWidThkControler.logger.InfoFormat("剩余长度控制：{0}", (object) gltYIELD_CONTROL.Count);
+          SlabWidThkControler.logger.InfoFormat("剩余长度控制：{0}", gltYIELD_CONTROL.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gltFP_SLAB_ADD = SlabWTService.getFP_SLAB_ADD();
-          SlabWidThkControler.logger.InfoFormat("获取备坯：{0}", (object) gltFP_SLAB_ADD.Count);
+          SlabWidThkControler.logger.InfoFormat("获取备坯：{0}", gltFP_SLAB_ADD.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gCP_MOVE_SLT = SlabWTService.GetCPMOVESLT(strWherePlate);
-          SlabWidThkControler.logger.InfoFormat("在途仓库：{0}", (object) gCP_MOVE_SLT.Count);
+          SlabWidThkControler.logger.InfoFormat("在途仓库：{0}", gCP_MOVE_SLT.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gLTB_SLAB_ORD_SPE = SlabWTService.getTB_SLAB_ORD_SPE();
-          SlabWidThkControler.logger.InfoFormat("不可替代订单：{0}", (object) gLTB_SLAB_ORD_SPE.Count);
+          SlabWidThkControler.logger.InfoFormat("不可替代订单：{0}", gLTB_SLAB_ORD_SPE.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gLTB_BTF_STLGRD = SlabWTService.getTB_BTF_STLGRD();
-          SlabWidThkControler.logger.InfoFormat("台式炉不可替代钢种：{0}", (object) gLTB_BTF_STLGRD.Count);
+          SlabWidThkControler.logger.InfoFormat("台式炉不可替代钢种：{0}", gLTB_BTF_STLGRD.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gLTB_ONLY_TYPE = SlabWTService.getTB_ONLY_TYPE();
-          SlabWidThkControler.logger.InfoFormat("只允许一型设计：{0}", (object) gLTB_ONLY_TYPE.Count);
+          SlabWidThkControler.logger.InfoFormat("只允许一型设计：{0}", gLTB_ONLY_TYPE.Count);
         })),
         Task.Factory.StartNew((Action) (() =>
         {
           gLTB_YARD_SPE = SlabWTService.getTB_YARD_SPE();
-          SlabWidThkControler.logger.InfoFormat("不匹配垛位：{0}", (object) gLTB_YARD_SPE.Count);
+          SlabWidThkControler.logger.InfoFormat("不匹配垛位：{0}", gLTB_YARD_SPE.Count);
         }))
                 };
                 // This is the barrier after which every global loaded above may be read. Nothing
@@ -292,18 +292,18 @@ namespace SlabHandle
                     // The location match is a prefix match: a TB_YARD_SPE row with LOC "A1" covers
                     // every slab location starting with "A1". Only rows for plant "C2" count.
                     if (gLTB_YARD_SPE.Where<SlabHandle.Enity.TB_YARD_SPE>((Func<SlabHandle.Enity.TB_YARD_SPE, bool>)(q => islab.LOC.StartsWith(q.LOC) && q.PLT == "C2")).Count<SlabHandle.Enity.TB_YARD_SPE>() > 0)
-                        SlabWidThkControler.logger.InfoFormat(islab.SLAB_NO + "不可替代垛位:", (object)islab.LOC);
+                        SlabWidThkControler.logger.InfoFormat(islab.SLAB_NO + "不可替代垛位:", islab.LOC);
                 }
                 // This drops a slab in inventory "ZZ" when any of its moves goes to an inventory
                 // outside the permitted list. Slabs in other inventories pass unchecked.
                 gltWidThkSlab = gltWidThkSlab.Where<TB_SLAB>((Func<TB_SLAB, bool>)(p => p.CUR_INV != "ZZ" || gCP_MOVE_SLT.Where<CP_MOVE_SLT>((Func<CP_MOVE_SLT, bool>)(q => q.MAT_NO == p.SLAB_NO && !cur_inv.Contains(q.TO_INV))).Count<CP_MOVE_SLT>() <= 0)).ToList<TB_SLAB>();
                 gltWidThkSlab = gltWidThkSlab.Where<TB_SLAB>((Func<TB_SLAB, bool>)(p => gLTB_YARD_SPE.Where<SlabHandle.Enity.TB_YARD_SPE>((Func<SlabHandle.Enity.TB_YARD_SPE, bool>)(q => p.LOC.StartsWith(q.LOC) && q.PLT == "C2")).Count<SlabHandle.Enity.TB_YARD_SPE>() == 0)).ToList<TB_SLAB>();
-                SlabWidThkControler.logger.InfoFormat("二次排除后板坯数：{0}", (object)gltWidThkSlab.Count);
+                SlabWidThkControler.logger.InfoFormat("二次排除后板坯数：{0}", gltWidThkSlab.Count);
                 // An order is excluded when a TB_SLAB_ORD_SPE row has its ORD_NO and either the
                 // same ORD_ITEM or the wildcard items "000" or "*". Those wildcards cover every
                 // item of the order.
                 gltOrder = gltOrder.Where<BP_ORDER_ITEM>((Func<BP_ORDER_ITEM, bool>)(p => gLTB_SLAB_ORD_SPE.Where<SlabHandle.Enity.TB_SLAB_ORD_SPE>((Func<SlabHandle.Enity.TB_SLAB_ORD_SPE, bool>)(q => q.ORD_NO == p.ORD_NO && (q.ORD_ITEM == p.ORD_ITEM || q.ORD_ITEM == "000" || q.ORD_ITEM == "*"))).Count<SlabHandle.Enity.TB_SLAB_ORD_SPE>() == 0)).ToList<BP_ORDER_ITEM>();
-                SlabWidThkControler.logger.InfoFormat("二次排除后订单数：{0}", (object)gltOrder.Count);
+                SlabWidThkControler.logger.InfoFormat("二次排除后订单数：{0}", gltOrder.Count);
                 DateTime now = DateTime.Now;
                 // One timestamp string is shared by INS_TIME of every order record and SUB_DATE of
                 // every slab status, so all rows of one run carry the same time.
@@ -398,13 +398,13 @@ namespace SlabHandle
                                     iOrder.SUB_LACK_NUM = iOrder.SUB_LACK_NUM + 2 > (int)Math.Floor(iOrder.WGT_MAX / SetSubNum(iOrder, iOrder.ORD_LEN_MIN + 200M, iOrder.ORD_WID)) ? (int)Math.Floor(iOrder.WGT_MAX / SetSubNum(iOrder, iOrder.ORD_LEN_MIN + 200M, iOrder.ORD_WID)) : iOrder.SUB_LACK_NUM + 2;
                                     // Integer division removes one plate in every five. For
                                     // example, 12 becomes 12 - 2 = 10 and 4 stays 4.
-                                    iOrder.SUB_LACK_NUM = iOrder.SUB_LACK_NUM - (int)Math.Floor(ConverDataToDecimal((object)(iOrder.SUB_LACK_NUM / 5)));
+                                    iOrder.SUB_LACK_NUM = iOrder.SUB_LACK_NUM - (int)Math.Floor(ConverDataToDecimal((iOrder.SUB_LACK_NUM / 5)));
                                     decimal lastLen = iOrder.WGT_MAX - SetSubNum(iOrder, iOrder.ORD_LEN_MIN + 200M, iOrder.ORD_WID) * (decimal)iOrder.SUB_LACK_NUM;
                                     // This converts the leftover weight into a length in mm at
                                     // density 7.85: weight / (thk/1000 * wid/1000 * 7.85) * 1000.
                                     // For example, thk 20 and wid 2000 give 0.314 per metre, so
                                     // 0.5 left gives about 1592 mm. A negative result becomes 0.
-                                    lastLen = lastLen / (iOrder.ORD_THK / 1000M * iOrder.ORD_WID / 1000M * ConverDataToDecimal((object)7.85)) * 1000M > 0M ? lastLen / (iOrder.ORD_THK / 1000M * iOrder.ORD_WID / 1000M * ConverDataToDecimal((object)7.85)) * 1000M : 0M;
+                                    lastLen = lastLen / (iOrder.ORD_THK / 1000M * iOrder.ORD_WID / 1000M * ConverDataToDecimal(7.85)) * 1000M > 0M ? lastLen / (iOrder.ORD_THK / 1000M * iOrder.ORD_WID / 1000M * ConverDataToDecimal(7.85)) * 1000M : 0M;
                                     // When the remainder is shorter than 5000 mm and more than
                                     // five plates are counted, one plate is folded into the
                                     // remainder. Its length is minimum length plus 80.
@@ -423,7 +423,7 @@ namespace SlabHandle
                                 // 20 and len 12000 give 2.5*0.02*120*7.85/5 = 9.42, which rounds
                                 // to 9, giving 9,000,000. Math.Round on decimal rounds halves to
                                 // even.
-                                decimal wgtBase = Math.Round(iOrder.ORD_WID / 1000M * iOrder.ORD_THK / 1000M * iOrder.ORD_LEN / 100M * ConverDataToDecimal((object)7.85) / 5M) * 1000000M;
+                                decimal wgtBase = Math.Round(iOrder.ORD_WID / 1000M * iOrder.ORD_THK / 1000M * iOrder.ORD_LEN / 100M * ConverDataToDecimal(7.85) / 5M) * 1000000M;
                                 int lackNum = iOrder.SUB_LACK_NUM;
                                 // Counts above 1000 are treated as 50 plates.
                                 if (lackNum > 1000)
@@ -469,7 +469,7 @@ namespace SlabHandle
                                         tbPlateFic.ORD_WID = iOrder.ORD_WID;
                                         tbPlateFic.ORD_WGT = iOrder.ORD_WGT;
                                         tbPlateFic.OVER_FLG = "0";
-                                        tbPlateFic.WGT = iOrder.ORD_THK / 1000M * iOrder.ORD_LEN / 1000M * iOrder.ORD_WID / 1000M * ConverDataToDecimal((object)7.85);
+                                        tbPlateFic.WGT = iOrder.ORD_THK / 1000M * iOrder.ORD_LEN / 1000M * iOrder.ORD_WID / 1000M * ConverDataToDecimal(7.85);
                                         tbPlateFic.Order = iOrder;
                                         tbPlateFic.USE_FLG = 0;
                                         SlabWidThkControler.glAllPlatePic.Add(tbPlateFic);
@@ -529,7 +529,7 @@ namespace SlabHandle
                     {
                     }
                 }
-                SlabWidThkControler.logger.InfoFormat("钢板数：{0}", (object)SlabWidThkControler.glAllPlatePic.Count);
+                SlabWidThkControler.logger.InfoFormat("钢板数：{0}", SlabWidThkControler.glAllPlatePic.Count);
                 SlabWidThkControler.logger.InfoFormat("-----------------炼钢设计-----------------------------------------");
                 // Steelmaking designs are hung back before replacement designs, so they take the
                 // plate needs first.
@@ -539,12 +539,12 @@ namespace SlabHandle
                 // The counts below are differences of the cumulative glFbSlabDes_T size. Each must
                 // be read right after its step, or the logged figures mix steps.
                 int backCount = SlabWidThkControler.glFbSlabDes_T.Count;
-                SlabWidThkControler.logger.InfoFormat("挂回原订单数：{0}", (object)backCount);
+                SlabWidThkControler.logger.InfoFormat("挂回原订单数：{0}", backCount);
                 // The joining mode is set before SetErsJointSlab runs.
                 SlabWidThkControler.backMode = Decimal.One;
                 SlabWidThkControler.SetErsJointSlab();
                 int ersCount = SlabWidThkControler.glFbSlabDes_T.Count;
-                SlabWidThkControler.logger.InfoFormat("炼钢缓冲区数：{0}", (object)(ersCount - backCount));
+                SlabWidThkControler.logger.InfoFormat("炼钢缓冲区数：{0}", (ersCount - backCount));
                 // This save is called after hanging back and buffer joining but before width
                 // joining.
                 SlabWidThkService.SaveFSD(SlabWidThkControler.glFbSlabDes_T);
@@ -553,10 +553,10 @@ namespace SlabHandle
                 SlabWidThkControler.SetJointSlab();
                 SlabWidThkControler.Mode = Decimal.One;
                 int jointCount = SlabWidThkControler.glFbSlabDes_T.Count;
-                SlabWidThkControler.logger.InfoFormat("拼接板坯数：{0}", (object)(jointCount - ersCount));
+                SlabWidThkControler.logger.InfoFormat("拼接板坯数：{0}", (jointCount - ersCount));
                 // This counts distinct slab numbers, since one slab can appear in several design
                 // rows.
-                SlabWidThkControler.logger.InfoFormat("存储板坯数：{0}", (object)SlabWidThkControler.glFbSlabDes_T.GroupBy<FP_SLAB_DES, string>((Func<FP_SLAB_DES, string>)(p => p.SLAB_NO)).Count<IGrouping<string, FP_SLAB_DES>>());
+                SlabWidThkControler.logger.InfoFormat("存储板坯数：{0}", SlabWidThkControler.glFbSlabDes_T.GroupBy<FP_SLAB_DES, string>((Func<FP_SLAB_DES, string>)(p => p.SLAB_NO)).Count<IGrouping<string, FP_SLAB_DES>>());
                 SlabWidThkControler.logger.InfoFormat("存储数据开始");
                 // Slab status rows are saved for every slab kept after exclusion, whether or not
                 // it was matched.
@@ -575,12 +575,12 @@ namespace SlabHandle
                     }
                     SlabWidThkService.SaveORDER(SlabWidThkControler.bP_ORDER_C2s);
                 }
-                SlabWidThkControler.logger.InfoFormat("存储数：{0}", (object)SlabWidThkControler.glFbSlabDes_T.Count);
+                SlabWidThkControler.logger.InfoFormat("存储数：{0}", SlabWidThkControler.glFbSlabDes_T.Count);
                 SlabWidThkControler.logger.InfoFormat("存储数据结束");
             }
             catch (Exception ex)
             {
-                SlabWidThkControler.logger.ErrorFormat("BulkSlabSup 报错 : {0}", (object)ex);
+                SlabWidThkControler.logger.ErrorFormat("BulkSlabSup 报错 : {0}", ex);
                 throw;
             }
         }

@@ -169,7 +169,7 @@ namespace SlabHandle
                 TB_PLATE_FIC tpf = new TB_PLATE_FIC();
                 lstTpf.Add(TPF);
                 tpf = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(TPF);
-                tpf.PL_CD = (++PL_CD).ToString(); ;
+                tpf.PL_CD = (++PL_CD).ToString();
                 // PL_CDs is read from the source piece, not from the numbered copy.
                 tpf.PL_CDs = lstTpf.Select(p => p.PL_CD).ToList();
                 lstTbPlateFic.Add(tpf);
