@@ -92,8 +92,7 @@ namespace SlabHandle
                     else
                     {
                         TB_PLATE_FIC enB = tpg.CRU_PIEs_TMP.OrderBy(p => p.ORD_WID).FirstOrDefault();
-                        TB_PLATE_FIC oeB = new TB_PLATE_FIC();
-                        oeB = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(enB);
+                        TB_PLATE_FIC oeB = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(enB);
                         oeB.ORD_LEN = decimal.Round((dRH - dLen) / 100) * 100;
                         tpg.CRU_PIEs_TMP.Add(oeB);
                         tpg.M_INFO_1.M_CRU_PIEs_ACT.Add(oeB);
@@ -130,8 +129,7 @@ namespace SlabHandle
                     if (tpg.M_INFO_2.M_CRU_PIEs_ACT.Count() > 0)
                     {
                         TB_PLATE_FIC enB = tpg.CRU_PIEs_TMP.OrderBy(p => p.ORD_WID).FirstOrDefault();
-                        TB_PLATE_FIC oeB = new TB_PLATE_FIC();
-                        oeB = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(enB);
+                        TB_PLATE_FIC oeB = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(enB);
                         oeB.ORD_LEN = decimal.Round((dRH - dLen) / 100) * 100;
                         tpg.CRU_PIEs_TMP.Add(oeB);
                         tpg.M_INFO_2.M_CRU_PIEs_ACT.Add(oeB);
@@ -145,8 +143,7 @@ namespace SlabHandle
                     else
                     {
                         TB_PLATE_FIC enB = tpg.CRU_PIEs_TMP.OrderBy(p => p.ORD_WID).FirstOrDefault();
-                        TB_PLATE_FIC oeB = new TB_PLATE_FIC();
-                        oeB = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(enB);
+                        TB_PLATE_FIC oeB = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(enB);
                         oeB.ORD_LEN = decimal.Round((dRH - dLen) / 100) * 100;
                         tpg.CRU_PIEs_TMP.Add(oeB);
                         tpg.M_INFO_1.M_CRU_PIEs_ACT.Add(oeB);

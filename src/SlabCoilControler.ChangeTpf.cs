@@ -130,7 +130,6 @@ namespace SlabHandle
                         ifsd_T.FL="Y";
                         iTmaxCutLen++;
                         FP_SLAB_DES ifsd = new FP_SLAB_DES();
-                        ifsd = new FP_SLAB_DES();
                         ifsd.SUB_KND="1";
                         ifsd.SLAB_NO= iSlab.SLAB_NO;
                         ifsd.BLOCK_SEQ="00";

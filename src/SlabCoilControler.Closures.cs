@@ -16,8 +16,7 @@ namespace SlabHandle
             {
                 // The thickness is reduced on a deep copy, so ahl.tSlab keeps its real THK and
                 // only the copy passed to ResetGrpInfoPz1 carries the ground thickness.
-                TB_SLAB b = new TB_SLAB();
-                b = ahl.tSlab.DeepCopy();
+                TB_SLAB b = ahl.tSlab.DeepCopy();
                 // The rule table below is keyed by these labels: OVER_FL "2" or "5" maps to the
                 // head-slab label, "3" or "6" to the tail-slab label, and every other value keeps
                 // the default label. A rule row is matched on this exact text, so it must equal
@@ -318,8 +317,7 @@ namespace SlabHandle
             internal void bar()
             {
                 TB_SLAB tSlab = baq.tSlab;
-                TB_SLAB tB_SLAB = new TB_SLAB();
-                tB_SLAB = tSlab.DeepCopy();
+                TB_SLAB tB_SLAB = tSlab.DeepCopy();
                 String strOverFl = "正常"; //行头行尾标识
                 if (tSlab.OVER_FL == "2" || tSlab.OVER_FL == "5")
                 {
@@ -393,8 +391,7 @@ namespace SlabHandle
             internal void bax()
             {
                 TB_SLAB tSlab = baw.tSlab;
-                TB_SLAB tB_SLAB = new TB_SLAB();
-                tB_SLAB = tSlab.DeepCopy();
+                TB_SLAB tB_SLAB = tSlab.DeepCopy();
                 String strOverFl = "正常"; //行头行尾标识
                 if (tSlab.OVER_FL == "2" || tSlab.OVER_FL == "5")
                 {

@@ -25,8 +25,7 @@ namespace SlabHandle
         {
             // Works on a deep copy so the caller's slab keeps its original thickness; only the
             // copy passed to ResetGrpInfoPz1 is thinned.
-            TB_SLAB tSlab01 = new TB_SLAB();
-            tSlab01 = tSlab.DeepCopy();
+            TB_SLAB tSlab01 = tSlab.DeepCopy();
             string strOverFl = "正常";
             decimal CUTTING_SIDE_QTY = 0;
             if (tSlab.OVER_FL == "2" || tSlab.OVER_FL == "5")

@@ -159,8 +159,7 @@ namespace SlabHandle
             {
                 for (int i = 1; i <= decCount_dvalue / 2; i++)
                 {
-                    TB_PLATE_FIC tpf_tmp = new TB_PLATE_FIC();
-                    tpf_tmp = tpg.M_INFO_1.M_CRU_PIEs_ACT.OrderBy(p => p.ORD_WID).FirstOrDefault();
+                    TB_PLATE_FIC tpf_tmp = tpg.M_INFO_1.M_CRU_PIEs_ACT.OrderBy(p => p.ORD_WID).FirstOrDefault();
                     tpg.M_INFO_1.M_CRU_PIEs_ACT.Remove(tpf_tmp);
                     tpg.M_INFO_1.M_LEN = GetBlankLen(tSlab, tpg, tpg.M_INFO_1.M_CRU_PIEs_ACT, ref decSampLen);
                     tpg.M_INFO_2.M_CRU_PIEs_ACT.Add(tpf_tmp);

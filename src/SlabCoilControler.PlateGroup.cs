@@ -278,8 +278,7 @@ namespace SlabHandle
                                 // Counted before the check, so up to 31 pieces are taken from one
                                 // candidate, earliest delivery first.
                                 dintAdd++;
-                                TB_PLATE_FIC S = new TB_PLATE_FIC();
-                                S = X.DeepCopy();
+                                TB_PLATE_FIC S = X.DeepCopy();
                                 S.ORD_LEN = S.Order.ORD_LEN;
                                 tThkGrp.CRU_PIEs.Add(S);
                                 if (dintAdd > 30)
@@ -487,8 +486,7 @@ namespace SlabHandle
                                 break;
                             }
 
-                            TB_PLATE_GRP iTbPlateGrp_T = new TB_PLATE_GRP();
-                            iTbPlateGrp_T = iTbPlateGrp_S.DeepCopy();
+                            TB_PLATE_GRP iTbPlateGrp_T = iTbPlateGrp_S.DeepCopy();
                             tThkGrp.THK_MIN = thk_min;
                             tThkGrp.THK_MAX = thk_max;
                             tThkGrp.THK_GRP.Add(iTbPlateGrp_T);

@@ -16,8 +16,7 @@ namespace SlabHandle
         public static void recPlateGrp(IList<TB_PLATE_GRP_THKGRP> glTHKGRP, TB_SLAB iSlab, ref int intCut)
         {
 
-            TB_PLATE_GRP_THKGRP TPGT = new TB_PLATE_GRP_THKGRP();
-            TPGT = null;
+            TB_PLATE_GRP_THKGRP TPGT = null;
             if (glTHKGRP.Count > 0)
             {
                 //演算法1         
@@ -31,8 +30,7 @@ namespace SlabHandle
                 if (TPGT == null)
                     getTpg(ref TPGT, glTHKGRP, iSlab, 0);
             }
-            TB_PLATE_GRP TPG_PZ = new TB_PLATE_GRP();
-            TPG_PZ = null;
+            TB_PLATE_GRP TPG_PZ = null;
             // Double-width candidates come from the shared gltTbPlatePzGrp list, not from
             // glTHKGRP, so they are searched even when glTHKGRP is empty.
             if (gltTbPlatePzGrp.Count> 0)

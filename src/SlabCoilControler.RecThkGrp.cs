@@ -126,8 +126,7 @@ namespace SlabHandle
                     // The narrowest existing plate is copied, so the filler inherits its width and
                     // order data; an empty TPF_TMP passes null to CopyToModel.
                     var subChange = tpgt.TPF_TMP.OrderBy(p => p.ORD_WID).FirstOrDefault();
-                    TB_PLATE_FIC subO = new TB_PLATE_FIC();
-                    subO = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(subChange);
+                    TB_PLATE_FIC subO = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(subChange);
                     subO.ORD_LEN = Math.Round(cal_len / 100) * 100;
                     tpgt.TPF_TMP.Add(subO);
                     // Group totals are recalculated after the filler is added, before the length
@@ -140,8 +139,7 @@ namespace SlabHandle
                 {
                     decimal cal_len = (3920 - tpgt.SLAB_LEN) * (decimal.One - ScaleLoss / 100) * tSlab.THK / tpgt.CAL_THK;
                     var subChange = tpgt.TPF_TMP.OrderBy(p => p.ORD_WID).FirstOrDefault();
-                    TB_PLATE_FIC subO = new TB_PLATE_FIC();
-                    subO = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(subChange);
+                    TB_PLATE_FIC subO = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(subChange);
                     subO.ORD_LEN = Math.Round(cal_len / 100) * 100;
                     tpgt.TPF_TMP.Add(subO);
                     getCalInfo(tpgt, tSlab);
@@ -150,8 +148,7 @@ namespace SlabHandle
                 {
                     decimal cal_len = (5920 - tpgt.SLAB_LEN) * (decimal.One - ScaleLoss / 100) * tSlab.THK / tpgt.CAL_THK;
                     var subChange = tpgt.TPF_TMP.OrderBy(p => p.ORD_WID).FirstOrDefault();
-                    TB_PLATE_FIC subO = new TB_PLATE_FIC();
-                    subO = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(subChange);
+                    TB_PLATE_FIC subO = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(subChange);
                     subO.ORD_LEN = Math.Round(cal_len / 100) * 100;
                     tpgt.TPF_TMP.Add(subO);
                     getCalInfo(tpgt, tSlab);
@@ -175,8 +172,7 @@ namespace SlabHandle
                 SetGrpInfo(p, tSlab, REM_LEN, tpgt);
             }
 
-            TB_PLATE_GRP ttf = new TB_PLATE_GRP();
-            ttf = null;
+            TB_PLATE_GRP ttf = null;
 
             //再帰的ターゲットの板
             ttf = tpgt.THK_GRP.Where(p => p.CRU_PIEs_ACT.Count() > 0 && REM_LEN - p.SLAB_LEN > decimal.Zero && p.STLGRD == tSlab.STLGRD && Convert.ToDecimal(p.CUST_DEL_TO_DATE) < Convert.ToDecimal(DateTime.Now.AddDays(7).ToString("yyyyMMdd"))).OrderBy(p => p.CUST_DEL_TO_DATE).ThenByDescending(p => p.MAX_WGT).FirstOrDefault();

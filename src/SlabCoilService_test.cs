@@ -1463,8 +1463,7 @@ namespace SlabHandle
                             List<FP_SLAB_DES> ltFPSlabDes = ctx.Query<FP_SLAB_DES>("SELECT * FROM FP_SLAB_DES  WHERE PLT='C1'  AND SLAB_NO = '" + EscapeSql(ltFSD.FirstOrDefault().SLAB_NO) + "'").ToList();
                             foreach (var item in ltFPSlabDes)
                             {
-                                FP_SLAB_DES_HIS fshis = new FP_SLAB_DES_HIS();
-                                fshis = CopyToModel<FP_SLAB_DES, FP_SLAB_DES_HIS>(item);
+                                FP_SLAB_DES_HIS fshis = CopyToModel<FP_SLAB_DES, FP_SLAB_DES_HIS>(item);
                                 fshis.SUB_TIME = strSubTime;
                                 ctx.Insert(fshis);
                             }

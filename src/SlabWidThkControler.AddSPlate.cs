@@ -213,8 +213,7 @@ namespace SlabHandle
                     }
                     if (blhas)
                     {
-                        TB_PLATE_FIC tsPlate = new TB_PLATE_FIC();
-                        tsPlate = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(tpg.CRU_PIEs_TMP.OrderBy(p => p.ORD_WID).FirstOrDefault());
+                        TB_PLATE_FIC tsPlate = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(tpg.CRU_PIEs_TMP.OrderBy(p => p.ORD_WID).FirstOrDefault());
                         tsPlate.PL_CD = "0";
                         tsPlate.PL_CDs = null;
                         tsPlate.ORD_LEN = Math.Round(Len / 100) * 100;
@@ -252,8 +251,7 @@ namespace SlabHandle
                     // above.
                     if (!(tSlab.WID >= 2500 && tpg.SLAB_LEN >= 1600 || tSlab.WID < 2500 && tpg.SLAB_LEN >= 2500) || tSlab.LEN - tpg.SLAB_LEN < 1000)
                     {
-                        TB_PLATE_FIC tsPlate = new TB_PLATE_FIC();
-                        tsPlate = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(tpg.CRU_PIEs_TMP.OrderBy(p => p.ORD_WID).FirstOrDefault());
+                        TB_PLATE_FIC tsPlate = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(tpg.CRU_PIEs_TMP.OrderBy(p => p.ORD_WID).FirstOrDefault());
                         tsPlate.PL_CD = "0";
                         tsPlate.PL_CDs = null;
                         tsPlate.ORD_LEN = Math.Round(Len / 100) * 100;
@@ -287,8 +285,7 @@ namespace SlabHandle
             {
                 if (!(tSlab.WID >= 2500 && tpg.SLAB_LEN >= 1600 || tSlab.WID < 2500 && tpg.SLAB_LEN >= 2500) || tSlab.LEN - tpg.SLAB_LEN < 1000)
                 {
-                    TB_PLATE_FIC tsPlate = new TB_PLATE_FIC();
-                    tsPlate = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(tpg.CRU_PIEs_TMP.OrderBy(p => p.ORD_WID).FirstOrDefault());
+                    TB_PLATE_FIC tsPlate = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(tpg.CRU_PIEs_TMP.OrderBy(p => p.ORD_WID).FirstOrDefault());
                     tsPlate.PL_CD = "0";
                     tsPlate.PL_CDs = null;
                     tsPlate.ORD_LEN = Math.Round(Len / 100) * 100;

@@ -188,8 +188,7 @@ namespace SlabHandle
                                 }
                                 foreach (TB_PLATE_FIC t in lt.CRU_PIEs)
                                 {
-                                    TB_PLATE_FIC cru = new TB_PLATE_FIC();
-                                    cru = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(t);
+                                    TB_PLATE_FIC cru = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(t);
                                     tpg.CRU_PIEs.Add(cru);
                                 }
                                 // The group's range narrows with each merge. CAL_THK keeps the
@@ -326,8 +325,7 @@ namespace SlabHandle
                                     }
                                     foreach (TB_PLATE_FIC t in lt.CRU_PIEs)
                                     {
-                                        TB_PLATE_FIC cru = new TB_PLATE_FIC();
-                                        cru = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(t);
+                                        TB_PLATE_FIC cru = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(t);
                                         tpg.CRU_PIEs.Add(cru);
                                     }
                                     tpg.THK_MIN = THK_MIN;
@@ -445,8 +443,7 @@ namespace SlabHandle
                                     }
                                     foreach (TB_PLATE_FIC t in lt.CRU_PIEs)
                                     {
-                                        TB_PLATE_FIC cru = new TB_PLATE_FIC();
-                                        cru = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(t);
+                                        TB_PLATE_FIC cru = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(t);
                                         tpg.CRU_PIEs.Add(cru);
                                     }
                                     tpg.THK_MIN = THK_MIN;

@@ -214,8 +214,7 @@ namespace SlabHandle
                         // Fill test: summed piece areas over WID * LEN must exceed 0.9.
                         if (lstTmpTpf.Sum(p => p.ORD_LEN * p.ORD_WID) / (WID * LEN) > ConverDataToDecimal(0.9))
                         {
-                            TB_PLATE_FIC tpf_mix = new TB_PLATE_FIC();
-                            tpf_mix = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(tpf_1);
+                            TB_PLATE_FIC tpf_mix = CopyToModel<TB_PLATE_FIC, TB_PLATE_FIC>(tpf_1);
                             tpf_mix.PL_CD = (++PL_CD).ToString();
                             tpf_mix.ORD_WID = WID;
                             tpf_mix.PL_CDs = lstTmpTpf.Select(p => p.PL_CD).ToList();

@@ -1555,8 +1555,7 @@ namespace SlabHandle
                     DateTime dt = DateTime.Now;
                     foreach (FP_SLAB_DES sds in ltFSD)
                     {
-                        FP_SLAB_DES_HIS fdh = new FP_SLAB_DES_HIS();
-                        fdh = CopyToModel<FP_SLAB_DES, FP_SLAB_DES_HIS>(sds);
+                        FP_SLAB_DES_HIS fdh = CopyToModel<FP_SLAB_DES, FP_SLAB_DES_HIS>(sds);
                         fdh.SUB_TIME = dt.ToString();
                         db.Insert(fdh);
                     }
