@@ -507,8 +507,8 @@ namespace SlabHandle
                     {
                         return;
                     }
-                    // This removes glt from the shared group list while other tasks may still be
-                    // enumerating it with Where and Count, and this is not under any lock.
+                    // The use groups are new objects, not members of gltTbPlateGrp, so this Remove
+                    // finds nothing and the list the other tasks enumerate stays unchanged.
                     gltTbPlateGrp.Remove(glt);
                     List<TB_PLATE_FIC> ltTempPic = (from v1 in glt.CRU_PIEs
                                                     group v1 by new { v1.ORD_NO, v1.ORD_ITEM } into g
