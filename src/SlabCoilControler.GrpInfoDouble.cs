@@ -112,7 +112,6 @@ namespace SlabHandle
                             // its temporary and actual plate lists are emptied so only plates
                             // picked by the solver are counted.
                             tpg = tpgt.THK_GRP.Where(p => p.CRU_PIEs.Contains(tpf)).FirstOrDefault().DeepCopy();
-                            tpg.CRU_PIEs = new List<TB_PLATE_FIC>(tpg.CRU_PIEs);
                             tpg.CRU_PIEs_TMP = new List<TB_PLATE_FIC>();
                             tpg.CRU_PIEs_ACT = new List<TB_PLATE_FIC>();
 
