@@ -27,5 +27,17 @@ namespace SlabHandle.Tests
                     Assert.False(a.x < b.x + b.l && b.x < a.x + a.l && a.y < b.y + b.w && b.y < a.y + a.w, a.Ord_no + " overlaps " + b.Ord_no);
             Assert.Equal(29.0 / 35, solution.rate, 6);
         }
+
+        [Fact]
+        public void AnOrderTriedAtACornerThatIsAlreadyTakenLeavesThePlacedOrderInPlace()
+        {
+            // Four squares fill the slab; their corners meet twice at (1000, 1000), where the fifth is tried.
+            var orders = Enumerable.Range(1, 5).Select(i => new BP_ORDER_ITEM { ORD_NO = "O" + i, ORD_ITEM = "001", ORD_LEN = 1000, ORD_WID = 1000 }).ToList();
+
+            Solution solution = new UseAlgorithm().solution(orders, new GP_SLAB { LEN = "2000", WID = "2000" });
+
+            Assert.Equal(4, solution.placeSquareList.Count);
+            Assert.Equal(1.0, solution.rate, 6);
+        }
     }
 }

@@ -309,11 +309,9 @@ namespace MES.Interface
             {
                 foreach (PlaceSquare placeSquare in placeSquareList)
                 {
-                    // A placed rectangle at the same corner counts as overlap and is removed from
-                    // the list passed in.
+                    // A placed rectangle at the same corner counts as overlap.
                     if (placeSquare.x == tempPlaceSquare.x && placeSquare.y == tempPlaceSquare.y)
                     {
-                        placeSquareList.Remove(placeSquare);
                         return true;
                     }
 
