@@ -98,8 +98,8 @@ namespace SlabHandle
                 if (tpg.M_INFO_1.M_LEN > Len ) //超过长度
                 {
                     //优定尺是否大于一块
-                   
-                    if (tpg.CRU_PIEs_TMP.Count(c => c.SRC_PROD == "P") == 0)
+                    // Coil 1 is halved into coil 2 only when no other pieces take coil 2.
+                    if (tpg.CRU_PIEs_TMP.Count(c => c.SRC_PROD != "P") == 0)
                     {
                         tpg.M_INFO_2.M_CRU_PIEs_ACT = new List<TB_PLATE_FIC>();
                         //母加长度大于16000 需要平分成两块
@@ -207,8 +207,8 @@ namespace SlabHandle
                 if (tpg.M_INFO_2.M_LEN > Len) //超过长度
                 {
                     //优定尺是否大于一块
-
-                    if (tpg.CRU_PIEs_TMP.Count(c => c.SRC_PROD != "P") == 0)
+                    // Coil 2 is halved into coil 1 only when no "P" pieces take coil 1.
+                    if (tpg.CRU_PIEs_TMP.Count(c => c.SRC_PROD == "P") == 0)
                     {
                         tpg.M_INFO_1.M_CRU_PIEs_ACT = new List<TB_PLATE_FIC>();
                         //母加长度大于16000 需要平分成两块
