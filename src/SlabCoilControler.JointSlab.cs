@@ -31,8 +31,8 @@ namespace SlabHandle
             // that follows then throws.
             FP_SLAB_DES FPS1 = ltFbSlabDes.Where(p => p.SLAB_CUT_SEQ == SlabCut).FirstOrDefault();
             // Below 12 mm thick, the length bounds come from the long-narrow table row for the
-            // same grade, thickness and width. Both bounds read MAXI, so len_min and len_max hold
-            // the same value, and with no matching row both stay 0.
+            // same grade, thickness and width: len_min is its MINI and len_max its MAXI, and with
+            // no matching row both stay 0.
             if (FPS1.THK < 12)
             {
                 len_min = gltEpPlatelenM.Where(p => p.STLGRD == FPS1.STLGRD
@@ -40,7 +40,7 @@ namespace SlabHandle
                                         && p.WID == (int)FPS1.WID).Count() > 0 ?
                                         gltEpPlatelenM.Where(p => p.STLGRD == FPS1.STLGRD
                                         && p.THK == (int)FPS1.THK
-                                        && p.WID == (int)FPS1.WID).FirstOrDefault().MAXI : 0;
+                                        && p.WID == (int)FPS1.WID).FirstOrDefault().MINI : 0;
                 len_max = gltEpPlatelenM.Where(p => p.STLGRD == FPS1.STLGRD
                                         && p.THK == (int)FPS1.THK
                                         && p.WID == (int)FPS1.WID).Count() > 0 ?
