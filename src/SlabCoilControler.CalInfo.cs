@@ -135,7 +135,8 @@ namespace SlabHandle
             I_LengthTailNCrop = gltEpPlatelenM.Where(p => p.PLT == "C1" && p.APLY_ITEM == "PLATELEN_M006" && p.PROD_THK_MIN <= Convert.ToDecimal(tpgt.THK) && p.PROD_THK_MAX > Convert.ToDecimal(tpgt.THK)).Count() > 0 ? gltEpPlatelenM.Where(p => p.PLT == "C1" && p.APLY_ITEM == "PLATELEN_M006" && p.PROD_THK_MIN <= Convert.ToDecimal(tpgt.THK) && p.PROD_THK_MAX > Convert.ToDecimal(tpgt.THK)).FirstOrDefault().MAXI : 0;
             decimal running = CommW + CLE_SIDE_TRIM_W + HotW + I_LengthHeadNCrop;
             decimal tail = I_LengthTailNCrop + I_LengthHeadNCrop;
-            // The head crop allowance is counted twice, once in running and once in tail.
+            // PLATELEN_M011 is counted at both ends, as the head and tail pieces (addhead, addTail)
+            // each carry it.
             tpgt.MAX_LEN = tpgt.MAX_LEN + running + tail;
             tpgt.MAX_WGT = tpgt.CAL_THK / 1000 * (tpgt.CAL_WID / 1000) * (tpgt.MAX_LEN / 1000) * Convert.ToDecimal(7.85);
             tpgt.SLAB_WID = tSlab.WID;
