@@ -80,9 +80,8 @@ namespace SlabHandle {
 
         public static bool ChkHeadTail(BP_ORDER_ITEM BOI, TB_SLAB TS) {
             if ((TS.OVER_FL == "2" || TS.OVER_FL == "3" || TS.OVER_FL == "5" || TS.OVER_FL == "6") && !BOI.STDSPEC.Contains("THB") && !BOI.STDSPEC_STLGRD.Contains("XHPL")) {
-                // Both S45C and S50C have to appear in the grade for the 200 thickness limit to
-                // apply. Every other grade uses 80.
-                if (BOI.STDSPEC_STLGRD.Contains("S45C") && BOI.STDSPEC_STLGRD.Contains("S50C")) {
+                // S45C and S50C grades have a 200 thickness limit. Every other grade uses 80.
+                if (BOI.STDSPEC_STLGRD.Contains("S45C") || BOI.STDSPEC_STLGRD.Contains("S50C")) {
                     if (BOI.ORD_THK >= 200) {
                         return true;
                     }

@@ -22,6 +22,17 @@ namespace SlabHandle.Tests
         }
 
         [Theory]
+        [InlineData("S45C", false)]     // S45C and S50C are refused only from 200 thick
+        [InlineData("SM490A", true)]    // other grades from 80
+        public void AThickOrderRefusesHeadAndTailPiecesByItsGradesThicknessLimit(string grade, bool refused)
+        {
+            SlabWidThkControler.gltQpStdHead = new List<QP_STD_HEAD> { new QP_STD_HEAD { STDSPEC = "JIS G4051", STDSPEC_YY = "2016", STDSPEC_NAME_ENG = "Carbon steels for machine structural use" } };
+            var order = new BP_ORDER_ITEM { ORD_NO = "O1", ORD_ITEM = "001", UST_FL = "X", ORD_THK = 100, STDSPEC = "JIS G4051", STDSPEC_YY = "2016", STDSPEC_STLGRD = grade, STLGRD = grade };
+
+            Assert.Equal(refused, SlabWidThkControler.ChkHeadTail(order, new TB_SLAB { SLAB_NO = "S1", STLGRD = grade, STEEL_GRD_DETAIL = grade, OVER_FL = "2" }));
+        }
+
+        [Theory]
         [InlineData(10.0, 30000, true)]    // yield 10 t of 13.72 t, rolled within 40000
         [InlineData(9.0, 30000, false)]    // yield 65%: the plan is dropped
         [InlineData(10.0, 45000, false)]   // rolled longer than the standard allows
