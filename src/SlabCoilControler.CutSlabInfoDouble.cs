@@ -383,13 +383,12 @@ namespace SlabHandle
                     glFbSlabDes_T.Add(slabdes);
 
                     #endregion
-                    // This reads the pattern's first plate, not the loop variable, so SIZE_KND
-                    // "02" deducts the same amount once per plate in this sub-slab. The SUB_LACK
-                    // key must already exist or the indexer throws. For example, 8200 − 8000 + 100
-                    // = 300 is taken per plate.
-                    if (plate.Order.SIZE_KND == "02")
+                    // Each SIZE_KND "02" plate deducts its own length past its order's minimum,
+                    // plus 100. The SUB_LACK key must already exist or the indexer throws. For
+                    // example, 8200 − 8000 + 100 = 300.
+                    if (plate_fic_tmp.Order.SIZE_KND == "02")
                     {
-                        SUB_LACK[plate.ORD_NO + "-" + plate.ORD_ITEM] -= plate.ORD_LEN - plate.Order.ORD_LEN_MIN + 100;
+                        SUB_LACK[plate_fic_tmp.ORD_NO + "-" + plate_fic_tmp.ORD_ITEM] -= plate_fic_tmp.ORD_LEN - plate_fic_tmp.Order.ORD_LEN_MIN + 100;
                     }
                 }
                 Num_K += 1;
@@ -642,11 +641,10 @@ namespace SlabHandle
 
                     glFbSlabDes_T.Add(slabdes);
                     #endregion
-                    // The same first-plate deduction as in sub-slab 1, repeated once for each
-                    // plate here.
-                    if (plate.Order.SIZE_KND == "02")
+                    // The same per-plate deduction as in sub-slab 1.
+                    if (plate_fic_tmp.Order.SIZE_KND == "02")
                     {
-                        SUB_LACK[plate.ORD_NO + "-" + plate.ORD_ITEM] -= plate.ORD_LEN - plate.Order.ORD_LEN_MIN + 100;
+                        SUB_LACK[plate_fic_tmp.ORD_NO + "-" + plate_fic_tmp.ORD_ITEM] -= plate_fic_tmp.ORD_LEN - plate_fic_tmp.Order.ORD_LEN_MIN + 100;
                     }
                 }
 
