@@ -254,7 +254,7 @@ namespace SlabHandle
                         // A PL_CD "0" single piece gets a SEQ after all the others: twice the
                         // number of unpaired pieces, plus the number with an empty code list. The
                         // final renumbering then keeps it last in order.
-                        fsd.SEQ = ((TPG.CRU_PIEs_ACT.Where(w => w.PL_CDs == null).Count() * 2) + TPG.CRU_PIEs_ACT.Where(w => w.PL_CDs.Count() == 0).Count()).ToString().PadLeft(2, Convert.ToChar("0"));
+                        fsd.SEQ = ((TPG.CRU_PIEs_ACT.Where(w => w.PL_CDs == null).Count() * 2) + TPG.CRU_PIEs_ACT.Where(w => w.PL_CDs != null && w.PL_CDs.Count() == 0).Count()).ToString().PadLeft(2, Convert.ToChar("0"));
                     }
                     else
                     {
@@ -554,7 +554,7 @@ namespace SlabHandle
                     // Places the second pair record after all first records: i + count, or i +
                     // count + 1 when more than one piece has a single code. The exact value only
                     // matters for ordering before renumbering.
-                    if (TPG.CRU_PIEs_ACT.Where(w => w.PL_CDs.Count() == 1).Count() == 1)
+                    if (TPG.CRU_PIEs_ACT.Where(w => w.PL_CDs != null && w.PL_CDs.Count() == 1).Count() == 1)
                     {
                         fsd.SEQ = (i + TPG.CRU_PIEs_ACT.Count()).ToString().PadLeft(2, Convert.ToChar("0"));
                     }
