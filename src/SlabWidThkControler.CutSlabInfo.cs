@@ -696,9 +696,8 @@ namespace SlabHandle
                         decimal dePos = TPG.HEAD_LEN;
                         for (int k = 0; k < i; k++)
                         {
-                            // Sample lengths are left out of this X sum, unlike the first pair
-                            // record's X.
-                            dePos = dePos + TPG.CRU_PIEs_ACT[k].ORD_LEN + CUT_LOSS;
+                            // The same X as the first pair record's, sample lengths included.
+                            dePos = dePos + TPG.CRU_PIEs_ACT[k].ORD_LEN + CUT_LOSS + sampLenList[k];
                         }
                         fsd.POSITION_X = Math.Round(dePos);
                         fsd.POSITION_Y = Math.Round(TPG.WID_MRGIN / 2) + TPG.CUT_LOSS + TPG.CRU_PIEs_ACT[i].Order.ORD_WID;

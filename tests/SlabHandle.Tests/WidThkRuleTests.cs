@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using SlabHandle.Enity;
 using Xunit;
 
 namespace SlabHandle.Tests
@@ -6,6 +8,32 @@ namespace SlabHandle.Tests
     /// <summary>Rules the wide/heavy-plate matching rests on, each through the controller's own code.</summary>
     public class WidThkRuleTests
     {
+        /// <summary>Sets one of the controller's private static lists, which its loaders fill.</summary>
+        private static void SetPrivate(string field, object value) =>
+            typeof(SlabWidThkControler).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
+
+        [Fact]
+        public void APieceAcrossTheWidthAndASideBySidePairAreLaidOutOneAfterTheOther()
+        {
+            var order = new BP_ORDER_ITEM { ORD_NO = "O1", ORD_ITEM = "001", STLGRD = "Q345B", ORD_THK = 20, ORD_WID = 1500, ORD_LEN = 6000, SIZE_KND = "01" };
+            TB_PLATE_FIC Piece(string plCd, decimal len) => new TB_PLATE_FIC { PL_CD = plCd, PL_GRP_NO = "G1", ORD_NO = "O1", ORD_ITEM = "001", STLGRD = "Q345B", ORD_THK = 20, ORD_WID = 1500, ORD_LEN = len, Order = order, OVER_FLG = "0" };
+            SetPrivate("glAllPlatePic", new List<TB_PLATE_FIC> { Piece("1", 6000), Piece("2", 6000) });
+            SetPrivate("gltQltyMatr", new List<QP_QLTY_MATR> { new QP_QLTY_MATR { STLGRD = "Q345B", MIN_THK = 0, MAX_THK = 100, SMP_LOT_UNIT = "C", SMP_LEN = 500 } });
+            SlabWidThkControler.gltEpPlatelenM = new List<EP_PLATELEN_M>();
+            SlabWidThkControler.glEpReqSlabD = new List<EP_REQ_SLAB_D>();
+            SlabWidThkControler.glFbSlabDes_T = new List<FP_SLAB_DES>();
+            TB_PLATE_FIC pair = Piece("3", 6000);
+            pair.PL_CDs = new List<string> { "1", "2" };
+            // The first piece has no code list and PL_CD "0"; it takes a 500 sample length.
+            var tpg = new TB_PLATE_GRP { CAL_THK = 20, CAL_WID = 3100, HEAD_LEN = 100, WID_MRGIN = 50, CRU_PIEs_ACT = new List<TB_PLATE_FIC> { Piece("0", 5000), pair } };
+            int cut = 0;
+
+            SlabWidThkControler.SetCutSlabInfo(tpg, new TB_SLAB { SLAB_NO = "S1", STLGRD = "Q345B", THK = 250, WID = 3200, LEN = 3000, WGT = 18 }, ref cut);
+
+            List<FP_SLAB_DES> halves = SlabWidThkControler.glFbSlabDes_T.Where(d => d.SEQ != "00" && d.LEN == 6000).ToList();
+            Assert.Equal(new decimal[] { 5600, 5600 }, halves.Select(d => d.POSITION_X));
+        }
+
         [Theory]
         [InlineData("0", 20, "LF", true)]    // a thick ultrasonic-tested order needs a vacuum slab
         [InlineData("1", 20, "LF", false)]   // ... which this slab is
