@@ -1407,16 +1407,13 @@ namespace SlabHandle
                 {
                     if (ltFSD.Count() > 0)
                     {
-                        // First transaction: the old rows are deleted and the new ones inserted.
-                        // It commits before any history is written, so a later failure leaves the
-                        // new design in place without history or notice.
+                        // One transaction: the old rows are deleted, the new ones inserted, and the
+                        // notice and history written, so a failure leaves the old design in place.
                         ctx.BeginTransaction();
                         ctx.Execute("DELETE FROM FP_SLAB_DES WHERE PLT='C1' AND SLAB_NO = '" + EscapeSqlValue(ltFSD.FirstOrDefault().SLAB_NO) + "'");
                         int intSuccess = ctx.Insert<FP_SLAB_DES>(ltFSD);
-                        ctx.Commit();
 
                         //增加历史存储
-                        ctx.BeginTransaction();
                         FP_SLAB_DES prSlabDes = new FP_SLAB_DES();
                         // The header row is the one with BLOCK_SEQ '00', SEQ '00' and SLAB_CUT_SEQ
                         // '01'. It is read back from the table rather than from the list so that
@@ -1428,7 +1425,7 @@ namespace SlabHandle
                         if (prSlabDes != null)
                         {
                             // Exactly one host notice per saved design. It goes into the same
-                            // second transaction as the history rows.
+                            // transaction as the design and history rows.
                             var objTBDIBKDPDO = GetTBDIBKDPDO(prSlabDes);
                             //保存TBDIBKDPDO
                             ctx.Insert<TBDIPDO>(objTBDIBKDPDO);

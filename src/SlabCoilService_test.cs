@@ -1436,17 +1436,13 @@ namespace SlabHandle
                         ctx.Execute("DELETE FROM FP_SLAB_DES WHERE PLT='C1' AND SLAB_NO = '" + EscapeSql(ltFSD.FirstOrDefault().SLAB_NO) + "'");
                     
                         int z = ctx.Insert<FP_SLAB_DES>(ltFSD);
-                        // The delete and insert are committed in their own transaction before the
-                        // history work starts. A failure after this point rolls back only the
-                        // message and history rows, and the new design stays saved.
-                        ctx.Commit();
-                        ctx.BeginTransaction();
+                        // The delete and insert are committed together with the message and
+                        // history rows. A failure rolls all of them back.
                         //将新增的版块对应的数据复制到历史表；插入一条TBDIBK数据
                         FP_SLAB_DES prSlabDes = new FP_SLAB_DES();
                         // Only the head row (BLOCK_SEQ '00', SEQ '00', SLAB_CUT_SEQ '01') triggers
                         // the queue message and the history copy. If the saved rows have no such
-                        // row, nothing is queued or copied, and the empty second transaction still
-                        // commits.
+                        // row, nothing is queued or copied, and the design alone commits.
                         prSlabDes = ctx.Query<FP_SLAB_DES>("SELECT * FROM FP_SLAB_DES  WHERE PLT='C1'  AND SLAB_NO = '" + EscapeSql(ltFSD.FirstOrDefault().SLAB_NO) + "' AND BLOCK_SEQ = '00' AND SEQ = '00' AND SLAB_CUT_SEQ ='01'").FirstOrDefault();
                         if (prSlabDes != null)
                         {
@@ -1457,7 +1453,7 @@ namespace SlabHandle
                             // current culture of DateTime.ToString().
                             string strSubTime = DateTime.Now.ToString();
 
-                            // This re-reads every C1 row of the slab after the commit, so the
+                            // This re-reads every C1 row of the slab after the insert, so the
                             // history holds the stored values, including columns filled by the
                             // database, rather than the in-memory list.
                             List<FP_SLAB_DES> ltFPSlabDes = ctx.Query<FP_SLAB_DES>("SELECT * FROM FP_SLAB_DES  WHERE PLT='C1'  AND SLAB_NO = '" + EscapeSql(ltFSD.FirstOrDefault().SLAB_NO) + "'").ToList();

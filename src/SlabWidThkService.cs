@@ -1544,12 +1544,8 @@ namespace SlabHandle
                             db.Insert(tb);
                         }
                     }
-                    // The layout rows and queue rows are committed here, before the history rows
-                    // are written. If the history insert then fails, only the history transaction
-                    // is rolled back and the layouts and messages stay saved.
-                    db.Commit();
-
-                    db.BeginTransaction();
+                    // The layout rows and queue rows are committed together with the history
+                    // rows below. If any insert fails, all of them are rolled back.
                     // All history rows of one call share this one SUB_TIME, so a batch can be
                     // found together. It uses the current culture's DateTime.ToString format.
                     DateTime dt = DateTime.Now;

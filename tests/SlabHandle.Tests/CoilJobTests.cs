@@ -39,6 +39,18 @@ namespace SlabHandle.Tests
         }
 
         [Fact]
+        public void AFailedHistoryWriteLeavesNeitherTheDesignNorItsNotice()
+        {
+            TestDatabase.Create("coil");
+            TestDatabase.Execute("DROP TABLE FP_SLAB_DES_HIS");
+
+            TestDatabase.RunProgram("C100000101");
+
+            Assert.Equal(0, TestDatabase.Count("SELECT COUNT(*) FROM FP_SLAB_DES"));
+            Assert.Equal(0, TestDatabase.Count("SELECT COUNT(*) FROM TBDIPDO"));
+        }
+
+        [Fact]
         public void ThickOrdersGoOnTheFittingSlabsThroughFlatRolledGroups()
         {
             TestDatabase.Create("flat");

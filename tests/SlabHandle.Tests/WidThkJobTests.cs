@@ -28,6 +28,19 @@ namespace SlabHandle.Tests
         }
 
         [Fact]
+        public void AFailedHistoryWriteLeavesNeitherTheDesignsNorTheirNotices()
+        {
+            TestDatabase.Create("widthk");
+            TestDatabase.Execute("DROP TABLE FP_SLAB_DES_HIS");
+            TestDatabase.StartSoa();
+
+            SlabWidThkControler.reqBulkSlabSupersede(string.Empty);
+
+            Assert.Equal(0, TestDatabase.Count("SELECT COUNT(*) FROM FP_SLAB_DES"));
+            Assert.Equal(0, TestDatabase.Count("SELECT COUNT(*) FROM TBDIPDO"));
+        }
+
+        [Fact]
         public void WithoutItsSettingsRowTheRunLogsAndSavesNothing()
         {
             TestDatabase.Create("widthk");
