@@ -288,17 +288,17 @@ namespace SlabHandle
                 && p.APLY_ITEM == "PLATELEN_M003"
                 && p.PROD_THK_MIN <= Convert.ToDecimal(TPG.THK) && p.PROD_THK_MAX > Convert.ToDecimal(TPG.THK)).FirstOrDefault().MAXI : decimal.Zero;
 
-                // Double-length cut: find a candidate no wider and less than 400 narrower, with
-                // the same PL_CD set, whose length plus cut loss plus this one stays under the
-                // maximum length.
-                if ((tB_PLATE_FICs.Where(p => p.ORD_WID <= TPF.ORD_WID 
+                // Double-length cut: find another candidate no wider and less than 400 narrower,
+                // with the same PL_CD set, whose length plus cut loss plus this one stays under
+                // the maximum length.
+                if ((tB_PLATE_FICs.Where(p => p != TPF && p.ORD_WID <= TPF.ORD_WID 
                 && p.ORD_WID > TPF.ORD_WID - 400
                 && p.ORD_LEN + decCutLoss + TPF.ORD_LEN < intMaxLen
                 && (p.PL_CDs.OrderBy(x=>x).SequenceEqual(TPF.PL_CDs.OrderBy(x => x))))).Count() > 0)
                 {
                     //-- 2倍切分
 
-                    TB_PLATE_FIC q= tB_PLATE_FICs.Where(p => p.ORD_WID <= TPF.ORD_WID
+                    TB_PLATE_FIC q= tB_PLATE_FICs.Where(p => p != TPF && p.ORD_WID <= TPF.ORD_WID
                     && p.ORD_WID > TPF.ORD_WID - 400
                     && p.ORD_LEN + decCutLoss + TPF.ORD_LEN < intMaxLen
                     && (p.PL_CDs.OrderBy(x => x).SequenceEqual(TPF.PL_CDs.OrderBy(x => x))))
