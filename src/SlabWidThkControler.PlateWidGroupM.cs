@@ -19,6 +19,9 @@ namespace SlabHandle
             try
             {
                 var ltnew = new List<TB_PLATE_GRP>();
+                // Suffix counter for the combined PL_CD. It runs over all base groups, so pairs
+                // whose codes add up to the same sum still get different suffixes.
+                decimal num1 = 0;
 
                 // With more than 200 candidates, only the 200 with the earliest CUST_DEL_TO_DATE
                 // are considered. This also bounds the nested loop below to at most 200 x 200
@@ -86,9 +89,6 @@ namespace SlabHandle
 
 
 
-                    // Suffix counter for the combined PL_CD. It restarts at 0 for every base
-                    // group.
-                    decimal num1 = 0;
 
 
                     {
