@@ -479,12 +479,12 @@ namespace SlabHandle
 
                             if (fsd.BLOCK_SEQ != "00" && fsd.SEQ != "00")
                             {
-                                var plates = glAllPlatePic.Where(m => m.ORD_NO == fsd.ORD_NO && m.ORD_ITEM == fsd.ORD_ITEM && m.STATUS != "D" && m.STATUS != "R" && m.PL_THK_NOM == fsd.SLAB_LEN
-                                                        && m.PL_WID_NOM == fsd.SLAB_WID && m.PL_LEN_NOM == fsd.SLAB_WGT).Count();
+                                var plates = glAllPlatePic.Where(m => m.ORD_NO == fsd.ORD_NO && m.ORD_ITEM == fsd.ORD_ITEM && m.STATUS != "D" && m.STATUS != "R" && m.PL_THK_NOM == fsd.THK
+                                                        && m.PL_WID_NOM == fsd.WID && m.PL_LEN_NOM == fsd.LEN).Count();
                                 if (plates > 0)
                                 {
-                                    var platepic = glAllPlatePic.Where(m => m.ORD_NO == fsd.ORD_NO && m.ORD_ITEM == fsd.ORD_ITEM && m.STATUS != "D" && m.STATUS != "R" && m.PL_THK_NOM == fsd.SLAB_LEN
-                                                        && m.PL_WID_NOM == fsd.SLAB_WID && m.PL_LEN_NOM == fsd.SLAB_WGT).FirstOrDefault();
+                                    var platepic = glAllPlatePic.Where(m => m.ORD_NO == fsd.ORD_NO && m.ORD_ITEM == fsd.ORD_ITEM && m.STATUS != "D" && m.STATUS != "R" && m.PL_THK_NOM == fsd.THK
+                                                        && m.PL_WID_NOM == fsd.WID && m.PL_LEN_NOM == fsd.LEN).FirstOrDefault();
                                     if (platepic.Order.SIZE_KND == "02")//长材
                                     {
                                         if (platepic.Order.STDSPEC.Contains("-THB"))
