@@ -356,7 +356,7 @@ namespace SlabHandle
         /// </summary>
         /// <param name="tSlab"></param>
         /// <param name="ltTbPlateUseGrp"></param>
-        public static void CalWidThkCountChk(TB_SLAB tSlab, List<TB_PLATE_GRP> ltTbPlateUseGrp)
+        public static List<TB_PLATE_GRP> CalWidThkCountChk(TB_SLAB tSlab, List<TB_PLATE_GRP> ltTbPlateUseGrp)
         {
             decimal GetMaxWidth = Mod.SlabWidThkControler.SlabWidThkControler.GetMaxWidth(tSlab.WID);
             List<CP_TELMEREX_CHMC_SL> cP_NISCOs = new List<CP_TELMEREX_CHMC_SL>();
@@ -463,6 +463,7 @@ namespace SlabHandle
                     }
                 }
             }
+            return list;
         }
         #endregion
         #region CutLossCheck 若片料小於規定則進行裁減
