@@ -226,9 +226,9 @@ namespace SlabHandle
         }
 
         /// <summary>
-        /// Builds one plate group per cutting candidate; results gather in lstRes.
+        /// Builds one plate group per cutting candidate; results gather in lstRes, which is returned.
         /// </summary>
-        public static void setMGroupInfo(List<TB_PLATE_FIC> tB_PLATE_FICs, TB_SLAB tSlab)
+        public static List<TB_PLATE_GRP> setMGroupInfo(List<TB_PLATE_FIC> tB_PLATE_FICs, TB_SLAB tSlab)
         {
             List<TB_PLATE_GRP> lstRes = new List<TB_PLATE_GRP>();
             foreach (TB_PLATE_FIC TPF in tB_PLATE_FICs)
@@ -325,6 +325,7 @@ namespace SlabHandle
                     lstRes.Add(TPG);
                 }
             }
+            return lstRes;
         }
     }
 }
