@@ -89,6 +89,22 @@ namespace SlabHandle.Tests
         }
 
         [Fact]
+        public void ARehungCutBelow12ThickLeavesOutAShortPlateAtTheLongNarrowRowsMinimum()
+        {
+            var order = new BP_ORDER_ITEM { ORD_NO = "O1", ORD_ITEM = "001", SIZE_KND = "02", ORD_LEN = 12000, ORD_LEN_MIN = 11000, CUST_DEL_TO_DATE = "20301231", STLGRD = "Q235B" };
+            SetPrivate("glAllPlatePic", new List<TB_PLATE_FIC> { new TB_PLATE_FIC { ORD_NO = "O1", ORD_ITEM = "001", ORD_THK = 11, ORD_WID = 1800, ORD_LEN = 12000, Order = order } });
+            SlabCoilControler.gltEpPlatelenM = new List<EP_PLATELEN_M> { new EP_PLATELEN_M { STLGRD = "Q235B", THK = 11, WID = 1800, MINI = 8000, MAXI = 9000 } };
+            SlabCoilControler.gltTbPlateGrp = new List<TB_PLATE_GRP>();
+            FP_SLAB_DES Plate(string block, string seq, decimal len) =>
+                new FP_SLAB_DES { SLAB_CUT_SEQ = "01", BLOCK_SEQ = block, SEQ = seq, ORD_NO = "O1", ORD_ITEM = "001", STLGRD = "Q235B", THK = 11, WID = 1800, LEN = len };
+            var rows = new List<FP_SLAB_DES> { Plate("00", "00", 30000), Plate("01", "01", 8000), Plate("01", "02", 10500), Plate("01", "03", 12000) };
+
+            typeof(SlabCoilControler).GetMethod("GetBackGroup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { rows, "01" });
+
+            Assert.Equal(new decimal[] { 10500, 12000 }, SlabCoilControler.gltTbPlateGrp.Single().CRU_PIEs.Select(p => p.ORD_LEN));
+        }
+
+        [Fact]
         public void TheSlabLengthStandardOfTheSlabsOwnGradeComesBeforeTheWildcardRow()
         {
             MES.Interface.EP_SLABLEN_STD Std(string grade, decimal lenMin) => new MES.Interface.EP_SLABLEN_STD
