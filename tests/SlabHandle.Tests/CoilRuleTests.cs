@@ -105,6 +105,26 @@ namespace SlabHandle.Tests
         }
 
         [Fact]
+        public void EachRangedPlateOfATwoCoilCutTakesItsOwnLengthOffItsOrdersShortfall()
+        {
+            BP_ORDER_ITEM Order(string no) => new BP_ORDER_ITEM { ORD_NO = no, ORD_ITEM = "001", SIZE_KND = "02", ORD_LEN = 9000, ORD_LEN_MIN = 8000, ORD_LEN_MAX = 9000, STLGRD = "Q235B" };
+            TB_PLATE_FIC Piece(BP_ORDER_ITEM o, decimal len) => new TB_PLATE_FIC { PL_CD = o.ORD_NO, ORD_NO = o.ORD_NO, ORD_ITEM = "001", ORD_THK = 11, ORD_WID = 1800, ORD_LEN = len, Order = o };
+            BP_ORDER_ITEM o1 = Order("O1"), o2 = Order("O2");
+            SetPrivate("gltOrder", new List<BP_ORDER_ITEM> { o1, o2 });
+            SetPrivate("gltQltyMatr", new List<QP_QLTY_MATR> { new QP_QLTY_MATR { ORD_NO = "O1", ORD_ITEM = "001" }, new QP_QLTY_MATR { ORD_NO = "O2", ORD_ITEM = "001" } });
+            SlabCoilControler.SUB_LACK = new Dictionary<string, decimal> { ["O1-001"] = 1000, ["O2-001"] = 1000 };
+            SlabCoilControler.glFbSlabDes_T = new List<FP_SLAB_DES>();
+            var pieces = new List<TB_PLATE_FIC> { Piece(o1, 8200), Piece(o2, 9000) };
+            var tpg = new TB_PLATE_GRP { CAL_THK = 11, CAL_WID = 1850, CRU_PIEs_ACT = pieces, M_INFO_1 = new TB_M_INFO { M_CRU_PIEs_ACT = pieces.ToList() }, M_INFO_2 = new TB_M_INFO { M_CRU_PIEs_ACT = new List<TB_PLATE_FIC>() } };
+            int cut = 0;
+
+            SlabCoilControler.SetCutSlabInfoDouble(tpg, new TB_SLAB { SLAB_NO = "S1", THK = 200, WID = 1850, ORG_WID = 1850, LEN = 9000, WGT = 26 }, ref cut);
+
+            // 8200 - 8000 + 100 off O1, 9000 - 8000 + 100 off O2.
+            Assert.Equal((700m, -100m), (SlabCoilControler.SUB_LACK["O1-001"], SlabCoilControler.SUB_LACK["O2-001"]));
+        }
+
+        [Fact]
         public void TheSlabLengthStandardOfTheSlabsOwnGradeComesBeforeTheWildcardRow()
         {
             MES.Interface.EP_SLABLEN_STD Std(string grade, decimal lenMin) => new MES.Interface.EP_SLABLEN_STD
