@@ -15,10 +15,6 @@ namespace SlabHandle.Tests
         private static TB_SLAB Slab(decimal remLen) =>
             new TB_SLAB { SLAB_NO = "S1", STLGRD = "Q235B", THK = 200, WID = 2000, REM_LEN = remLen, REM_WGT = 1 };
 
-        /// <summary>Sets one of the controller's private static lists, which its loaders fill.</summary>
-        private static void SetPrivate(string field, object value) =>
-            typeof(SlabCoilControler).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
-
         [Fact]
         public void DesignRowsKeepAHeadCropShorterThanItsMotherSlabsAndRecordTheLeftover()
         {
@@ -61,7 +57,7 @@ namespace SlabHandle.Tests
         {
             FP_SLAB_DES Piece(string block, string seq, decimal len, string position) =>
                 new FP_SLAB_DES { SLAB_NO = "S1", SLAB_CUT_SEQ = "01", BLOCK_SEQ = block, SEQ = seq, ORD_NO = "O1", ORD_ITEM = "001", LEN = len, POSITION_TYPE = position };
-            SetPrivate("gltOrder", new List<BP_ORDER_ITEM> { new BP_ORDER_ITEM { ORD_NO = "O1", ORD_ITEM = "001", SIZE_KND = "01", ORD_LEN = 12000 } });
+            TestDatabase.SetPrivate<SlabCoilControler>("gltOrder", new List<BP_ORDER_ITEM> { new BP_ORDER_ITEM { ORD_NO = "O1", ORD_ITEM = "001", SIZE_KND = "01", ORD_LEN = 12000 } });
             SlabCoilControler.AddLen = 20;
             SlabCoilControler.glFbSlabDes_T = new List<FP_SLAB_DES>
             {
@@ -82,7 +78,7 @@ namespace SlabHandle.Tests
         public void HeadAndTailPiecesAreCheckedByStandardClassAndGrade(string stdspec, string classCd, string grade, bool exempt)
         {
             SlabCoilControler.gltQpStdHead = new List<QP_STD_HEAD> { new QP_STD_HEAD { STDSPEC = "GB/T 1591", STDSPEC_YY = "2018", STDSPEC_NAME_ENG = "High strength low alloy structural steels" } };
-            SetPrivate("gltChmc", new List<QP_TELMEREX_CHMC> { new QP_TELMEREX_CHMC { STLGRD = grade, STEEL_GRD_DETAIL = grade } });
+            TestDatabase.SetPrivate<SlabCoilControler>("gltChmc", new List<QP_TELMEREX_CHMC> { new QP_TELMEREX_CHMC { STLGRD = grade, STEEL_GRD_DETAIL = grade } });
             var order = new BP_ORDER_ITEM { ORD_NO = "OA00000001", STDSPEC = stdspec, STDSPEC_YY = "2018", STD_DET_CLASS_CD = classCd, STLGRD = grade, ENDUSE_CD = "A01", ORD_THK = 10 };
 
             Assert.Equal(exempt, SlabCoilControler.ChkHeadTail(order, new TB_SLAB { STEEL_GRD_DETAIL = "Q345B", OVER_FL = "3" }));
@@ -92,7 +88,7 @@ namespace SlabHandle.Tests
         public void ARehungCutBelow12ThickLeavesOutAShortPlateAtTheLongNarrowRowsMinimum()
         {
             var order = new BP_ORDER_ITEM { ORD_NO = "O1", ORD_ITEM = "001", SIZE_KND = "02", ORD_LEN = 12000, ORD_LEN_MIN = 11000, CUST_DEL_TO_DATE = "20301231", STLGRD = "Q235B" };
-            SetPrivate("glAllPlatePic", new List<TB_PLATE_FIC> { new TB_PLATE_FIC { ORD_NO = "O1", ORD_ITEM = "001", ORD_THK = 11, ORD_WID = 1800, ORD_LEN = 12000, Order = order } });
+            TestDatabase.SetPrivate<SlabCoilControler>("glAllPlatePic", new List<TB_PLATE_FIC> { new TB_PLATE_FIC { ORD_NO = "O1", ORD_ITEM = "001", ORD_THK = 11, ORD_WID = 1800, ORD_LEN = 12000, Order = order } });
             SlabCoilControler.gltEpPlatelenM = new List<EP_PLATELEN_M> { new EP_PLATELEN_M { STLGRD = "Q235B", THK = 11, WID = 1800, MINI = 8000, MAXI = 9000 } };
             SlabCoilControler.gltTbPlateGrp = new List<TB_PLATE_GRP>();
             FP_SLAB_DES Plate(string block, string seq, decimal len) =>
@@ -110,8 +106,8 @@ namespace SlabHandle.Tests
             BP_ORDER_ITEM Order(string no) => new BP_ORDER_ITEM { ORD_NO = no, ORD_ITEM = "001", SIZE_KND = "02", ORD_LEN = 9000, ORD_LEN_MIN = 8000, ORD_LEN_MAX = 9000, STLGRD = "Q235B" };
             TB_PLATE_FIC Piece(BP_ORDER_ITEM o, decimal len) => new TB_PLATE_FIC { PL_CD = o.ORD_NO, ORD_NO = o.ORD_NO, ORD_ITEM = "001", ORD_THK = 11, ORD_WID = 1800, ORD_LEN = len, Order = o };
             BP_ORDER_ITEM o1 = Order("O1"), o2 = Order("O2");
-            SetPrivate("gltOrder", new List<BP_ORDER_ITEM> { o1, o2 });
-            SetPrivate("gltQltyMatr", new List<QP_QLTY_MATR> { new QP_QLTY_MATR { ORD_NO = "O1", ORD_ITEM = "001" }, new QP_QLTY_MATR { ORD_NO = "O2", ORD_ITEM = "001" } });
+            TestDatabase.SetPrivate<SlabCoilControler>("gltOrder", new List<BP_ORDER_ITEM> { o1, o2 });
+            TestDatabase.SetPrivate<SlabCoilControler>("gltQltyMatr", new List<QP_QLTY_MATR> { new QP_QLTY_MATR { ORD_NO = "O1", ORD_ITEM = "001" }, new QP_QLTY_MATR { ORD_NO = "O2", ORD_ITEM = "001" } });
             SlabCoilControler.SUB_LACK = new Dictionary<string, decimal> { ["O1-001"] = 1000, ["O2-001"] = 1000 };
             SlabCoilControler.glFbSlabDes_T = new List<FP_SLAB_DES>();
             var pieces = new List<TB_PLATE_FIC> { Piece(o1, 8200), Piece(o2, 9000) };
@@ -133,7 +129,7 @@ namespace SlabHandle.Tests
             };
             TB_SLAB slab = Slab(9100);
             slab.XY_FLG = "0";
-            SetPrivate("gltMedSlab", new List<TB_SLAB> { slab });
+            TestDatabase.SetPrivate<SlabCoilControler>("gltMedSlab", new List<TB_SLAB> { slab });
             SlabCoilControler.glEpSlabLenStd = new List<MES.Interface.EP_SLABLEN_STD> { Std("*", 20000), Std("Q235B", 1000) };
             var order = new BP_ORDER_ITEM { STLGRD = "Q235B", PROD_CD = "PP", ORD_THK = 20, ORD_WID = 1900 };
             var tpg = new TB_PLATE_GRP { THK = 20, SLAB_LEN = 9000, SLAB_WID = 2000, CRU_PIEs_TMP = new List<TB_PLATE_FIC> { new TB_PLATE_FIC { Order = order, STLGRD = "Q235B", ORD_WID = 1900, ORD_LEN = 8800 } } };

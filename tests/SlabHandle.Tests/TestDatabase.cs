@@ -65,6 +65,10 @@ namespace SlabHandle.Tests
             }
         }
 
+        /// <summary>Sets one of a controller's private static lists, which its loaders fill from the database.</summary>
+        public static void SetPrivate<TController>(string field, object value) =>
+            typeof(TController).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
+
         /// <summary>Reads the program's soa section and builds the ObjectContainer, as Program.Main does.</summary>
         public static void StartSoa()
         {

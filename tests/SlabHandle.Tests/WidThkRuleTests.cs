@@ -8,17 +8,13 @@ namespace SlabHandle.Tests
     /// <summary>Rules the wide/heavy-plate matching rests on, each through the controller's own code.</summary>
     public class WidThkRuleTests
     {
-        /// <summary>Sets one of the controller's private static lists, which its loaders fill.</summary>
-        private static void SetPrivate(string field, object value) =>
-            typeof(SlabWidThkControler).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
-
         [Fact]
         public void APieceAcrossTheWidthAndASideBySidePairAreLaidOutOneAfterTheOther()
         {
             var order = new BP_ORDER_ITEM { ORD_NO = "O1", ORD_ITEM = "001", STLGRD = "Q345B", ORD_THK = 20, ORD_WID = 1500, ORD_LEN = 6000, SIZE_KND = "01" };
             TB_PLATE_FIC Piece(string plCd, decimal len) => new TB_PLATE_FIC { PL_CD = plCd, PL_GRP_NO = "G1", ORD_NO = "O1", ORD_ITEM = "001", STLGRD = "Q345B", ORD_THK = 20, ORD_WID = 1500, ORD_LEN = len, Order = order, OVER_FLG = "0" };
-            SetPrivate("glAllPlatePic", new List<TB_PLATE_FIC> { Piece("1", 6000), Piece("2", 6000) });
-            SetPrivate("gltQltyMatr", new List<QP_QLTY_MATR> { new QP_QLTY_MATR { STLGRD = "Q345B", MIN_THK = 0, MAX_THK = 100, SMP_LOT_UNIT = "C", SMP_LEN = 500 } });
+            TestDatabase.SetPrivate<SlabWidThkControler>("glAllPlatePic", new List<TB_PLATE_FIC> { Piece("1", 6000), Piece("2", 6000) });
+            TestDatabase.SetPrivate<SlabWidThkControler>("gltQltyMatr", new List<QP_QLTY_MATR> { new QP_QLTY_MATR { STLGRD = "Q345B", MIN_THK = 0, MAX_THK = 100, SMP_LOT_UNIT = "C", SMP_LEN = 500 } });
             SlabWidThkControler.gltEpPlatelenM = new List<EP_PLATELEN_M>();
             SlabWidThkControler.glEpReqSlabD = new List<EP_REQ_SLAB_D>();
             SlabWidThkControler.glFbSlabDes_T = new List<FP_SLAB_DES>();
